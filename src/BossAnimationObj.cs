@@ -28,6 +28,7 @@ public class BossAnimationObj : EnemyMove {
 	}
 
 	public override void Move(){
+		base.Move();
 		// ダメージ色の減算
 		if (redColor > 0) {
 			redColor -= Time.deltaTime;

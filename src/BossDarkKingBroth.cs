@@ -5,8 +5,6 @@ using UnityEngine.SceneManagement;
 using SmoothMoves;
 using UnityEngine.UI;
 
-using GameStageData;
-using MessageData;
 
 
 /// <summary>

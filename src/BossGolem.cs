@@ -6,8 +6,6 @@ using UnityEngine.SceneManagement;
 using SmoothMoves;
 using UnityEngine.UI;
 
-using GameStageData;
-using MessageData; 
 
 
 /// <summary>
@@ -78,10 +76,8 @@ public class BossGolem : BossObj
 
         List<EnemyMove> list = getBossAttackPointList();
 
-        // Part 0 gets a name but no id. The id 56 is set on part 1 and then replaced by 51 on the
-        // next line.
         list[0].setName(MsgMaster.GetMsgList("bossParts4-1")); 
-        list[1].setId(56);
+        list[0].setId(56);
         list[1].setName(MsgMaster.GetMsgList("bossParts4-2"));
         list[1].setId(51);
         list[2].setName(MsgMaster.GetMsgList("bossParts4-3"));

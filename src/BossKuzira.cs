@@ -6,8 +6,6 @@ using UnityEngine.SceneManagement;
 using SmoothMoves;
 using UnityEngine.UI;
 
-using GameStageData;
-using MessageData;
 
 
 /// <summary>

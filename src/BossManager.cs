@@ -19,7 +19,7 @@ public class BossManager : BattleObj {
         KingMetal,
     }
     /// <summary>
-    /// Set in StartObj, so getInstance returns null until this manager has started.
+    /// Set in Awake and again in StartObj.
     /// </summary>
     static BossManager main;
     bool bossFlag;
@@ -36,6 +36,11 @@ public class BossManager : BattleObj {
     BOSS_TYPE bossType;
 
     public string BossName { get; private set; }
+
+    // StoryManager subscribes OnBossStart at game start, before any battle.
+    void Awake() {
+        main = this;
+    }
 
     public override void StartObj(BattleManager mgr) {
         main = this;
@@ -199,8 +204,8 @@ public class BossManager : BattleObj {
         if (getInstance().bossType == BOSS_TYPE.KingSlime2) {
             bossImageName = BOSS_TYPE.KingSlime.ToString();
         }
-        UI_Battle.main.SettingMaxLife(maxLife, name, bossImageName);
-        UI_Battle.main.UpdateLifePoint(maxLife);
+        UI_Battle.main.SettingMaxLife(maxLife, name, bossImageName, false);
+        UI_Battle.main.UpdateLifePoint(maxLife, false);
     }
 
     void bossGameOver() {

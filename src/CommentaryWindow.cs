@@ -151,11 +151,11 @@ public class CommentaryWindow : MonoBehaviour
         {
             //CommentCharaÇÃã¨óÕÇ»èÛë‘ÇºÇÈÇ’ÇÒÇ
             _commentObject = UIManager.getInstance().CreateCommentChara(commentChara);
-            // A failed creation is logged, but the lines below still dereference the object.
+            // A failed creation is logged and leaves the window without a chara.
             if (_commentObject == null)
             {
                 Library.LogError("commentCharaError " + commentChara);
-
+                return;
             }
             // èÓïÒÇäiî[ÅAåªèÍÇ≈èàóùÇâ¬î\Ç»ÇÁÇ‚ç~ÇÈ
             _commentObject.transform.parent = transform;

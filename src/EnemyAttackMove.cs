@@ -63,7 +63,8 @@ public class EnemyAttackMove {
 			_displayEnemyAttackGage.SettingAttackCountDown (_attackMaxTimer, 0,false);
             
             //時間切れた時の攻撃処理
-            EnemyWeapon attack = _enemyWeaponManager.CreateEnemyWeapon(_weaponStatus);
+            // Each shot gets its own copy, so its attack-down reduction does not change later shots.
+            EnemyWeapon attack = _enemyWeaponManager.CreateEnemyWeapon(new EnemyWeapon.EnemyWeaponStatus(_weaponStatus.Power, _weaponStatus.MissPar));
             // The pool can be full, in which case this attack is skipped but the timer still
             // resets.
             if (attack != null)

@@ -106,8 +106,8 @@ public class EnemyBadStatus
 					// Damage per tick is the summed value × 2 / 20, so a total of 50 gives 5 every
 					// two seconds.
 					long tmpDamage = (long)((_slipDamage * SlipMaxTimer) / 20);
-					// The hit is credited to a random player from indices 0 to 2.
-					HitMain tmpHit = HitManager.GetInstance().hitAdd(PlayerManager.GetInstance().GetPlayer(UnityEngine.Random.Range(0, 3)), _enemyMove.transform.localPosition, tmpDamage, new Vector3(1, 1, 1), false,
+					// The hit is credited to the player who applied the first slip.
+					HitMain tmpHit = HitManager.GetInstance().hitAdd(BadStatusList.Find(x => x.BadStatusKind == SkillFixingBase.AWAKENING_SKILL_KIND.SLIP).badStatusChara, _enemyMove.transform.localPosition, tmpDamage, new Vector3(1, 1, 1), false,
 						EnemyStatus.DEAD_TYPE.BOUND, Vector3.zero, Vector3.zero, 1, 0.1f, true);
 					tmpHit.HitToEnemyDamage(_enemyMove);
 
@@ -292,7 +292,7 @@ public class EnemyBadStatus
 
 		public float Val; //効果値
 
-		public BadStatus(CharaBase chara, SkillFixingBase.AWAKENING_SKILL_KIND badStatusKind, float timer, float val)
+		public BadStatus(CharaBase chara, SkillFixingBase.AWAKENING_SKILL_KIND badStatusKind, float timer, float val = 0)
 		{
 			badStatusChara = chara;
 			BadStatusKind = badStatusKind;

@@ -249,7 +249,7 @@ public class EnemyManager : BattleObj
 	{
 		_enemyCount -= decrease;
 
-		UI_Battle.main.UpdateLifePoint(_enemyCount);
+		UI_Battle.main.UpdateLifePoint(_enemyCount, false, true);
 		UI_Battle.main.SetTimeDamageDisplay(false);
 	}
 
@@ -441,8 +441,8 @@ public class EnemyManager : BattleObj
 		List<EnemyMove> AttackEnemys = new List<EnemyMove>();
 		List<EnemyMove> enemyList = GetEnemyList();
 
-		// Tracks the nearest enemy, starting at the base distance.
-		float nearDis = distance;
+		// Tracks the nearest enemy among those in range.
+		float nearDis = float.MaxValue;
 
 		NearBestEnemyData = null;
 
@@ -462,8 +462,7 @@ public class EnemyManager : BattleObj
 			}
 
 			float dis = Vector2.Distance(point, enemyList[i].transform.position);
-			// The range grows with each enemy's size, but the nearest-enemy check uses the
-			// unscaled base distance.
+			// The range grows with each enemy's size.
 			if (dis <= distance * enemyList[i].getStatus().size)
 			{
 				AttackEnemys.Add(enemyList[i]);
@@ -577,6 +576,11 @@ public class EnemyManager : BattleObj
 
 			_enemys = null;
 		}
+		// The leader is kept outside _enemys, so it is destroyed here too.
+		if (leaderObj != null) {
+			leaderObj.ShadowDestroy();
+			Destroy(leaderObj.gameObject);
+		}
 		GetEnemeyWeaponManager.ClearEnemyWeaponList();
 		NormalBossCreate = false;
 		NormalBossCreateEnd = false;
@@ -670,7 +674,7 @@ public class EnemyManager : BattleObj
 		var Msg = GameManager.getInstance().GetMsgDataManager();
 
 		UI_Battle.main.SettingMaxLife(enemycountMax, Msg.GetMsgList("monster1"), "ene_slime_g1", false);
-		UI_Battle.main.UpdateLifePoint(enemycountMax);
+		UI_Battle.main.UpdateLifePoint(enemycountMax, false, true);
 	}
 
 	/// <summary>

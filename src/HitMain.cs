@@ -162,16 +162,17 @@ public class HitMain : MonoBehaviour {
 							// changes, so later enemies struck by this hit share the new value.
 							Attack = (long)(Attack * (AwakeningHitDataBase.val / 100));
 							damagePar++;
+							critical = true;
 							col = new Color(1, 0 ,0 , 1);
 						
 						}
 						if (AwakeningHitDataBase.awakeningKind == SkillFixingBase.AWAKENING_SKILL_KIND.STAN) {
 							// Stun length is val divided by 10.
-							enemy.EnemyBadStatusManager.AddBadStatusAndEffect(new EnemyBadStatus.BadStatus(charaData, AwakeningHitDataBase.awakeningKind, AwakeningHitDataBase.val / 10), transform.localPosition);
+							enemy.EnemyBadStatusManager.AddBadStatusAndEffect(new EnemyBadStatus.BadStatus(charaData, AwakeningHitDataBase.awakeningKind, AwakeningHitDataBase.val / 10), transform.position);
 						} else if (AwakeningHitDataBase.awakeningKind == SkillFixingBase.AWAKENING_SKILL_KIND.DEF_DOWN) {
-							enemy.EnemyBadStatusManager.AddBadStatusAndEffect(new EnemyBadStatus.BadStatus(charaData, AwakeningHitDataBase.awakeningKind, 8, AwakeningHitDataBase.val), transform.localPosition);
+							enemy.EnemyBadStatusManager.AddBadStatusAndEffect(new EnemyBadStatus.BadStatus(charaData, AwakeningHitDataBase.awakeningKind, 8, AwakeningHitDataBase.val), transform.position);
 						} else if (AwakeningHitDataBase.awakeningKind == SkillFixingBase.AWAKENING_SKILL_KIND.ATK_DOWN) {
-							enemy.EnemyBadStatusManager.AddBadStatusAndEffect(new EnemyBadStatus.BadStatus(charaData, AwakeningHitDataBase.awakeningKind, 10, AwakeningHitDataBase.val), transform.localPosition);
+							enemy.EnemyBadStatusManager.AddBadStatusAndEffect(new EnemyBadStatus.BadStatus(charaData, AwakeningHitDataBase.awakeningKind, 10, AwakeningHitDataBase.val), transform.position);
 						}
 					
 						if (AwakeningHitDataBase.IsSpecial) damagePar++;
@@ -182,7 +183,7 @@ public class HitMain : MonoBehaviour {
 				var slip = GameManager.getInstance().specialItemDataBase.GetSlip((int)charaData.charakind);
 				// Roughly a one in ten chance; slip damage per tick is slip percent of the attack.
 				if (slip > 0 && Library.getRandomFloat(0, 100) <= 10) {
-					enemy.EnemyBadStatusManager.AddBadStatusAndEffect(new EnemyBadStatus.BadStatus(charaData, SkillFixingBase.AWAKENING_SKILL_KIND.SLIP, 20, (Attack * slip) / 100), transform.localPosition);
+					enemy.EnemyBadStatusManager.AddBadStatusAndEffect(new EnemyBadStatus.BadStatus(charaData, SkillFixingBase.AWAKENING_SKILL_KIND.SLIP, 20, (Attack * slip) / 100), transform.position);
 				}
 
 			} else {

@@ -88,7 +88,7 @@ public class HitManager : BattleObj {
 			if (hit.DeadType != EnemyStatus.DEAD_TYPE.HOT) {
 				continue;
 			}
-			float leng = Vector2.Distance(hit.transform.localPosition, point);
+			float leng = Vector2.Distance(hit.transform.position, point);
 
 			if (leng <= width) {
 				return true;

@@ -42,6 +42,12 @@ public class PlayerManager : PlayerManagerBase {
         playerManagerAuto = new PlayerManagerAuto(this);
     }
 
+    // The saved party is shown on the home map before any battle.
+    void Start()
+    {
+        playerStatusLoad();
+    }
+
 	// Update is called once per frame
 	void Update () 
 	{
@@ -355,13 +361,15 @@ public class PlayerManager : PlayerManagerBase {
 
 	public void playerStatusLoad()
 	{
-		// Three party slots. A slot stored as 100 is empty, and its existing entry is left
-		// untouched.
+		// Three party slots. A slot stored as 100 is empty, and a character left there is removed.
 		for (int lpPlayer = 0; lpPlayer < 3; lpPlayer++)
 		{
 			if (SaveLoad.Get_Party_List(lpPlayer) == 100)
 			{
 				// プレイヤー未設定
+				// Hidden at once so it does not act in the frame before it is destroyed.
+				if (Players[lpPlayer] != null) { Players[lpPlayer].gameObject.SetActive(false); Destroy(Players[lpPlayer].gameObject); }
+				Players[lpPlayer] = null;
 				continue;
 			}
 			bool firstSet = false;
@@ -398,13 +406,11 @@ public class PlayerManager : PlayerManagerBase {
 		}
 	}
 
-	/// <summary>
-	/// Every slot must hold a character, because there is no null check here.
-	/// </summary>
 	public void CharacterBattleDataAllInit()
 	{
 		for (int lpPlayer = 0; lpPlayer < Players.Length; lpPlayer++)
 		{
+			if (Players[lpPlayer] == null) continue;
 			Players[lpPlayer].status.BattleDataInit();
 		}
 	}
@@ -440,7 +446,7 @@ public class PlayerManager : PlayerManagerBase {
     }
 
     /// <summary>
-    /// Returns true when any character with a higher charaIndex is 25 units or more from character
+    /// Returns true when any character with a higher charaIndex is closer than 25 units to character
     /// idx.
     /// </summary>
     public bool isCharacterOverLap(int idx)
@@ -453,7 +459,7 @@ public class PlayerManager : PlayerManagerBase {
 			}
 			if (Players[lpPlayer].charaIndex > idx)// 自分より前にいるやつでいいル
 			{
-				if (25 <= Vector2.Distance(Players[lpPlayer].transform.localPosition, Players[idx].transform.localPosition))
+				if (25 > Vector2.Distance(Players[lpPlayer].transform.localPosition, Players[idx].transform.localPosition))
 				{
 					return true;
 				}

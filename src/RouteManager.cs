@@ -53,7 +53,7 @@ public class RouteManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// This only counts down the input delay; a touch causes no action here.
+		// Counts down the input delay, then hands a touch to the map player.
 		if (inputStop) {
 			return;
 		}
@@ -64,6 +64,7 @@ public class RouteManager : MonoBehaviour {
 		}
 
 		if (Library.IsTouch ()) {
+			PlayerManagerMap.GetInstance().TouchMove(Library.GetTouchPoint());
 		} else {
 			return;
 		}

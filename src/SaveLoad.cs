@@ -5,6 +5,10 @@ public static class SaveLoad
 {
     public const string FileName = "samuraiMusou";
     public const string TagPrefix = "samuraiMusou?tag=";
+    /// <summary>パーティの人数</summary>
+    public const int PARTY_CHAR = 3;
+    /// <summary>キャラIDの最大 (0から含む)</summary>
+    public const int PARTY_CHAR_MAX = 6;
     public static SaveSystemData MySystemData;
     public static SaveLoadRecode MySaveLoadRecode = new SaveLoadRecode();
     static bool Inisitilzed = false;

@@ -98,12 +98,12 @@ public class SaveLoadMaterial
 	public void SetMovieShowTime()
 	{
 		System.DateTime aNow = System.DateTime.Now;
-		MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_MOVIE_TIMER] = aNow.Ticks;
+		MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_MOVIE_SHOW_TIMER] = aNow.Ticks;
 	}
 
 	public bool IsMovieShow()
 	{
-		var dt = SaveLoad.GetTimeSpan ( MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_MOVIE_TIMER]);
+		var dt = SaveLoad.GetTimeSpan ( MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_MOVIE_SHOW_TIMER]);
 		// Becomes true once 40 minutes have passed since SetMovieShowTime stored the local time
 		// ticks.
 		if (dt.TotalMinutes >= 40)
@@ -120,13 +120,13 @@ public class SaveLoadMaterial
 	{
 		// Adds whole seconds since the last call and then restarts the clock, so the order
 		// matters; the fractional second is dropped each time.
-		MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GAME_ALL_TIME] += (long)SaveLoad.GetTimeSpan(_gameStartTime).TotalSeconds;
+		MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_PLAY_TIME] += (long)SaveLoad.GetTimeSpan(_gameStartTime).TotalSeconds;
 		_gameStartTime = SaveLoad.getNowTime ();
 	}
 
 	public long GetPlayTime()
 	{
-		return MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GAME_ALL_TIME];
+		return MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_PLAY_TIME];
 	}
 
 	/// <summary>
@@ -135,12 +135,12 @@ public class SaveLoadMaterial
 	/// <param name="score">Score.</param>
 	public void AddScore(long score)
 	{
-		MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GAME_SCORE] += score;
+		MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_ALL_SCORE] += score;
 	}
 
 	public long GetScore()
 	{
-		return MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GAME_SCORE];
+		return MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_ALL_SCORE];
 	}
 
 	public bool IsRankingPresent()

@@ -12,27 +12,27 @@ public class SaveLoadRecode
 	}
 
 	public int GetBossKill(){
-		return SaveLoad.MySystemData.saveDataVal [(int)SaveLoad.SAVE_INT_KIND.KIND_INT_BOSS_KILL];
+		return SaveLoad.MySystemData.saveDataVal [(int)SaveLoad.SAVE_KIND.KIND_BOSS_KILL];
 	}
 		
 	public void AddBossKill( int val){
-		SaveLoad.MySystemData.saveDataVal [(int)SaveLoad.SAVE_INT_KIND.KIND_INT_BOSS_KILL] += val;
+		SaveLoad.MySystemData.saveDataVal [(int)SaveLoad.SAVE_KIND.KIND_BOSS_KILL] += val;
 	}
 
 	public int GetCharaPowerUp(){
-		return SaveLoad.MySystemData.saveDataVal [(int)SaveLoad.SAVE_INT_KIND.KIND_INT_CHARA_POWER_UP];
+		return SaveLoad.MySystemData.saveDataVal [(int)SaveLoad.SAVE_KIND.KIND_CHARA_POWERUP];
 	}
 
 	public void AddCharaPowerUp( int val){
-		SaveLoad.MySystemData.saveDataVal [(int)SaveLoad.SAVE_INT_KIND.KIND_INT_CHARA_POWER_UP] += val;
+		SaveLoad.MySystemData.saveDataVal [(int)SaveLoad.SAVE_KIND.KIND_CHARA_POWERUP] += val;
 	}
 
 	public void AddQuestShuffle(){
-		SaveLoad.MySystemData.saveDataVal [(int)SaveLoad.SAVE_INT_KIND.KIND_INT_QUEST_SHUFFLE_COUNT] ++;
+		SaveLoad.MySystemData.saveDataVal [(int)SaveLoad.SAVE_KIND.KIND_QUEST_SHUFFLE] ++;
 	}
 
 	public int GetQuestShuffle(){
-		return SaveLoad.MySystemData.saveDataVal [(int)SaveLoad.SAVE_INT_KIND.KIND_INT_QUEST_SHUFFLE_COUNT];
+		return SaveLoad.MySystemData.saveDataVal [(int)SaveLoad.SAVE_KIND.KIND_QUEST_SHUFFLE];
 	}
 
 }

@@ -1,4 +1,3 @@
-using Save;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Save;
 using UnityEngine.SceneManagement;
 
 public class TitleManager {

@@ -54,10 +54,17 @@ public class TownIconDisp
 
     public void StartUpdateDisp()
 	{
+        StopUpdateDisp();
+        dispCoroutine = PlayerManagerMap.GetInstance().StartCoroutine(UpdateDisp());
     }
 
     public void StopUpdateDisp()
     {
+        if (dispCoroutine != null)
+        {
+            PlayerManagerMap.GetInstance().StopCoroutine(dispCoroutine);
+            dispCoroutine = null;
+        }
     }
 
     /// <summary>
@@ -161,7 +168,7 @@ public class TownIconDisp
                     continue;
                 }
 
-                int nowGold = SaveLoad.MaterialData.getGold();
+                long nowGold = SaveLoad.MaterialData.getGold();
                 if (nowGold >= askrillmoney)
                 {
                     return true;

@@ -45,7 +45,7 @@ public class UIRankMyData : MonoBehaviour {
 
     public void UpdateMyData()
     {
-        UpdateData(SaveLoad.GetUserName(), SaveLoad.MaterialData.GetScore().ToString(), SaveLoad.CalculationBattlePoint().ToString(), SaveLoad.get_player_Id_List());
+        UpdateData(SaveLoad.GetUserName(), SaveLoad.MaterialData.GetScore().ToString(), SaveLoad.CalculationBattlePoint().ToString(), SaveLoad_Ranking.ConvertRankingPartyTextToIdList(SaveLoad.RankingData.MakeRankingPartyText()));
     }
 
     public void UpdateData(string name, string score, string battlePoint, List<int> charaIdList)

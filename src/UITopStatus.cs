@@ -129,9 +129,10 @@ public class UITopStatus : MonoBehaviour
             {
                 nowBattlePower += 1;
             }
-            else if (nowBattlePower < affterBattlePower)
+            else
             {
-                nowBattlePower += 1;
+                // The last step, or a drop in power, lands on the target at once.
+                nowBattlePower = affterBattlePower;
             }
 
             UpdateLabelAddBattlePower();

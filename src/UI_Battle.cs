@@ -1,5 +1,4 @@
 using com.norriria.gameworks;
-using com.norriria.guildfootball;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -296,9 +295,10 @@ public class UI_Battle : UIBase {
 			touchWaitTimer -= Time.deltaTime;
 			if (touchWaitTimer <= 0) {
 
+				// Until the timer starts (the first tap), the touch prompt is shown.
 				if (GameManager.getInstance().GetBattleManager().GetBattleTimer().IsStartTimer()) {
 				} else {
-
+					touchStartObj.gameObject.SetActive(true);
 				}
 			}
 		}

@@ -1,4 +1,3 @@
-using com.norriria.guildfootball;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -164,6 +163,9 @@ public class UI_Battle_CharaStatus {
 		skillSpIndex[index] = skillIndex;
 
 		var skillFixing = PlayerManager.GetInstance().GetPlayer(index).skillFixingStatus;
+		// Restores what SettingNotUseSpecialSkill blanked.
+		playerStatusList[index].labels[SKILL_LABEL].text = skillFixing.getSkillName(skillIndex);
+		playerStatusList[index].sprites[SPRITE_SP].gameObject.transform.localScale = new Vector3(1, 1, 1);
 	}
 
 	public void SettingNotUseSpecialSkill(int index) {
@@ -232,6 +234,8 @@ public class UI_Battle_SkillDelayViewer {
 	}
 
 	public void IconInit() {
+		// The party may have changed since the HUD was built.
+		_charaBase = PlayerManager.GetInstance().GetPlayer(charaIndex);
 		if (_charaBase == null) return;
 		for (int count = 0; count < MAX_SKILL; count++) {
 			// Skill slot 0 holds status, so icon count maps to skill count + 1.
@@ -249,7 +253,7 @@ public class UI_Battle_SkillDelayViewer {
 	public void IconMove() {
 		float rate = UnityEngine.Random.Range(1.2F, 2F);
 		if (_charaBase == null) return;
-		com.norriria.gameworks.SkillFixingBase fix = _charaBase.skillFixingStatus;
+		SkillFixingBase fix = _charaBase.skillFixingStatus;
 		for (int count = 0; count < MAX_SKILL; count++) {
 			int baseIndex = SkillStartIndex + count;
 			if (_charaBase.getSkillLevel(baseIndex) == 0) continue;

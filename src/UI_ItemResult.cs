@@ -155,7 +155,7 @@ public class UI_ItemResult : UIBase
                             itemIcon.labels[1].gameObject.SetActive(true);
 
                             // Rank5以上のアイテムならVib
-                            if (specialItem.Rank >= 4)
+                            if (rank >= 4)
                             {
                                 Handheld.Vibrate();
                             }

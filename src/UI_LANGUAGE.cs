@@ -26,7 +26,7 @@ public class UI_LANGUAGE : UIBase
     {
         base.OnStart(manager);
         uis[0].text = MsgMaster.GetMsgList("Langage1");
-        uis[1].text = MsgMaster.GetMsgList("Langage3");
+        uis[1].text = MsgMaster.GetMsgList("Langage2");
         uis[2].text = MsgMaster.GetMsgList("Langage3");
         uis[3].text = MsgMaster.GetMsgList("Langage4");
         uis[4].text = MsgMaster.GetMsgList("Langage5");

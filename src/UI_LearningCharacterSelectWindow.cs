@@ -16,7 +16,8 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 	private MsgDataManager _msgManager;
 	
 	/// <summary>
-	/// Clears the button's old handlers first so only OffWindow runs on click.
+	/// Clears the button's old handlers first; the turn button goes back to the key select through
+	/// the screen's Close, which also clears its open flag.
 	/// </summary>
 	public UI_LearningCharacterSelectWindow (GameObject window,GameObject baseObject,UIButton button,UI_SkillLearning Treasure, UILabel label) : base(window)
 	{
@@ -26,8 +27,7 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 		this._skillLearningBaseObject = baseObject;
 		this._learningLabel = label;
 		this._turnButton.onClick.Add (new EventDelegate(()=>{
-			SoundManager.main.Play (SoundManager.SOUND_TYPE.select,false,1,0.8f);
-			OffWindow();
+			_ui_Treasure.Close();
 		}));
 		
 		_msgManager = GameManager.getInstance().GetMsgDataManager();

@@ -1,5 +1,4 @@
 using System;
-using com.mibelia.songoq.talk;
 using UnityEngine;
 
 /// <summary>

@@ -1,8 +1,6 @@
-using com.mibelia.songoq.game.Shop;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using System.Runtime.Remoting.Messaging;
 
 /// <summary>
 /// Top-level quest type picker; each type button opens UI_STAGESEL with the matching list and then

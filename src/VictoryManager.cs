@@ -188,11 +188,13 @@ public class VictoryManager
         {
             for (int i = 0; i < expResultData.addExps.Length; i++)
             {
-                // Fast clear multiplies each entry by 1.5 and truncates: 101 becomes 151.
-                expResultData.addExps[i] = (long)(expResultData.addExps[i] * 1.5f);
+                // Fast clear multiplies each entry by 1.5 and truncates: 101 becomes 151. The extra
+                // half is saved here; SaveAddExp below saves the base part.
+                long bonusExp = (long)(expResultData.addExps[i] * 1.5f) - expResultData.addExps[i];
+                expResultData.addExps[i] += bonusExp;
+                if (bonusExp > 0) { _gameManager.charaStatusSaveData.Add_player_Exps(_gameManager.charaStatusSaveData.GetPartyCharaId(i), bonusExp); }
             }
         }
-        // Saved after the boost so the saved experience matches what the result screen shows.
         PlayerManager.GetInstance().SaveAddExp();
 
 
@@ -319,10 +321,9 @@ public class VictoryManager
                 break;
             case VictoryScene.POSE_WAIT:
                 victory_timer += Time.deltaTime;
-                // victory_timer is not reset here, so TREASURE may pass its own 1.2 second check
-                // in the very next frame.
                 if (victory_timer >= 1.2f)
                 {
+                    victory_timer = 0f;
                     ChangeScene(VictoryScene.TREASURE);
                     PlayerManager.GetInstance().setPlayerAnimes(animeBase.AnimeType.victory_loop);
                 }
@@ -601,15 +602,12 @@ public class VictoryManager
                 case VictoryScene.RETRY:
                     autoGageUI.OnGageTimeEnd = () =>
                     {
+                        // Closing an OK dialog already runs EndVictory through its OnClose.
                         DialogClose();
                         nowDialog = null;
                         if (isRetry == true)
                         {
                             QuestRetry();
-                        }
-                        else
-                        {
-                            EndVictory();
                         }
 
                     };
@@ -745,8 +743,8 @@ public class VictoryManager
         // Closing this item window ends the victory instead of moving on to experience.
         _itemResultUI.OnClose -= ItemCloseToEndVictory;
         _itemResultUI.OnClose += ItemCloseToEndVictory;
+        // Crystal drops fly out as they are given; only the gold waits for this call.
         ItemManager.getInstance().CreateWaitMaterial(ItemMove.ITEM_TYPE.GOLD);
-        ItemManager.getInstance().CreateWaitMaterial(ItemMove.ITEM_TYPE.CRISTAL);
 
         SaveLoad.MaterialData.SetMovieShowTime();
         SaveLoad.SaveAll();

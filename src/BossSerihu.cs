@@ -1,0 +1,6 @@
+/// <summary>
+/// ボスのセリフ
+/// </summary>
+public class BossSerihu : SkillSerihu
+{
+}

@@ -1,0 +1,33 @@
+/// <summary>
+/// UIの種類。UIManagerはこの名前のプレハブ(Resources/UI/)を開く。
+/// </summary>
+public static class UIEnum {
+	public enum UI_TYPE {
+		UI_NEW_TITLE,
+		UI_LANGUAGE,
+		UI_STORY,
+		UI_HOME,
+		UI_SETTING,
+		UI_HELP,
+		UI_YADO,
+		UI_CHARA,
+		UI_SKILL_LEARNING,
+		UI_PARTY_SELECT,
+		UI_SPECIAL_ITEM,
+		UI_TOP_STAGE_SEL,
+		UI_STAGE_SEL,
+		UI_TOP_GACHA_SEL,
+		UI_CASTLE_GACHA,
+		UI_PRIVATE_HOME,
+		UI_TOP_SHOP_SEL,
+		UI_RANK,
+		UI_BATTLE,
+		UI_BOSS_MSG,
+		UI_AUTO_RESULT_GAGE,
+		UI_EXP_RESULT,
+		UI_ITEM_RESULT,
+		UI_ITEM_RESULT_GACHA,
+		UI_GAMEOVER,
+		Num,
+	}
+}

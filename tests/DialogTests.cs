@@ -1,0 +1,30 @@
+using Xunit;
+
+public class DialogTests {
+	[Theory]
+	[InlineData(DialogBase.DIALOG_TYPE.OK, "tap Ok", "ok")]
+	[InlineData(DialogBase.DIALOG_TYPE.YES_NO, "tap Yes", "yes")]
+	[InlineData(DialogBase.DIALOG_TYPE.YES_NO, "tap No", "no")]
+	[InlineData(DialogBase.DIALOG_TYPE.THREE, "tap Two", "two")]
+	[InlineData(DialogBase.DIALOG_TYPE.OK, "key escape", "ok")]
+	[InlineData(DialogBase.DIALOG_TYPE.YES_NO, "key escape", "no")]
+	public void ADialogAnswersItsButtonAndCloses(DialogBase.DIALOG_TYPE type, string command, string answer) {
+		using (GameRun run = new GameRun()) {
+			string answers = "";
+			DialogBase dialog = DialogManager.GetInstance().createDialog(null, "Title", "Message", type);
+			dialog.OnYes = () => answers += "yes";
+			dialog.OnNo = () => answers += "no";
+			dialog.OnOk = () => answers += "ok";
+			dialog.OnOneButton = () => answers += "one";
+			dialog.OnTwoButton = () => answers += "two";
+			dialog.OnThreeButton = () => answers += "three";
+			Assert.Contains("[Dialog]", run.Do("wait 0.1"));
+
+			string screen = run.Do(command);
+
+			Assert.Equal(answer, answers);
+			Assert.DoesNotContain("[Dialog]", screen);
+			Assert.False(DialogManager.GetInstance().IsOpenDialog());
+		}
+	}
+}
