@@ -61,7 +61,7 @@ public static class GameScene {
 		"""{"name": "EffectManager", "components": {"EffectManager": {}}}""",
 		"""{"name": "ItemManager", "components": {"ItemManager": {"itemOriginal": "@Battle/Item", "CoinMovePoint": {"name": "CoinMovePoint", "localPosition": [-250, 500, 0]}, "ItemMovePoint": {"name": "ItemMovePoint", "localPosition": [-150, 500, 0]}}}}""",
 		"""{"name": "TreasureBoxManager", "components": {"TreasureBoxManager": {"originalTreasureObj": "@Battle/Treasure", "treasurePath": {"name": "TreasureMove", "components": {"iTweenPath": {"pathName": "TreasureMove", "nodes": [[0, 300, 0], [0, 0, 0]]}}}}}}""",
-		"""{"name": "AdsToGiveItemManager", "localPosition": [-300, 250, 0], "components": {"AdsToGiveItemManager": {"HukidashiObject": {"name": "Hukidashi", "active": false}}}}""",
+		"""{"name": "AdsToGiveItemManager", "localPosition": [-600, 300, 0], "components": {"AdsToGiveItemManager": {"HukidashiObject": {"name": "Hukidashi", "active": false}}}}""",
 		"""{"name": "TouchEffectController", "components": {"TouchEffectController": {"TouchEffectObjectOriginal": {"name": "TouchEffect", "active": false, "components": {"ParticleSystem": {}}}}}}""",
 		"""{"name": "DebugTitle", "components": {"DebugTitle": {}}}""",
 	};

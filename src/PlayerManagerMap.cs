@@ -80,6 +80,10 @@ public class PlayerManagerMap : MonoBehaviour {
 			Warp(target);
 			return;
 		}
+		if (target == start && _moveWay.Count == 0) {
+			Arrival(target);
+			return;
+		}
 		_targetPoint = target;
 		_moveWay = RouteManager.GetInstance().SetUpWayAndReturn(target, start);
 	}

@@ -39,6 +39,19 @@ public class GameRun : IDisposable {
 		return screen;
 	}
 
+	/// <summary>
+	/// Starts from the title into a home past the opening: story progress 5, tutorial done, a party of three.
+	/// </summary>
+	public string Home() {
+		SaveLoad.SetStoryProgress(SaveStoryTool.STORY_PROGRESS.GOLEM_END_CHECK);
+		SaveLoad.SetTutorialFirstHelp(11);
+		for (int i = 0; i < 3; i++) {
+			SaveLoad.set_party_List(i, i);
+		}
+		SaveLoad.SaveAll();
+		return Do("tap Start", "wait 3");
+	}
+
 	public static string Msg(string id) {
 		return GameManager.getInstance().GetMsgDataManager().GetMsgList(id);
 	}
