@@ -1,0 +1,70 @@
+using Xunit;
+
+public class BaseTests {
+	[Theory]
+	[InlineData("PowerUpButton", typeof(CustomChara))]
+	[InlineData("SkillGetButton", typeof(UI_SkillLearning))]
+	[InlineData("PartyButton", typeof(UI_PARTY_SELECT))]
+	[InlineData("ItemButton", typeof(UI_SPECIAL_ITEM))]
+	public void EachBaseButtonOpensItsScreen(string button, System.Type screen) {
+		using (GameRun run = new GameRun()) {
+			run.Home();
+			run.Do("tap 1", "wait 2");
+			Assert.NotNull(GameRun.Open<UI_YADO>());
+			run.Do("tap " + button, "wait 1");
+			Assert.Contains(UIManager.getInstance().GetUIs(), ui => ui.GetType() == screen && ui.gameObject.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void TheBaseHelpButtonsOpenTheirDialogs() {
+		using (GameRun run = new GameRun()) {
+			run.Home();
+			run.Do("tap 1", "wait 2");
+			Assert.Contains("[Dialog]", run.Do("tap 0", "wait 0.5"));
+		}
+	}
+
+	[Fact]
+	public void ChangingThePartySavesItAndUpdatesBattlePower() {
+		using (GameRun run = new GameRun()) {
+			run.Home();
+			SaveLoad.MySystemData.skill_Levels[4, 0] = 10;
+			long before = SaveLoad.CalculationBattlePoint();
+			run.Do("tap 1", "wait 2", "tap PartyButton", "wait 1", "tap 4", "wait 0.5", "tap 5", "wait 0.5", "tap 6", "wait 0.5", "tap okButton", "wait 3");
+
+			Assert.Equal(new[] { 4, 5, 6 }, SaveLoad.MySystemData.party_List.ToArray());
+			Assert.NotNull(GameRun.Open<UI_YADO>());
+			Assert.NotEqual(before, SaveLoad.CalculationBattlePoint());
+			Assert.Contains("BattlePower: [000000]" + SaveLoad.CalculationBattlePoint(), run.Do("wait 3"));
+		}
+	}
+
+	[Fact]
+	public void HelpTipsAppearByScene() {
+		using (GameRun run = new GameRun()) {
+			SaveLoad.MySystemData.SetTutorialSlime(1);
+			run.Home();
+			Assert.Contains("Text: [000000][ffffff]", run.Do("wait 2"));
+			SaveLoad.MySystemData.SetTutorialSlime(0);
+			UI_HOME.main.UpdateHelp();
+			Assert.DoesNotContain("[ffffff]", run.Do("wait 11"));
+		}
+	}
+
+	[Fact]
+	public void TheAdBubbleGivesCrystalsAndRestartsItsCooldown() {
+		using (GameRun run = new GameRun()) {
+			run.Home();
+			run.Do("wait 2");
+			Assert.True(SaveLoad.MaterialData.IsMovieShow());
+			long crystals = SaveLoad.MaterialData.GetCristal();
+			Assert.Contains("[Dialog]", run.Do("touch -600 340", "wait 0.5"));
+			run.Do("tap Yes", "wait 1");
+
+			Assert.Equal(crystals + 10, SaveLoad.MaterialData.GetCristal());
+			Assert.False(SaveLoad.MaterialData.IsMovieShow());
+			Assert.Contains(GameRun.Msg("Ads5"), run.Do("show"));
+		}
+	}
+}
