@@ -229,8 +229,11 @@ public class UI_YADO : UIBase
 
         for (int i = 0; i < 3; ++i)
         {
-            // Party ids index straight into the animation list, so a slot holding 100 needs a list
-            // at least that long.
+            // An empty slot (100) has no chara to show.
+            if (SaveLoad.Get_Party_List(i) == 100)
+            {
+                continue;
+            }
             GameObject charaObject = _uiCharacterAnimationMaker.CharaAnimeList[SaveLoad.Get_Party_List(i)].gameObject;
             charaObject.SetActive(true);
             // Charas sit 800 units apart with up to 30 units of jitter each way; x = -1 scale

@@ -46,6 +46,10 @@ public class YadoCharaAction : MonoBehaviour
         // The button index is a party slot, mapped here to the chara id that indexes the animation
         // list.
         int partyId = SaveLoad.Get_Party_List(index);
+        if (partyId == 100)
+        {
+            return;
+        }
 
         switch (act)
         {
