@@ -8,6 +8,10 @@ public class HomeTests {
 			run.Do("tap Start", "wait 3");
 			Assert.NotNull(GameRun.Open<UI_STORY>());
 			Assert.Equal(1, SaveLoad.GetStoryProgress());
+			StoryDataBase story = new StoryDataBase();
+			story.StartLoad();
+			Assert.Contains(story.GetStoryMsgList(1)[0], run.Do("tap NextButton"));
+			Assert.Contains(story.GetStoryMsgList(1)[1], run.Do("tap NextButton", "wait 5"));
 
 			run.Do("tap SkipButton", "wait 2");
 			Assert.Equal(2, SaveLoad.GetStoryProgress());
