@@ -8,7 +8,6 @@ public class UIManager : MonoBehaviour {
 	static UIManager main;
 
 	// 作ったUI (作った順)
-	List<UIBase> _uis = new List<UIBase>();
 	Dictionary<UIEnum.UI_TYPE, UIBase> _uiTable = new Dictionary<UIEnum.UI_TYPE, UIBase>();
 	// 開いている順
 	List<UIBase> _openOrder = new List<UIBase>();
@@ -47,7 +46,6 @@ public class UIManager : MonoBehaviour {
 			ui.transform.localScale = new Vector3(1, 1, 1);
 			ui.gameObject.SetActive(true);
 			ui.type = type;
-			_uis.Add(ui);
 			_uiTable[type] = ui;
 			ui.OnStart(this);
 		}
@@ -95,7 +93,7 @@ public class UIManager : MonoBehaviour {
 	}
 
 	public List<UIBase> GetUIs() {
-		return _uis;
+		return new List<UIBase>(_uiTable.Values);
 	}
 
 	/// <summary>

@@ -84,12 +84,8 @@ public static class RankingServer {
 		return JsonSerializer.Deserialize<List<Entry>>(File.ReadAllText(path)) ?? new List<Entry>();
 	}
 
-	// Beside the PlayerPrefs file (env PLAYERPREFS_PATH, or playerprefs.json in the working folder)
+	// Beside the PlayerPrefs file
 	static string FilePath() {
-		string prefs = Environment.GetEnvironmentVariable("PLAYERPREFS_PATH");
-		if (string.IsNullOrEmpty(prefs)) {
-			prefs = "playerprefs.json";
-		}
-		return Path.Combine(Path.GetDirectoryName(Path.GetFullPath(prefs)), "ranking.json");
+		return Path.Combine(Path.GetDirectoryName(Path.GetFullPath(UnityEngine.PlayerPrefs.FilePath())), "ranking.json");
 	}
 }

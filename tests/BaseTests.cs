@@ -12,7 +12,7 @@ public class BaseTests {
 			run.Do("tap 1", "wait 2");
 			Assert.NotNull(GameRun.Open<UI_YADO>());
 			run.Do("tap " + button, "wait 1");
-			Assert.Contains(UIManager.getInstance().GetUIs(), ui => ui.GetType() == screen && ui.gameObject.activeSelf);
+			Assert.NotNull(GameRun.Open(screen));
 		}
 	}
 

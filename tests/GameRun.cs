@@ -56,13 +56,17 @@ public class GameRun : IDisposable {
 		return GameManager.getInstance().GetMsgDataManager().GetMsgList(id);
 	}
 
-	public static T Open<T>() where T : UIBase {
+	public static UIBase Open(Type screen) {
 		foreach (UIBase ui in UIManager.getInstance().GetUIs()) {
-			if (ui is T && ui.gameObject.activeSelf) {
-				return (T)ui;
+			if (screen.IsInstanceOfType(ui) && ui.gameObject.activeSelf) {
+				return ui;
 			}
 		}
 		return null;
+	}
+
+	public static T Open<T>() where T : UIBase {
+		return (T)Open(typeof(T));
 	}
 
 	public static object Get(object target, string field) {

@@ -44,7 +44,7 @@ public class HomeTests {
 		using (GameRun run = new GameRun()) {
 			run.Home();
 			run.Do("tap " + button, "wait 3");
-			Assert.Contains(UIManager.getInstance().GetUIs(), ui => ui.GetType() == screen && ui.gameObject.activeSelf);
+			Assert.NotNull(GameRun.Open(screen));
 		}
 	}
 

@@ -79,11 +79,14 @@ namespace UnityEngine {
 			}
 		}
 
+		// The save file: PLAYERPREFS_PATH, else playerprefs.json in the working folder.
+		internal static string FilePath() {
+			string file = Environment.GetEnvironmentVariable("PLAYERPREFS_PATH");
+			return string.IsNullOrEmpty(file) ? Path.Combine(Directory.GetCurrentDirectory(), "playerprefs.json") : file;
+		}
+
 		static void Load() {
-			path = Environment.GetEnvironmentVariable("PLAYERPREFS_PATH");
-			if (string.IsNullOrEmpty(path)) {
-				path = Path.Combine(Directory.GetCurrentDirectory(), "playerprefs.json");
-			}
+			path = FilePath();
 			values = new Dictionary<string, object>();
 			if (!File.Exists(path)) {
 				return;
