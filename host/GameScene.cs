@@ -5,14 +5,15 @@ using UnityEngine;
 /// <summary>
 /// Builds the scene "game" in code, as Unity would load it: one root object per scene object that the
 /// scripts look up, with its references pointed at the prefabs it needs. Positions are placeholders:
-/// town route points lie below x 400, dungeon points at or above it.
+/// town route points lie below x 400, dungeon points at or above it. The map camera shows 1.25 world units a
+/// screen pixel, so the town fits the screen; the character camera one unit a pixel, centred on the battle field.
 /// </summary>
 public static class GameScene {
 	static readonly string[] Objects = {
 		"""{"name": "GameManager", "components": {"GameManager": {}}}""",
 		"""{"name": "UIManager", "components": {"UIManager": {}}}""",
 		"""{"name": "DialogManager", "components": {"DialogManager": {"originalDigalog": "@UI/Dialog", "originalNameDigalog": "@UI/NameDialog"}}}""",
-		"""{"name": "CameraManager", "components": {"CameraManager": {}, "Camera": {}}}""",
+		"""{"name": "CameraManager", "components": {"CameraManager": {}, "Camera": {"orthographicSize": 710}}}""",
 		"""{"name": "SoundManager", "components": {"SoundManager": {}}}""",
 		"""{"name": "SoundBgm", "components": {"SoundBgm": {}}}""",
 		"""{"name": "ShackManager", "components": {"ShackManager": {}}}""",
@@ -61,7 +62,7 @@ public static class GameScene {
 		"""{"name": "EffectManager", "components": {"EffectManager": {}}}""",
 		"""{"name": "ItemManager", "components": {"ItemManager": {"itemOriginal": "@Battle/Item", "CoinMovePoint": {"name": "CoinMovePoint", "localPosition": [-250, 500, 0]}, "ItemMovePoint": {"name": "ItemMovePoint", "localPosition": [-150, 500, 0]}}}}""",
 		"""{"name": "TreasureBoxManager", "components": {"TreasureBoxManager": {"originalTreasureObj": "@Battle/Treasure", "treasurePath": {"name": "TreasureMove", "components": {"iTweenPath": {"pathName": "TreasureMove", "nodes": [[0, 300, 0], [0, 0, 0]]}}}}}}""",
-		"""{"name": "AdsToGiveItemManager", "localPosition": [-600, 300, 0], "components": {"AdsToGiveItemManager": {"HukidashiObject": {"name": "Hukidashi", "active": false}}}}""",
+		"""{"name": "AdsToGiveItemManager", "localPosition": [-250, 300, 0], "components": {"AdsToGiveItemManager": {"HukidashiObject": {"name": "Hukidashi", "active": false}}}}""",
 		"""{"name": "TouchEffectController", "components": {"TouchEffectController": {"TouchEffectObjectOriginal": {"name": "TouchEffect", "active": false, "components": {"ParticleSystem": {}}}}}}""",
 		"""{"name": "DebugTitle", "components": {"DebugTitle": {}}}""",
 	};

@@ -166,9 +166,36 @@ public static class Program {
 				text.Append("  buttons: ").Append(string.Join(" ", names)).Append("\n");
 			}
 		}
+		if (GameManager.getInstance() != null && GameManager.getInstance().IsBattleScene()) {
+			text.Append(Battle());
+		}
 		if (Engine.GuiButtons.Count > 0) {
 			text.Append("[debug]\n  buttons: ").Append(string.Join(" | ", Engine.GuiButtons)).Append("\n");
 		}
 		return text.ToString().TrimEnd('\n');
+	}
+
+	/// <summary>
+	/// The field, since nothing is drawn: each live enemy and boss part with its HP and screen position
+	/// (where a touch targets it), then the speech and skill-name lines on screen.
+	/// </summary>
+	static string Battle() {
+		StringBuilder text = new StringBuilder("[battle]\n");
+		Camera camera = PlayerManager.GetInstance().getCharaCamera();
+		foreach (GameObject root in Engine.Roots()) {
+			if (root.GetComponent<EnemyManager>() == null && root.GetComponent<BossManager>() == null) {
+				continue;
+			}
+			foreach (EnemyMove enemy in root.GetComponentsInChildren<EnemyMove>()) {
+				if (!enemy.getDead()) {
+					Vector3 point = camera.WorldToScreenPoint(enemy.transform.position);
+					text.AppendFormat("  enemy {0}: HP {1}/{2} at {3:F0} {4:F0}\n", enemy.getStatus().name == "" ? enemy.getStatus().typeEnemy.ToString() : enemy.getStatus().name, enemy.getStatus().hp, enemy.getStatus().maxHp, point.x, point.y);
+				}
+			}
+		}
+		foreach (SkillSerihu line in EffectManager.main.GetComponentsInChildren<SkillSerihu>()) {
+			text.Append(line is BossSerihu ? "  speech: " : "  skill: ").Append(line.GetComponentsInChildren<UILabel>()[0].text).Append("\n");
+		}
+		return text.ToString();
 	}
 }

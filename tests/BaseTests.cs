@@ -59,7 +59,7 @@ public class BaseTests {
 			run.Do("wait 2");
 			Assert.True(SaveLoad.MaterialData.IsMovieShow());
 			long crystals = SaveLoad.MaterialData.GetCristal();
-			Assert.Contains("[Dialog]", run.Do("touch -600 340", "wait 0.5"));
+			Assert.Contains("[Dialog]", run.Do("touch 70 908", "wait 0.5"));
 			run.Do("tap Yes", "wait 1");
 
 			Assert.Equal(crystals + 10, SaveLoad.MaterialData.GetCristal());

@@ -61,15 +61,15 @@ public class HomeTests {
 	public void ATouchNearARoutePointWalksThereAndTheSidesSwitch() {
 		using (GameRun run = new GameRun()) {
 			run.Home();
-			run.Do("wait 2", "touch -190 140", "wait 2");
+			run.Do("wait 2", "touch 168 680", "wait 2");
 			Assert.NotNull(GameRun.Open<UI_YADO>());
 			Assert.Equal(new Vector3(-200, 150, 0), PlayerManagerMap.GetInstance().transform.localPosition);
 
-			run.Do("tap CloseButton", "wait 2", "touch 370 10", "wait 3");
+			run.Do("tap CloseButton", "wait 2", "touch 616 576", "wait 3");
 			Assert.True(RouteManager.GetInstance().isDungeon);
 			Assert.Equal(765f, CameraManager.getInstance().transform.localPosition.x);
 
-			run.Do("touch 500 0", "wait 3");
+			run.Do("touch 108 568", "wait 3");
 			Assert.False(RouteManager.GetInstance().isDungeon);
 			Assert.Equal(0f, CameraManager.getInstance().transform.localPosition.x);
 		}

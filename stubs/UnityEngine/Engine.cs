@@ -21,6 +21,8 @@ namespace UnityEngine {
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<Object> destroyQueue = new List<Object>();
+		// Pairs of 2D colliders that overlapped at the last contact step.
+		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 		static string pendingScene;
 		static List<string> guiDrawn = new List<string>();
 		static string guiClick;
@@ -54,6 +56,7 @@ namespace UnityEngine {
 					Messages.Send(b, "Update");
 				}
 			}
+			Contacts();
 			RunCoroutines();
 			RunInvokes();
 			global::iTween.Tick();
@@ -98,6 +101,7 @@ namespace UnityEngine {
 			guiDrawn = new List<string>();
 			GuiButtons = new List<string>();
 			guiClick = null;
+			touching.Clear();
 			FrameCount = 0;
 			clock = 0;
 			QuitRequested = false;
@@ -302,6 +306,53 @@ namespace UnityEngine {
 			coroutines.Clear();
 			invokes.Clear();
 			global::iTween.Reset();
+		}
+
+		// ---- 2D contact ----
+
+		// Active, enabled box colliders that begin to overlap send OnTriggerEnter2D once, to the scripts of both objects.
+		static void Contacts() {
+			List<BoxCollider2D> boxes = new List<BoxCollider2D>();
+			foreach (GameObject go in objects) {
+				foreach (Component c in go.components) {
+					BoxCollider2D box = c as BoxCollider2D;
+					if (box != null && !go.destroyed && box.isActiveAndEnabled) {
+						boxes.Add(box);
+					}
+				}
+			}
+			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+			List<(Collider2D, Collider2D)> entered = new List<(Collider2D, Collider2D)>();
+			Vector2[] min = new Vector2[boxes.Count], max = new Vector2[boxes.Count];
+			for (int i = 0; i < boxes.Count; i++) {
+				boxes[i].Box(out min[i], out max[i]);
+			}
+			for (int i = 0; i < boxes.Count; i++) {
+				for (int j = i + 1; j < boxes.Count; j++) {
+					if (boxes[i].owner == boxes[j].owner || min[i].x > max[j].x || min[j].x > max[i].x || min[i].y > max[j].y || min[j].y > max[i].y) {
+						continue;
+					}
+					(Collider2D, Collider2D) pair = (boxes[i], boxes[j]);
+					now.Add(pair);
+					if (!touching.Contains(pair)) {
+						entered.Add(pair);
+					}
+				}
+			}
+			touching = now;
+			foreach ((Collider2D a, Collider2D b) in entered) {
+				Trigger(a, b);
+				Trigger(b, a);
+			}
+		}
+
+		static void Trigger(Collider2D self, Collider2D other) {
+			foreach (Component c in self.owner.components.ToArray()) {
+				MonoBehaviour mb = c as MonoBehaviour;
+				if (mb != null && !mb.destroyed && !other.destroyed && self.isActiveAndEnabled) {
+					Messages.Send(mb, "OnTriggerEnter2D", other);
+				}
+			}
 		}
 
 		// ---- coroutines and Invoke ----
