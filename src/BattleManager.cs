@@ -38,6 +38,14 @@ public class BattleManager
 		_battleTimer = new BattleTimer();
 		_gameManager.SetScene(GameManager.GAME_SCENE.BATTLE_SCENE);
 		Library.UpdateBattleTimeSpeed();
+		// 戦闘中はホームの下のバーを隠し、戦闘用の設定ボタンを出す
+		UI_HOME.main.ChangeBatteMode(true);
+		// チュートリアル: 強化を終えて最初の戦闘へ
+		if (SaveLoad.GetTutorialHelp() == 2)
+		{
+			SaveLoad.SetTutorialFirstHelp(3);
+			UI_HOME.main.UpdateHelp();
+		}
 
 		// パーティー(戦闘画面はキャラを覚えるので先に)
 		if (first)
@@ -115,6 +123,7 @@ public class BattleManager
 		EffectManager.main.EffectOff();
 		UI_Battle.main.ChangeUnderButtonOnOff(false);
 		UIManager.getInstance().UI_Close(UIEnum.UI_TYPE.UI_BATTLE);
+		UI_HOME.main.ChangeBatteMode(false);
 		Library.timeScaleChange(1f);
 	}
 

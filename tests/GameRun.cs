@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -41,15 +42,32 @@ public class GameRun : IDisposable {
 
 	/// <summary>
 	/// Starts from the title into a home past the opening: story progress 5, tutorial done, a party of three.
+	/// A tutorial step other than 11 keeps the story at the opening's end (progress 4), where the tutorial runs.
 	/// </summary>
-	public string Home() {
-		SaveLoad.SetStoryProgress(SaveStoryTool.STORY_PROGRESS.GOLEM_END_CHECK);
-		SaveLoad.SetTutorialFirstHelp(11);
+	public string Home(int tutorial = 11) {
+		SaveLoad.SetStoryProgress(tutorial == 11 ? SaveStoryTool.STORY_PROGRESS.GOLEM_END_CHECK : SaveStoryTool.STORY_PROGRESS.SLIME_KING_END_CHECK);
+		SaveLoad.SetTutorialFirstHelp(tutorial);
 		for (int i = 0; i < 3; i++) {
 			SaveLoad.set_party_List(i, i);
 		}
 		SaveLoad.SaveAll();
 		return Do("tap Start", "wait 3");
+	}
+
+	/// <summary>
+	/// From home: the quest board, a list (NormalButton, BossButton, SpecialButton, ...), its Nth row, Yes.
+	/// </summary>
+	public string Quest(string list, int row) {
+		return Do("tap 0", "wait 3", "tap " + list, "wait 1", "tap " + row, "wait 2", "tap Yes", "wait 3");
+	}
+
+	/// <summary>
+	/// Touches the first live enemy or boss part that the host lists on the battle field.
+	/// </summary>
+	public string TouchEnemy() {
+		Match at = Regex.Match(Program.Screen(), @"enemy .* at (\d+) (\d+)");
+		Assert.True(at.Success, "no enemy on the field");
+		return Do("touch " + at.Groups[1].Value + " " + at.Groups[2].Value);
 	}
 
 	public static string Msg(string id) {
