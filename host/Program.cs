@@ -64,6 +64,22 @@ public static class Program {
 				Engine.Touch(new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0));
 				Settle();
 				break;
+			case "type":
+				UIInput input = Find<UIInput>(words.Length > 1 ? words[1] : "");
+				if (input == null) {
+					return "usage: type NAME TEXT (an input on screen)";
+				}
+				input.value = string.Join(" ", words, 2, words.Length - 2);
+				Settle();
+				break;
+			case "slide":
+				UISlider slider = Find<UISlider>(words.Length > 1 ? words[1] : "");
+				if (slider == null || words.Length < 3) {
+					return "usage: slide NAME V (a slider on screen, V from 0 to 1)";
+				}
+				slider.Change(float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+				Settle();
+				break;
 			case "key":
 				if (words.Length < 2 || words[1] != "escape") {
 					return "usage: key escape";
@@ -79,7 +95,7 @@ public static class Program {
 			case "quit":
 				return null;
 			default:
-				return "commands: tap NAME [N], touch X Y, key escape, wait S, show, quit";
+				return "commands: tap NAME [N], touch X Y, type NAME TEXT, slide NAME V, key escape, wait S, show, quit";
 		}
 		if (Engine.QuitRequested) {
 			return "quit";
@@ -108,6 +124,21 @@ public static class Program {
 			return false;
 		}
 		return found[n <= 0 ? found.Count - 1 : n - 1].Click();
+	}
+
+	/// <summary>
+	/// The newest active T of that name on the open screens, or null.
+	/// </summary>
+	static T Find<T>(string name) where T : Component {
+		T found = null;
+		foreach (GameObject screen in Screens()) {
+			foreach (T item in screen.GetComponentsInChildren<T>()) {
+				if (item.name == name) {
+					found = item;
+				}
+			}
+		}
+		return found;
 	}
 
 	/// <summary>

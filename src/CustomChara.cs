@@ -23,7 +23,7 @@ public class CustomChara : UIBase {
 	private GameObject TutorialObject;
 
 	private CustomSkill customSkill;
-	private SettingCharaStatus settingCharaStatus;
+	public SettingCharaStatus settingCharaStatus;
 
 	public SelectCharaIcon CharaIconClass { get; private set; }
 

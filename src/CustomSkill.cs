@@ -90,12 +90,13 @@ public class CustomSkill
 					return;
 				}
 				SoundManager.main.Play(SoundManager.SOUND_TYPE.coin05, false, 1f, 0.8f);
-				// Level and gold change before SaveAll so both land in the same save; the list is
-				// redrawn afterwards to show the new cost and colors.
+				// Level and gold change before SaveAll so both land in the same save; the list and the
+				// status panel are redrawn afterwards to show the new cost and colors.
 				SaveLoad.add_skill_Levels(nowSelectCharaId, nowSelectSkill);
 				SaveLoad.MaterialData.delGold(skillLevelUpMoney);
 				SaveLoad.SaveAll();
 				SpriteSkillUpdate();
+				customChara.settingCharaStatus.CharaStatusUpdate();
 			}));
 			UIButton uIButton2 = viewLabels.buttons[1];
 			uIButton2.name = string.Empty + i;

@@ -80,10 +80,10 @@ public class PlayerSelectUIBase {
 		for (int charaIndex = 0; charaIndex <= SaveLoad.PARTY_CHAR_MAX; ++charaIndex) {
 			ViewLabels view = null;
 			int id = 0;
-			if (charaIndex < SaveLoad.PARTY_CHAR) {
+			// An empty slot (100) is filled like the slots after the party.
+			if (charaIndex < SaveLoad.PARTY_CHAR && SaveLoad.Get_Party_List(charaIndex) != 100) {
 				id = SaveLoad.Get_Party_List(charaIndex);
-				// Marks this id as used so the fill loop skips it; a party id above PARTY_CHAR_MAX
-				// would go out of range.
+				// Marks this id as used so the fill loop skips it.
 				tmpPartyList[id] = -1;
 			} else {
 				for (int i = 0; i <= SaveLoad.PARTY_CHAR_MAX; i++) {

@@ -101,10 +101,7 @@ public class SpecialItemStatus {
                     case SpecialItemBase.SPECIAL_ITEM_TYPE.MONEY_UP:
                         moneyUp += power;
                         break;
-                    // For an all-hero item, expAllUp is raised on both lines 94 and 99, so power 5
-                    // adds 10 to it; a single-hero item adds 5.
                     case SpecialItemBase.SPECIAL_ITEM_TYPE.EXP_UP:
-                        expAllUp += power;
                         if (data.charaKind == SkillStatusFixingManager.CHARA_KIND.NONE) {
                             for (int charaIndex = 0; charaIndex < Exps.Length; charaIndex++) {
                                 Exps[charaIndex] += power;

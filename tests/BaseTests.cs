@@ -67,4 +67,52 @@ public class BaseTests {
 			Assert.Contains(GameRun.Msg("Ads5"), run.Do("show"));
 		}
 	}
+
+	[Fact]
+	public void PowerUpRaisesASkillToItsCapForGold() {
+		using (GameRun run = new GameRun()) {
+			run.Home();
+			SaveLoad.MaterialData.addGold(25000);
+			run.Do("tap 1", "wait 2", "tap PowerUpButton", "wait 1", "tap 0 3");
+			Assert.Equal(2, SaveLoad.get_skill_Level(0, 0));
+			Assert.Equal(15000, SaveLoad.MaterialData.getGold());
+			// The next level costs 40000: neither the row nor the status panel buys it
+			run.Do("tap 0 3", "tap SkillLevelUpButton");
+			Assert.Equal(2, SaveLoad.get_skill_Level(0, 0));
+			Assert.Equal(15000, SaveLoad.MaterialData.getGold());
+
+			// Level 3 is the cap
+			SaveLoad.MaterialData.addGold(115000);
+			run.Do("tap 0 3", "tap SkillLevelUpButton", "tap 0 3");
+			Assert.Equal(3, SaveLoad.get_skill_Level(0, 0));
+			Assert.Equal(90000, SaveLoad.MaterialData.getGold());
+		}
+	}
+
+	[Fact]
+	public void SkillLearningWithAnEmptyPartySlotListsTheHeroesAndLearns() {
+		using (GameRun run = new GameRun()) {
+			run.Home();
+			SaveLoad.set_party_List(1, 100);
+			SaveLoad.set_party_List(2, 100);
+			long books = SaveLoad.MaterialData.GetSkillBock(0);
+			Assert.Contains("turnButton 0 1 2 3 4 5 6", run.Do("tap 1", "wait 2", "tap SkillGetButton", "wait 1", "tap 0", "wait 1"));
+			run.Do("tap 3", "wait 1");
+			Assert.Equal(1, SaveLoad.get_skill_Level(3, 1));
+			Assert.Equal(books - 1, SaveLoad.MaterialData.GetSkillBock(0));
+		}
+	}
+
+	[Fact]
+	public void TheItemSummaryShowsWhatTheItemsApply() {
+		using (GameRun run = new GameRun()) {
+			run.Home();
+			// Whale Pearl: EXP +10% for every hero
+			SaveLoad.MySystemData.AddSpecialItem(17, 100);
+			SaveLoad.SaveAll();
+			run.Restart();
+			string screen = run.Do("tap Start", "wait 3", "tap 1", "wait 2", "tap ItemButton", "wait 1", "tap ParameterButton", "wait 0.5");
+			Assert.Contains(GameRun.Msg("SpecialItemUI7") + " 10%", screen);
+		}
+	}
 }

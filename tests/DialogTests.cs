@@ -27,4 +27,21 @@ public class DialogTests {
 			Assert.False(DialogManager.GetInstance().IsOpenDialog());
 		}
 	}
+
+	[Fact]
+	public void ATypedNameIsSavedShownAndSentAndAnEmptyOneIsReplaced() {
+		using (GameRun run = new GameRun()) {
+			run.Home();
+			Assert.Contains("Name: Tester", run.Do("tap 4", "wait 3", "tap NameEditButton", "wait 0.5", "type Name Tester", "tap Yes", "wait 0.5"));
+			run.Restart();
+			Assert.Equal("Tester", SaveLoad.GetUserName());
+			Assert.Contains("Name: 1:Tester", run.Do("tap Start", "wait 3", "tap 4", "wait 3"));
+
+			run.Do("tap NameEditButton", "wait 0.5", "type Name", "tap Yes", "wait 0.5");
+			Assert.Equal("", SaveLoad.GetUserName());
+			string screen = run.Do("tap NameEditButton", "wait 0.5");
+			Assert.NotEqual("", SaveLoad.GetUserName());
+			Assert.Contains("Name: " + SaveLoad.GetUserName(), screen);
+		}
+	}
 }

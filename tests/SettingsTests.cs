@@ -11,19 +11,20 @@ public class SettingsTests {
 	[Fact]
 	public void TogglesAndSlidersStoreTheirValues() {
 		using (GameRun run = new GameRun()) {
-			UI_SETTING setting = OpenSettings(run);
+			OpenSettings(run);
 			int gacha = SaveLoad.MySystemData.GetNotificationGacha();
 			int shuffle = SaveLoad.MySystemData.GetNotificationShuffle();
-			run.Do("tap NotificationGachaButton", "tap NotificationShuffleButton");
-			((UISlider)GameRun.Get(setting, "BGMSlider")).Change(0.4f);
-			((UISlider)GameRun.Get(setting, "SESlider")).Change(0.25f);
-			run.Do("tap BackButton");
+			run.Do("tap NotificationGachaButton", "tap NotificationShuffleButton", "slide BGM 0.4", "slide SE 0.25", "tap BackButton");
 
 			run.Restart();
 			Assert.Equal(1 - gacha, SaveLoad.MySystemData.GetNotificationGacha());
 			Assert.Equal(1 - shuffle, SaveLoad.MySystemData.GetNotificationShuffle());
 			Assert.Equal(40, SaveLoad.MySystemData.getbgm());
 			Assert.Equal(25, SaveLoad.MySystemData.getse());
+			OpenSettings(run);
+			string screen = run.Do("show");
+			Assert.Contains("Par: 40%", screen);
+			Assert.Contains("Par: 25%", screen);
 		}
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIScrollView, UIPanel and UIInput (NGUI not available here).
+// Stand-in for NGUI's UIScrollView, UIPanel and UIInput; the host types into an input by its value (NGUI not available here).
 using UnityEngine;
 
 public class UIScrollView : MonoBehaviour {
@@ -13,5 +13,15 @@ public class UIPanel : MonoBehaviour {
 
 public class UIInput : MonoBehaviour {
 	public string defaultText = "";
-	public string value = "";
+	public UILabel label;
+	[SerializeField] string mValue = "";
+
+	// The typed text, shown in its label as NGUI does.
+	public string value {
+		get { return mValue; }
+		set {
+			mValue = value;
+			label.text = value;
+		}
+	}
 }
