@@ -158,7 +158,7 @@ public class BossObj : MonoBehaviour {
 			enemy.EnemyAttack.PowerAddToLevel(_bossLevel);
 		}
         // Enemy creation stays stopped during the intro; setNowBossStart turns it back on.
-        EnemyManager.getInstance().SetEnemyCreateStop(true);
+        EnemyManager.getInstance().SetNotCreateFlag(true);
         EnemyManager.getInstance().SetNotCreateBoss(true);
      }
 
