@@ -30,8 +30,7 @@ public class TreasureBoxManager : TreasureBoxDataBase
 
 		//すでに出現していたら----
 		if (nowTreasure != null) {
-			// This destroys only the EffectTreasure component, not its GameObject.
-			Destroy( nowTreasure );
+			Destroy( nowTreasure.gameObject );
 			nowTreasure = null;
 		}
 		nowTreasure = Instantiate (originalTreasureObj);

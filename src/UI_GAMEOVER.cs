@@ -82,10 +82,9 @@ public class UI_GAMEOVER : UIBase {
 			dialog.SetScreenSize (DialogBase.SCREEN_SIZE.S);
 
 			dialog.OnClose += ()=>{
-				GoHome();
-				// Rewards are granted after GoHome has already run, inside the same close handler.
 				SaveLoad.MaterialData.AddSkillBock(0,3);
 				SaveLoad.MaterialData.AddSkillBock(1,3);
+				GoHome();
 			};
 
 			break;
@@ -101,9 +100,9 @@ public class UI_GAMEOVER : UIBase {
 			dialog2.SetScreenSize (DialogBase.SCREEN_SIZE.S);
 
 			dialog2.OnClose += ()=>{
-				GoHome();
 				SaveLoad.MaterialData.addGold (100000);
 				ItemManager.getInstance().createItem(new Vector3(0, 0, 0), 100000, ItemMove.ITEM_TYPE.GOLD);
+				GoHome();
 			};
 
 			break;
@@ -138,8 +137,6 @@ public class UI_GAMEOVER : UIBase {
 			dialog4.OnClose += ()=>{
 				SaveLoad.MaterialData.AddCristal (120);
 				ItemManager.getInstance().createItem(new Vector3(0, 0, 0), 120, ItemMove.ITEM_TYPE.CRISTAL);
-				// Here the reward is granted before GoHome, the reverse of the order in cases 0
-				// and 1.
 				GoHome();
 			};
 
@@ -167,16 +164,8 @@ public class UI_GAMEOVER : UIBase {
 			};
 
 			dialog5.OnThreeButton = ()=>{
-				Close();
-				var titleOnly = (UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_TOP_STAGE_SEL) as UI_TOPSTAGE_SEL);
-				// If the player backs out of quest selection, the dialog is rebuilt and the
-				// handler clears itself so it fires once.
-				titleOnly.OnNotSelectQuest = ()=>{
-					// Rebuilding runs AddLose again, so each backing out raises the defeat count
-					// by one.
-					DialogCreate();
-					titleOnly.OnNotSelectQuest = null;
-				};
+				GoHome();
+				UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_TOP_STAGE_SEL);
 			};
 
 			dialog5.SetScreenSize (DialogBase.SCREEN_SIZE.S);
