@@ -57,6 +57,7 @@ public class GameManager : MonoBehaviour {
 	StoryManager _storyManager;
 	GAME_SCENE _scene = GAME_SCENE.TITLE;
 	bool _rankingSuccess;
+	bool _homeInPending;
 
 	void Awake() {
 		main = this;
@@ -81,6 +82,12 @@ public class GameManager : MonoBehaviour {
 	}
 
 	void Update() {
+		if (_homeInPending) {
+			_homeInPending = false;
+			if (OnHomeIn != null) {
+				OnHomeIn();
+			}
+		}
 		if (_scene == GAME_SCENE.TITLE) {
 			_titleManager.UpdateTitle();
 		}
@@ -107,14 +114,12 @@ public class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// ホームを開いてOnHomeInを呼ぶ
+	/// ホームを開き、次のフレームでOnHomeInを呼ぶ(呼び出し元のホームへ戻る処理が先に済む)
 	/// </summary>
 	void HomeIn() {
 		SetScene(GAME_SCENE.STAGE_SELECT);
 		UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_HOME);
-		if (OnHomeIn != null) {
-			OnHomeIn();
-		}
+		_homeInPending = true;
 	}
 
 	public void SetScene(GAME_SCENE scene) {

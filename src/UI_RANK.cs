@@ -266,9 +266,9 @@ public class UI_RANK : UIBase
         {
             try
             {
+                UIRankersObjectList[i].UpdateData(ranking[i].Rank + ":" + ranking[i].Name, MsgMaster.GetMsgList("RankingUI13") + ":" + ranking[i].Score, MsgMaster.GetMsgList("battlePower") + ":" + ranking[i].BattlePower, SaveLoad_Ranking.ConvertRankingPartyTextToIdList(ranking[i].Party));
                 // Highlights the row whose rank equals the player's own rank.
                 UIRankersObjectList[i].ChangeMyRankColor(SaveLoad.MySystemData.getRanking() == ranking[i].Rank ? true : false);
-                UIRankersObjectList[i].UpdateData(ranking[i].Rank + ":" + ranking[i].Name, MsgMaster.GetMsgList("RankingUI13") + ":" + ranking[i].Score, MsgMaster.GetMsgList("battlePower") + ":" + ranking[i].BattlePower, SaveLoad_Ranking.ConvertRankingPartyTextToIdList(ranking[i].Party));
                 UIRankersObjectList[i].gameObject.SetActive(true);
             }
             catch

@@ -22,6 +22,13 @@ public class BattleTests {
 			run.Do("wait 20");
 			Assert.Equal(7, SaveLoad.GetTutorialHelp());
 			Assert.Equal(GameManager.GAME_SCENE.VICTORY_SCENE, GameManager.getInstance().getScene());
+
+			// The win's last dialog goes home, where the boss quests' notice opens
+			run.Do("tap closeButton", "wait 5", "tap closeButton", "wait 1", "tap Ok", "wait 1", "tap Ok", "wait 1");
+			Assert.Contains(GameRun.Msg("Tutorial14"), run.Do("tap Ok", "wait 2"));
+			Assert.Equal(GameManager.GAME_SCENE.STAGE_SELECT, GameManager.getInstance().getScene());
+			run.Restart();
+			Assert.Equal(9, SaveLoad.GetTutorialHelp());
 		}
 	}
 }
@@ -163,8 +170,10 @@ public class BattleJobTests {
 	[Fact]
 	public void RetreatOpensFromTheBackKeyAndTheSettingsButtonAndYesGoesHome() {
 		using (GameRun run = new GameRun()) {
-			run.Home();
+			run.Home(2);
 			run.Quest("NormalButton", 0);
+			run.TouchEnemy();
+			Assert.Equal(4, SaveLoad.GetTutorialHelp());
 			Assert.Contains(GameRun.Msg("BattleEscape2"), run.Do("key escape"));
 			Assert.Equal(0f, Time.timeScale);
 			run.Do("tap No");
@@ -173,7 +182,9 @@ public class BattleJobTests {
 			string screen = run.Do("tap Yes", "wait 2");
 			Assert.Equal(GameManager.GAME_SCENE.STAGE_SELECT, GameManager.getInstance().getScene());
 			Assert.Null(GameRun.Open<UI_Battle>());
-			Assert.Contains("buttons: SettingButton 0 1 2 3 4", screen);
+			// A retreat in the tutorial's battle ends it
+			Assert.Equal(9, SaveLoad.GetTutorialHelp());
+			Assert.Contains("buttons: SettingButton 0 4", screen);
 		}
 	}
 }

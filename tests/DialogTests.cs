@@ -32,10 +32,13 @@ public class DialogTests {
 	public void ATypedNameIsSavedShownAndSentAndAnEmptyOneIsReplaced() {
 		using (GameRun run = new GameRun()) {
 			run.Home();
-			Assert.Contains("Name: Tester", run.Do("tap 4", "wait 3", "tap NameEditButton", "wait 0.5", "type Name Tester", "tap Yes", "wait 0.5"));
+			// The own data row and the highlighted list row both show the new name at once
+			string ranking = run.Do("tap 4", "wait 3", "tap NameEditButton", "wait 0.5", "type Name Tester", "tap Yes", "wait 0.5");
+			Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(ranking, "Name: Tester\n").Count);
 			run.Restart();
 			Assert.Equal("Tester", SaveLoad.GetUserName());
-			Assert.Contains("Name: 1:Tester", run.Do("tap Start", "wait 3", "tap 4", "wait 3"));
+			run.Do("tap Start", "wait 3", "tap 4", "wait 3");
+			Assert.Equal("Tester", RankingServer.GetTopList(1)[0].Name);
 
 			run.Do("tap NameEditButton", "wait 0.5", "type Name", "tap Yes", "wait 0.5");
 			Assert.Equal("", SaveLoad.GetUserName());
