@@ -49,10 +49,12 @@ public static class SaveLoad
                     // Must use the same key as HasSaveData and _SaveSystemData.
                     MySystemData = ASerialize.Load<SaveSystemData>("SSD_MUSOU");
                 }
-                catch
+                catch (Exception e)
                 {
-                    // Any failure while reading the stored save replaces it with fresh data. The
-                    // old data is lost at the next save.
+                    // A stored save that can't be read is logged and kept under its own key before
+                    // fresh data replaces it, so the next save does not destroy it.
+                    Debug.LogError("InitializeAuto load error " + e.Message);
+                    PlayerPrefs.SetString("SSD_MUSOU_BACKUP", PlayerPrefs.GetString("SSD_MUSOU"));
                     _InitializeSaveData();
                 }
             }
@@ -728,8 +730,7 @@ public static class SaveLoad
 
             // 90% of the character's HP is used as a multiplier. With HP 15.5 the factor is 13.95.
             float par = SaveLoad.GetPlayerHP((SkillStatusFixingManager.CHARA_KIND)charaId) * 90 / 100;
-            // The slip is added twice: once into charaSkillPow above and once more here.
-            SumBattlePoint += (long)((charaSkillPow * (par) + addBPoint + slip));
+            SumBattlePoint += (long)((charaSkillPow * (par) + addBPoint));
         }
         return SumBattlePoint;
     }
@@ -1011,20 +1012,23 @@ public class SaveLoad_Ranking
 
 
         System.Collections.Generic.List<int> result = new System.Collections.Generic.List<int>();
+        int index = 0;
 
         for (int i = 0; i < 3; i++)
         {
             try
             {
-                // Each party id is read as a single digit. MakeRankingPartyText joins ids with no
-                // separator, so an id of 10 or more, such as the empty-slot marker 100, cannot be
-                // read back correctly.
-                result.Add(int.Parse(text[i].ToString()));
+                // MakeRankingPartyText joins ids with no separator: a chara id is one digit, the
+                // empty-slot marker 100 is three.
+                int length = text.Substring(index).StartsWith("100") ? 3 : 1;
+                result.Add(int.Parse(text.Substring(index, length)));
+                index += length;
             }
             catch
             {
+                // A slot that can't be read shows as empty.
                 Debug.LogError("ConvertRankingPartyTextToIdList Error i " + i + "text " + text);
-                result.Add(0);
+                result.Add(100);
             }
 
         }

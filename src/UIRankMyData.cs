@@ -59,6 +59,12 @@ public class UIRankMyData : MonoBehaviour {
         for(int i=0;i<CharaIconSpriteList.Count;i++)
         {
             UISprite uiSprite = CharaIconSpriteList[i];
+            // An empty slot (100) has no icon.
+            if (charaIdList[i] == 100)
+            {
+                uiSprite.spriteName = string.Empty;
+                continue;
+            }
 
             var charaIconData = SkillStatusFixingManager.getInstance().getSkillData((SkillStatusFixingManager.CHARA_KIND)charaIdList[i]);
 
