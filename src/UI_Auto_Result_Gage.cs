@@ -39,6 +39,7 @@ public class UI_Auto_Result_Gage : UIBase
         if (Library.IsTouch())
         {
             Close();
+            return;
         }
         if (_now_Timer <= 0)
         {

@@ -35,7 +35,7 @@ public class UI_LANGUAGE : UIBase
         JapanButton.onClick.Clear();
         JapanButton.onClick.Add(new EventDelegate(() =>
         {
-            SaveLoad.MySystemData.SetLanguage(2);
+            SaveLoad.MySystemData.SetLanguage(0);
             SoundManager.main.Play(SoundManager.SOUND_TYPE.select, false);
             UpdateSetting();
             Close();

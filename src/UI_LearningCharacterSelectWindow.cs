@@ -85,8 +85,9 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 		}
 		
 		List<int> playerKindList = SaveLoad.get_player_Id_List();
-		// charaID is mapped through the party id list here, while the save lookups above use
-		// charaID directly.
+		// charaID is mapped through the player id list here, while the save lookups above use
+		// charaID directly; the list holds each kind at its own index, so both are the same
+		// character.
 		int newRate = TreasureBoxManager.GetInstance().SettingGiveBockTreasure((SkillStatusFixingManager.CHARA_KIND)playerKindList[charaID],_ui_Treasure.GetKeyIndex ());
 
 		if(!openMessageFlag)

@@ -98,9 +98,10 @@ public class UI_SETTING : UIBase
         BGMSlider.onChange.Clear();
         BGMSlider.onChange.Add(new EventDelegate(() =>
         {
-            // Slider 0 to 1 maps to a 0 to 100 volume, truncated; e.g. 0.756 stores 75.
+            // Slider 0 to 1 maps to a 0 to 100 volume, rounded; e.g. 0.756 stores 76, and a stored
+            // 53 read back as 0.53 stays 53.
             float par = BGMSlider.value * 100;
-            SaveLoad.MySystemData.SetBGM((int)par);
+            SaveLoad.MySystemData.SetBGM((int)System.Math.Round(par));
 
             UpdateSoundParLabel();
             // Only BGM is pushed to the live player here; the SE value is just saved.
@@ -110,7 +111,7 @@ public class UI_SETTING : UIBase
         SESlider.onChange.Add(new EventDelegate(() =>
         {
             float par = SESlider.value * 100;
-            SaveLoad.MySystemData.SetSE((int)par);
+            SaveLoad.MySystemData.SetSE((int)System.Math.Round(par));
 
 
             UpdateSoundParLabel();
@@ -228,7 +229,7 @@ public class UI_SETTING : UIBase
 
     private void UpdateSoundParLabel()
     {
-        BGMParLabel.text = ((int)(BGMSlider.value*100)) + "%";
-        SEParLabel.text = ((int)(SESlider.value*100)) + "%";
+        BGMParLabel.text = ((int)System.Math.Round(BGMSlider.value*100)) + "%";
+        SEParLabel.text = ((int)System.Math.Round(SESlider.value*100)) + "%";
     }
 }

@@ -85,6 +85,12 @@ public class HomeTests {
 			Assert.Contains("Gold: " + SaveLoad.MaterialData.getGold(), screen);
 			Assert.Contains("Cristal: " + SaveLoad.MaterialData.GetCristal(), screen);
 			Assert.Contains("BattlePower: [000000]" + SaveLoad.CalculationBattlePoint(), screen);
+
+			// A weaker party: the shown power drops to the new value and the gain label goes away.
+			SaveLoad.set_party_List(2, 100);
+			screen = run.Do("wait 4");
+			Assert.Contains("BattlePower: [000000]" + SaveLoad.CalculationBattlePoint(), screen);
+			Assert.DoesNotContain("AddBattlePower", screen);
 		}
 	}
 

@@ -40,20 +40,23 @@ public class TitleTests {
 		}
 	}
 
-	[Fact]
-	public void ChoosingEnglishReloadsTheTitleInEnglish() {
+	[Theory]
+	[InlineData("English", 1)]
+	[InlineData("Japan", 0)]
+	public void ChoosingALanguageReloadsTheTitleInIt(string button, int language) {
 		using (GameRun run = new GameRun()) {
 			string screen = run.Do("tap Language");
 			Assert.Contains("[UI_LANGUAGE]", screen);
+			Assert.Contains("Label: " + GameRun.Msg("Langage2"), screen);
 			Assert.DoesNotContain("PrivacyPolicy", screen);
 
-			screen = run.Do("tap English");
-			Assert.Equal(1, SaveLoad.MySystemData.GetLanguage());
+			screen = run.Do("tap " + button);
+			Assert.Equal(language, SaveLoad.MySystemData.GetLanguage());
 			Assert.Contains(GameRun.Msg("LangageMsg2"), screen);
 
 			run.Do("tap Ok");
 			MsgDataManager.MsgData title = ((System.Collections.Generic.List<MsgDataManager.MsgData>)GameRun.Get(GameManager.getInstance().GetMsgDataManager(), "_msgDataList")).Find(m => m.id == "TitleMsg1");
-			Assert.Contains(title.msg[1], run.Do("show"));
+			Assert.Contains(title.msg[language], run.Do("show"));
 			Assert.NotNull(GameRun.Open<UI_NewTitle>());
 			Assert.Null(GameRun.Open<UI_LANGUAGE>());
 		}
