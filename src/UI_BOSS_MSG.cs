@@ -26,7 +26,8 @@ public class UI_BOSS_MSG : UIBase
 		iTween.MoveTo(msgObj.gameObject, iTween.Hash("x", -1200, "time", 2.5f, "easetype", iTween.EaseType.linear, "islocal", true));
 		msgObj.text = MsgMaster.GetMsgList("BossMsg1");
 		// Must match the 2.5 second tween time, so the banner closes exactly when the scroll
-		// finishes.
+		// finishes. An end still pending from an earlier opening is dropped first.
+		CancelInvoke("end");
 		Invoke("end",2.5f);
 	}
 

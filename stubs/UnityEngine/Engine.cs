@@ -410,6 +410,10 @@ namespace UnityEngine {
 			invokes.Add(new Invocation { target = target, method = method, due = clock + delay, frame = FrameCount });
 		}
 
+		internal static void CancelInvoke(MonoBehaviour target, string method) {
+			invokes.RemoveAll(i => ReferenceEquals(i.target, target) && i.method == method);
+		}
+
 		static void RunInvokes() {
 			foreach (Invocation i in invokes.ToArray()) {
 				if (i.frame == FrameCount || clock + 1e-6 < i.due) {

@@ -44,5 +44,9 @@ namespace UnityEngine {
 		public void Invoke(string methodName, float time) {
 			Engine.Invoke(this, methodName, time);
 		}
+
+		public void CancelInvoke(string methodName) {
+			Engine.CancelInvoke(this, methodName);
+		}
 	}
 }
