@@ -23,6 +23,16 @@ public class EffectBom : EffectMain {
         StartCoroutine(BomMove());
     }
 
+    public override void InitEffect()
+    {
+        // A reset stops BomMove before it destroys the blast holder, so the holder goes here.
+        if (BaseObj != null)
+        {
+            Destroy(BaseObj);
+        }
+        base.InitEffect();
+    }
+
     IEnumerator BomMove()
     {
         BaseObj = new GameObject();

@@ -46,7 +46,7 @@ public class HitMain : MonoBehaviour {
 	void Update() {
 
 		// A timer at or below zero stops counting, so a zero HitTimer never erases by time.
-		if (timer >= 0) {
+		if (timer > 0) {
 			timer -= Time.deltaTime;
 
 			if (timer <= 0) {
@@ -237,12 +237,6 @@ public class HitMain : MonoBehaviour {
 
 
 			HitEnemyList.Add(id);
-
-		
-			// Erased after the last allowed enemy; hold and blow below still apply to that enemy.
-			if (hitNum <= 0) {
-				hitErase();
-			}
 		}
 		if (HoldVect != Vector3.zero) {
 			enemy.Hold(HoldVect, HoldVectRand, holdSpeedTime);
@@ -250,6 +244,11 @@ public class HitMain : MonoBehaviour {
 
 		if (blowVec != Vector3.zero) {
 			enemy.Blow(blowVec, blowVecRand);
+		}
+
+		// Erased after the last allowed enemy, once hold and blow above have applied to it.
+		if (hitNum <= 0) {
+			hitErase();
 		}
 	}
 

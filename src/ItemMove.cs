@@ -189,11 +189,12 @@ public class ItemMove : MonoBehaviour {
 	 * 宝箱を開けた後のアイテムの動きの指定
 	 */
 	public void setTresureItemGet() {
-		if (scene == 2) {
+		// Scene 2 lasts one frame; the landed piece waits for collection in scene 3.
+		if (scene == 2 || scene == 3) {
 			scene = 3;
 			coinSprite.color = new Color (1,1,1,1);
-			// Starting the timer at 0.35 shortens the one-second wait before the flight.
-			timer = 0.35f;
+			// Moving the timer up to 0.35 shortens the one-second wait before the flight.
+			timer = System.Math.Max(timer, 0.35f);
 			SoundManager.main.Play( SoundManager.SOUND_TYPE.select,false,1,0.8f); //サウンド再生
 			iTween.ShakePosition(gameObject, iTween.Hash("x",10.5f, "y",10.5f, "time",0.3f));
 		}
