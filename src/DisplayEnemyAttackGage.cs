@@ -30,7 +30,7 @@ public class DisplayEnemyAttackGage : MonoBehaviour {
 		} else {
 			//ゲージに応じてアルファ値を変える
 			float alpha = 0.2f + value;
-			if (value >= 0.8f) {
+			if (alpha >= 0.8f) {
 				alpha = 0.8f;
 			}
 			attackGage.color = new Color (1, 1, 1, alpha);

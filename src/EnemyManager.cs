@@ -290,8 +290,8 @@ public class EnemyManager : BattleObj
 			//プレイヤーの倒す数が規定値以下になったらボス湧き
 			int tmp = 0;
 			// Counts the live enemies among the slots in use to judge how many remain against the
-			// target.
-			for (int i = 0; i < EnemyNum; i++)
+			// target; EnemyNum is clamped to the pool only below, so the pool bounds the loop too.
+			for (int i = 0; i < EnemyNum && i < _enemys.Count; i++)
 			{
 				if (_enemys[i].getDead()) { continue; }
 

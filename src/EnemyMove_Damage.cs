@@ -7,6 +7,7 @@ using UnityEngine;
 public class EnemyMove_Damage {
 	int damageScene;
 	int _damage_HitPluse;
+	int _damage_Push;
 	EnemyMove _enemyMove;
 	EnemyStatus _enemyStatus;
 	EnemyAnimeBase _animeBase;
@@ -194,7 +195,8 @@ public class EnemyMove_Damage {
 		case 0:
 			iTween.Stop(_enemyMove.gameObject);
 			// Push distance shrinks as hits stack (25, 12, 8 with integer division) while the tilt
-			// grows.
+			// grows; the pushes are summed for the return.
+			_damage_Push += 25 / _damage_HitPluse;
 			iTween.MoveAdd(_enemyMove.gameObject, iTween.Hash("x", 25 / _damage_HitPluse, "time", 0.1f, "easeType", iTween.EaseType.linear));
 			iTween.RotateTo(_animeBase.GetAnimeObject(), iTween.Hash("z", -5 * _damage_HitPluse, "time", 0.1f, "easeType", iTween.EaseType.linear));
 			damageTimer = 0.1f;
@@ -210,9 +212,8 @@ public class EnemyMove_Damage {
 			break;
 		case 2:
 			if (damageTimer <= 0) {
-				// Returns a full 25, while the push was 25 divided by the stack, so repeated hits
-				// shift the enemy.
-				iTween.MoveAdd(_enemyMove.gameObject, iTween.Hash("x", -25, "time", 0.1f, "easeType", iTween.EaseType.linear));
+				// Returns the sum of the pushes since the stack began.
+				iTween.MoveAdd(_enemyMove.gameObject, iTween.Hash("x", -_damage_Push, "time", 0.1f, "easeType", iTween.EaseType.linear));
 				iTween.RotateTo(_animeBase.GetAnimeObject(), iTween.Hash("z", 0, "time", 0.1f, "easeType", iTween.EaseType.linear));
 				damageTimer = 0.3f;
 				damageScene++;
@@ -228,6 +229,7 @@ public class EnemyMove_Damage {
 
 	void InitHitCount() {
 		_damage_HitPluse = 0;
+		_damage_Push = 0;
 		_enemyStatus.nowStatus = EnemyStatus.NOW_STATUS.NORMAL;
 	}
 }

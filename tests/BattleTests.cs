@@ -65,6 +65,31 @@ public class BattleJobTests {
 	}
 
 	[Fact]
+	public void AKillTargetPastThePoolStillSpawnsWavesAndATapReachesALargeEnemysScaledRange() {
+		using (GameRun run = new GameRun()) {
+			Random.InitState(5);
+			run.Home();
+			// 200 to defeat asks for 66 slots, more than the 49 pooled enemies.
+			StageDataBaseManager.getInstance().GetStage(1).enemyNum = 200;
+			string screen = run.Quest("NormalButton", 0);
+			Assert.Contains("Count: 200", screen);
+			Assert.True(EnemiesOnField(screen) >= 2);
+
+			// The leader (size 1.5) alone on the field, touched 250 from its centre: past the base 200, within its 300.
+			EnemyManager manager = EnemyManager.getInstance();
+			manager.SetEnemyCreateStop(true);
+			foreach (EnemyMove enemy in manager.GetComponentsInChildren<EnemyMove>()) {
+				enemy.setErase();
+			}
+			EnemyMove leader = (EnemyMove)GameRun.Get(manager, "leaderObj");
+			leader.CreateData(EnemyStatus.ENEMY_TYPE.Slime1, 12, 1.5f, EnemyStatus.ENEMY_CONDITION.NORMAL_BOSS);
+			Vector3 at = PlayerManager.GetInstance().getCharaCamera().WorldToScreenPoint(leader.transform.position - new Vector3(250, 0, 0));
+			run.Do("touch " + (int)System.Math.Round(at.x) + " " + (int)System.Math.Round(at.y));
+			Assert.Same(leader, PlayerManager.GetInstance().getEnemyTarget());
+		}
+	}
+
+	[Fact]
 	public void AFullSpGaugeFiresTheSpecialWhoseHitsDamage() {
 		using (GameRun run = new GameRun()) {
 			Random.InitState(7);
