@@ -11,7 +11,7 @@ public static class SaveLoad
     public const int PARTY_CHAR_MAX = 6;
     public static SaveSystemData MySystemData;
     public static SaveLoadRecode MySaveLoadRecode = new SaveLoadRecode();
-    static bool Inisitilzed = false;
+    static bool Initialized = false;
 
     public static SaveLoadMaterial MaterialData
     {
@@ -40,7 +40,7 @@ public static class SaveLoad
         Library.LogNumber("InitializeAuto", 3);
         // Loading and the reset run only once per process. The helper objects below are rebuilt on
         // every call but share the same MySystemData.
-        if (SaveLoad.Inisitilzed == false)
+        if (SaveLoad.Initialized == false)
         {
             if (SaveLoad.HasSaveData() == true)
             {
@@ -63,7 +63,7 @@ public static class SaveLoad
                 _InitializeSaveData();
             }
 
-            SaveLoad.Inisitilzed = true;
+            SaveLoad.Initialized = true;
         }
         SaveLoad.GachaData = new SaveLoadGacha(SaveLoad.MySystemData);
         SaveLoad.MaterialData = new SaveLoadMaterial(SaveLoad.MySystemData);

@@ -27,7 +27,7 @@ public class GameRun : IDisposable {
 		Engine.Clear();
 		Engine.QuitRequested = false;
 		Time.timeScale = 1f;
-		typeof(SaveLoad).GetField("Inisitilzed", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		typeof(SaveLoad).GetField("Initialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		PlayerPrefs.Reload();
 		Program.Start();
 	}
