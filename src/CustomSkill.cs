@@ -113,7 +113,7 @@ public class CustomSkill
 				long sUIDamage = SaveLoad.GetSkillUIDamage(nowSelectSkill, nowCharaID);
 				long skillLevelPower = SaveLoad.GetSkillLevelPower(skillData.skillPower, nowCharaID);
 				long awakeningPower = SaveLoad.GetAwakeningPower(skillLevelPower, nowCharaID, nowSelectSkill);
-				int num3 = (int)((float)skillData.skillPower * SaveLoad.GetPlayerAttakPar(nowCharaID));
+				int num3 = (int)((float)skillData.skillPower * SaveLoad.GetPlayerAttackPar(nowCharaID));
 				// Remainder after the known parts, shown as one extra line so the breakdown always
 				// sums to the total. With total 500, base 200, level 150, awakening 50 and attack
 				// share 60, this line shows 40. It can go negative if the parts exceed the total.

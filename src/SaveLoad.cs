@@ -479,7 +479,7 @@ public static class SaveLoad
     }
 
     
-    public static float GetPlayerAttakPar(SkillStatusFixingManager.CHARA_KIND index)
+    public static float GetPlayerAttackPar(SkillStatusFixingManager.CHARA_KIND index)
     {
 
         float res = SaveLoad.GetPlayerLevelPower(index);
@@ -492,7 +492,7 @@ public static class SaveLoad
 
     public static int GetPlayerLevelPower(SkillStatusFixingManager.CHARA_KIND index)
     {
-        // Three attack percent per player level; GetPlayerAttakPar divides by 100, so level 10
+        // Three attack percent per player level; GetPlayerAttackPar divides by 100, so level 10
         // gives 0.3.
         int res = SaveLoad.MySystemData.player_Levels[(int)index] * 3;
         return res;
@@ -535,9 +535,9 @@ public static class SaveLoad
     {
         long returnResult = basePower;
         returnResult += GetSkillLevelAddPower(basePower, charaKind, skillIndex);
-        // With player level 10, GetPlayerAttakPar gives 0.3, so power 200 gains 60. The cast
+        // With player level 10, GetPlayerAttackPar gives 0.3, so power 200 gains 60. The cast
         // truncates.
-        returnResult += (int)(basePower * GetPlayerAttakPar(charaKind));
+        returnResult += (int)(basePower * GetPlayerAttackPar(charaKind));
         // The special item percent applies to the running total after the level and player-level
         // bonuses, not to the base alone.
         returnResult += (int)AddSpecialItemAttack(returnResult, charaKind);
@@ -692,7 +692,7 @@ public static class SaveLoad
             //計算
             SkillStatusFixingManager.CHARA_KIND kind = (SkillStatusFixingManager.CHARA_KIND)charaId;
             //パワー
-            float atkPow = SaveLoad.GetPlayerAttakPar(kind) + 1.0f;
+            float atkPow = SaveLoad.GetPlayerAttackPar(kind) + 1.0f;
             atkPow += SaveLoad.AddSpecialItemAttack(atkPow, kind);
             float charaSkillPow = 0.0f;
             //skill
