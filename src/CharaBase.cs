@@ -324,7 +324,7 @@ public class CharaBase : MonoBehaviour
 		{
 			return false;
 		}
-		int index = status.NextSkillResercationToRemove();
+		int index = status.NextSkillReservationToRemove();
 		if (index < 0 || getSkillLevel(index) < 1)
 		{
 			index = ChoiceSkill();

@@ -231,7 +231,7 @@ public class CharaStatus
     /// Listから削除もする
     /// </summary>
     /// <returns></returns>
-    public int NextSkillResercationToRemove()
+    public int NextSkillReservationToRemove()
     {
         // Takes the oldest queued skill, or returns -1 when the queue is empty.
         if (_stackSkillReservationList.Count >= 1)
