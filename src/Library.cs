@@ -118,7 +118,7 @@ public static class Library {
 		Application.OpenURL(TWITTER_URL + System.Uri.EscapeDataString("Rank " + rank + " with " + kind));
 	}
 
-	public static void FacebockForWebPlayer() {
+	public static void FacebookForWebPlayer() {
 		Application.OpenURL(FACEBOOK_URL);
 	}
 

@@ -143,7 +143,7 @@ public class UI_RANK : UIBase
                     snsOriginalObject.OnFaceBook += () =>
                     {
                         dialogSNS.close();
-                        Library.FacebockForWebPlayer();
+                        Library.FacebookForWebPlayer();
                         PresentCristal();
                         Tutorial();
                     };
