@@ -18,7 +18,7 @@ public class HomeDropMaster : CsvLoadBase {
 	/// Fills the drop list from the private home CSV; GetPrivateHomeDrop returns null until this
 	/// runs.
 	/// </summary>
-	public void Loadig() {
+	public void Loading() {
 
 		//ドロップデータ
 

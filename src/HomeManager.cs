@@ -8,6 +8,6 @@ public class HomeManager {
 
 	public HomeManager() {
 		HomeDropMasterData = new HomeDropMaster();
-		HomeDropMasterData.Loadig();
+		HomeDropMasterData.Loading();
 	}
 }
