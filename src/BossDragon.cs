@@ -204,7 +204,7 @@ public class BossDragon : BossObj
     {
         normalMoveOk = false;
         SoundManager.main.Play(SoundManager.SOUND_TYPE.Buzzer, true,1,0.8f);
-        SoundBgm.main.FeadOutBGM();
+        SoundBgm.main.FadeOutBGM();
 		FlashAndShake();
         yield return new WaitForSeconds(2f);
         animeObj.Play("gameOver");

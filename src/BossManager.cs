@@ -241,7 +241,7 @@ public class BossManager : BattleObj {
         EffectManager.main.EffectOff();
         var bom = EffectManager.main.EffectCreate(EffectConst.EFFECT_TYPE.BossDeadBom);
         bom.transform.localPosition = craftedBoss.transform.localPosition;
-        SoundBgm.main.FeadOutBGM();
+        SoundBgm.main.FadeOutBGM();
 
         PlayerManager.GetInstance().SetStatus(CharaStatus.CHARA_ACT_STATUS.TURN);
         // The boss object is destroyed 2.5 s later and victory starts 3.5 s after that, 6 s in

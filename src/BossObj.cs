@@ -191,7 +191,7 @@ public class BossObj : MonoBehaviour {
 
         
         SoundManager.main.Play(SoundManager.SOUND_TYPE.Buzzer, true, 1.0f, 0.8f);
-        SoundBgm.main.FeadOutBGM();
+        SoundBgm.main.FadeOutBGM();
         yield return new WaitForSeconds(1.5f);
         if (isGameOverMove) {
             iTween.MoveAdd(gameObject, iTween.Hash("x", gameOverMoveX, "time", 0.3f, "easeType", iTween.EaseType.linear));

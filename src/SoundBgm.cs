@@ -19,15 +19,15 @@ public class SoundBgm : MonoBehaviour {
 		_nowBgm = type;
 		_loop = loop;
 		_isPlaying = true;
-		UpdateVoluem();
+		UpdateVolume();
 		Library.LogNumber("BGM " + type, 0);
 	}
 
-	public void UpdateVoluem() {
+	public void UpdateVolume() {
 		_volume = SaveLoad.MySystemData.getbgm() / 100f;
 	}
 
-	public void FeadOutBGM() {
+	public void FadeOutBGM() {
 		_isPlaying = false;
 	}
 }

@@ -105,7 +105,7 @@ public class UI_SETTING : UIBase
 
             UpdateSoundParLabel();
             // Only BGM is pushed to the live player here; the SE value is just saved.
-            SoundBgm.main.UpdateVoluem();
+            SoundBgm.main.UpdateVolume();
         }));
         SESlider.onChange.Clear();
         SESlider.onChange.Add(new EventDelegate(() =>

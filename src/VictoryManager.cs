@@ -144,7 +144,7 @@ public class VictoryManager
         //クエストBGMフェードアウト
         if (stageBase.rank != StageDataBase.STAGE_RANK.BOSS && stageBase.rank != StageDataBase.STAGE_RANK.RAID)
         {
-            SoundBgm.main.FeadOutBGM();
+            SoundBgm.main.FadeOutBGM();
         }
 
 
