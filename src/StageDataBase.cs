@@ -22,7 +22,7 @@ public class StageDataBase {
 	}
 
 	//ランクの表示名 (STAGE_RANK の順、StageDataBaseManager が読込時に入れる)
-	public static string[] StageLankText;
+	public static string[] StageRankText;
 
 	public int stageId;
 	public STAGE_RANK rank;

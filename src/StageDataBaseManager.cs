@@ -29,7 +29,7 @@ public class StageDataBaseManager : CsvLoadBase {
 		main = this;
 
 		MsgDataManager msgMaster = GameManager.getInstance().GetMsgDataManager();
-		StageDataBase.StageLankText = new string[] {
+		StageDataBase.StageRankText = new string[] {
 			msgMaster.GetMsgList("StageSelectKind1"),
 			msgMaster.GetMsgList("StageSelectKind2"),
 			msgMaster.GetMsgList("StageSelectKind3"),

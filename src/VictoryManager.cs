@@ -420,7 +420,7 @@ public class VictoryManager
                     string keyVal = msgMaster.GetMsgList("Victory5");
                     foreach (StageDataBase stage in _addStageList)
                     {
-                        keyVal += "[" + StageDataBase.StageLankText[(int)stage.rank] + "]";
+                        keyVal += "[" + StageDataBase.StageRankText[(int)stage.rank] + "]";
                         keyVal += stage.GetName() + "\n";
                     }
 
