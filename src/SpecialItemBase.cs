@@ -98,7 +98,7 @@ public class SpecialItemBase{
     /// Item records are not copied; the name and detail arrays are kept as passed in and indexed by
     /// language.
     /// </summary>
-    public SpecialItemBase(int idVal, string[] nameVal,float powerVal ,string itemIconVal,SPECIAL_ITEM_TYPE specialItemTypeVal, SkillStatusFixingManager.CHARA_KIND charaKindVal, string[] detailsVal, SPECIAL_ITEM_PLACE item_prace,int RankVal)
+    public SpecialItemBase(int idVal, string[] nameVal,float powerVal ,string itemIconVal,SPECIAL_ITEM_TYPE specialItemTypeVal, SkillStatusFixingManager.CHARA_KIND charaKindVal, string[] detailsVal, SPECIAL_ITEM_PLACE itemPlace,int RankVal)
     {
         id = idVal;
         name = nameVal;
@@ -107,7 +107,7 @@ public class SpecialItemBase{
         power = powerVal;
         specialItemType = specialItemTypeVal;
         charaKind = charaKindVal;
-        Special_Item_Place = item_prace;
+        Special_Item_Place = itemPlace;
         Rank = RankVal;
         MsgDataManager LanguageDatas = GameManager.getInstance().GetMsgDataManager();
         // The list is static and is appended to on every item built, so it grows by NUM entries
