@@ -149,7 +149,7 @@ public class SettingCharaStatus
 
         // ÇøÇ·ÇÒÇ∆çXêV
         charaStatusBase.labels[7].text = nowLevel + "/" + maxLv;
-        string mycollor = "[ffffff]";
+        string myColor = "[ffffff]";
         // When level-up is not allowed the button is disabled, dimmed and the cost turns red.
         if (!SaveLoad.IsOkSkillLevelUp(nowSelectCharaId))
         {
@@ -157,7 +157,7 @@ public class SettingCharaStatus
 
             charaStatusBase.objs[0].gameObject.SetActive(false);
             charaStatusBase.sprites[2].color = new Color(0.2f, 0.2f, 0.2f, 0.6f);
-            mycollor = "[ff0000]";
+            myColor = "[ff0000]";
         }
         else
         {
@@ -165,6 +165,6 @@ public class SettingCharaStatus
             charaStatusBase.objs[0].gameObject.SetActive(true);
             charaStatusBase.sprites[2].color = new Color(1f, 1f, 1f, 0f);
         }
-        charaStatusBase.labels[8].text = mycollor + myCost.ToString() + "G";
+        charaStatusBase.labels[8].text = myColor + myCost.ToString() + "G";
     }
 }
