@@ -107,82 +107,82 @@ public struct SaveSystemData
 
 	public int getRanking()
 	{
-		return saveDataVal[4];
+		return saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_RANKING];
 	}
 
 	public void setRank(int rank)
 	{
-		saveDataVal[4] = rank;
+		saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_RANKING] = rank;
 	}
 
 	public int GetGameSpeed()
 	{
-		return saveDataVal[10];
+		return saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_SAVE_SPEED];
 	}
 
 	public bool GetGameAuto()
 	{
-		return saveDataVal[11] == 1;
+		return saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_SAVE_AUTO] == 1;
 	}
 
 	public void SetGameSpeed(int num)
 	{
-		saveDataVal[10] = num;
+		saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_SAVE_SPEED] = num;
 	}
 
 	public void SetGameAuto(int num)
 	{
-		saveDataVal[11] = num;
+		saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_SAVE_AUTO] = num;
 	}
 
 	public int GetLanguage()
 	{
-		return saveDataVal[12];
+		return saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_SETTING_LANGUAGE];
 	}
 
 	public void SetLanguage(int num)
 	{
-		saveDataVal[12] = num;
+		saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_SETTING_LANGUAGE] = num;
 	}
 
 	public bool GetFirstLanguage()
 	{
-		return saveDataVal[57] == 1;
+		return saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_FIRST_LANGAGE] == 1;
 	}
 
 	public void SetFirstLanguage()
 	{
-		saveDataVal[57] = 1;
+		saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_FIRST_LANGAGE] = 1;
 	}
 
 	public int getID()
 	{
-		return saveDataVal[3];
+		return saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_ID];
 	}
 
 	public void setID(int id)
 	{
-		saveDataVal[3] = id;
+		saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_ID] = id;
 	}
 
 	public long GetMaxUser()
 	{
-		return saveDataValLong[18];
+		return saveDataValLong[(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_RANKING_MAXUSER];
 	}
 
 	public void SetMaxUser(long num)
 	{
-		saveDataValLong[18] = num;
+		saveDataValLong[(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_RANKING_MAXUSER] = num;
 	}
 
 	public int getFirstLoad()
 	{
-		return saveDataVal[26];
+		return saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_FIRST_LOAD_OK];
 	}
 
 	public void setFirstLoad(int data)
 	{
-		saveDataVal[26] = data;
+		saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_FIRST_LOAD_OK] = data;
 	}
 
 	public bool isIosTrader()
@@ -192,52 +192,52 @@ public struct SaveSystemData
 
 	public int getbgm()
 	{
-		return saveDataVal[22];
+		return saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_BGM];
 	}
 
 	public void SetBGM(int bgm)
 	{
-		saveDataVal[22] = bgm;
+		saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_BGM] = bgm;
 	}
 
 	public int getse()
 	{
-		return saveDataVal[23];
+		return saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_SE];
 	}
 
 	public void SetSE(int se)
 	{
-		saveDataVal[23] = se;
+		saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_SE] = se;
 	}
 
 	public int GetNotificationGacha()
 	{
-		return saveDataVal[41];
+		return saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_NOTIFICATION_GACHA];
 	}
 
 	public void SetNotificationGacha(int val)
 	{
-		saveDataVal[41] = val;
+		saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_NOTIFICATION_GACHA] = val;
 	}
 
 	public int GetNotificationShuffle()
 	{
-		return saveDataVal[42];
+		return saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_NOTIFICATION_SHUFFLE];
 	}
 
 	public void SetNotificationShuffle(int val)
 	{
-		saveDataVal[42] = val;
+		saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_NOTIFICATION_SHUFFLE] = val;
 	}
 
 	public int GetTutorialSlime()
 	{
-		return saveDataVal[43];
+		return saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_TUTORIAL_SLIME];
 	}
 
 	public void SetTutorialSlime(int val)
 	{
-		saveDataVal[43] = val;
+		saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_TUTORIAL_SLIME] = val;
 	}
 
 	public int GetKakinCristal()
@@ -266,23 +266,23 @@ public struct SaveSystemData
 
 	public int GetCristalGachaNum()
 	{
-		return saveDataVal[46];
+		return saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_CRISTAL_GACHA_NUM];
 	}
 
 	public int GetCristalGachaAllNum()
 	{
-		return saveDataVal[47];
+		return saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_CRISTAL_GACHA_ALL_NUM];
 	}
 
 	public void InitCristalGachaNum()
 	{
-		saveDataVal[46] = 0;
+		saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_CRISTAL_GACHA_NUM] = 0;
 	}
 
 	public void AddCristalGachaNum(int val)
 	{
-		saveDataVal[46] += val;
-		saveDataVal[47] += val;
+		saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_CRISTAL_GACHA_NUM] += val;
+		saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_CRISTAL_GACHA_ALL_NUM] += val;
 	}
 
 	public void InitSpecialItemList()
