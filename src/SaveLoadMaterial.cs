@@ -21,7 +21,7 @@ public class SaveLoadMaterial
 
 	public long getGold()
 	{
-		return MySystemData.saveDataValLong [3];
+		return MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GOLD];
 	}
 
 	public string GetShowGold()
@@ -31,19 +31,19 @@ public class SaveLoadMaterial
 
 	public long addGold( long point)
 	{
-		MySystemData.saveDataValLong [3] += point;
-		return MySystemData.saveDataValLong [3];
+		MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GOLD] += point;
+		return MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GOLD];
 	}
 
 	public long delGold( long point)
 	{
-		MySystemData.saveDataValLong [3] -= point;
+		MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GOLD] -= point;
 		// Spending more than is held leaves zero rather than a negative balance.
-		if( MySystemData.saveDataValLong[3] <= 0)
+		if( MySystemData.saveDataValLong[(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GOLD] <= 0)
 		{
-			MySystemData.saveDataValLong [3] = 0;
+			MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GOLD] = 0;
 		}
-		return MySystemData.saveDataValLong [3];
+		return MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GOLD];
 	}
 
 	public long CalculationAddGold( long gold, int division = 1000, bool debugLog = false)
@@ -59,14 +59,14 @@ public class SaveLoadMaterial
 	public long GetSkillBock( int type)
 	{
 		// Type 0 to 4 maps to slots 4 to 8.
-		return MySystemData.saveDataValLong [4 + type];
+		return MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_SKILL_BOCK1 + type];
 	}
 
 	public bool IsHaveSkillBock()
 	{
 		for ( int i = 0; i < 5; ++i)
 		{
-			if (MySystemData.saveDataValLong [4 + i] >= 1) 
+			if (MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_SKILL_BOCK1 + i] >= 1) 
 			{
 				return true;
 			}
@@ -76,12 +76,12 @@ public class SaveLoadMaterial
 
 	public void AddSkillBock( int type, long point)
 	{
-		MySystemData.saveDataValLong [4 + type] += point;
+		MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_SKILL_BOCK1 + type] += point;
 	}
 
 	public long GetCristal()
 	{
-		return MySystemData.saveDataValLong [9];
+		return MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_CRISTAL];
 	}
 
 	public string GetShowCristal()
@@ -91,8 +91,8 @@ public class SaveLoadMaterial
 
 	public long AddCristal( long point)
 	{
-		MySystemData.saveDataValLong [9] += point;
-		return MySystemData.saveDataValLong [9];
+		MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_CRISTAL] += point;
+		return MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_CRISTAL];
 	}
 
 	public void SetMovieShowTime()
