@@ -81,11 +81,11 @@ public static class SaveLoad
 
     static void _SaveSystemData()
     {
-        if (SaveLoad.MySystemData.varsion != 0)
+        if (SaveLoad.MySystemData.varsion != SaveSystemData.NOW_VERSION)
         {
         }
         // The version is always written as 0, so any stored version is overwritten on save.
-        SaveLoad.MySystemData.varsion = 0;
+        SaveLoad.MySystemData.varsion = SaveSystemData.NOW_VERSION;
         ASerialize.Save("SSD_MUSOU", SaveLoad.MySystemData);
     }
 
@@ -214,23 +214,22 @@ public static class SaveLoad
 
         SaveLoad.MySystemData = new SaveSystemData();
 
-        SaveLoad.MySystemData.varsion = 0;
+        SaveLoad.MySystemData.varsion = SaveSystemData.NOW_VERSION;
 
         // Both value tables have 100 slots, so any SAVE_KIND or SAVE_LONG_KIND value must stay
         // below 100.
-        SaveLoad.MySystemData.saveDataVal = new int[100];
+        SaveLoad.MySystemData.saveDataVal = new int[SaveSystemData.MAX_SAVE_VAL];
         SaveLoad.MySystemData.saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_ID] = -1; //ユーザーＩＤ
 
-        SaveLoad.MySystemData.msgVal = new string[20];
+        SaveLoad.MySystemData.msgVal = new string[SaveSystemData.MAX_SAVE_MSG_VAL];
         SaveLoad.MySystemData.name = string.Empty;
 
-        SaveLoad.MySystemData.saveDataValLong = new long[100];
-        // These raw indices follow SAVE_LONG_KIND: play time starts at -1, score and gold at 0,
-        // and the first skill block at 3.
-        SaveLoad.MySystemData.saveDataValLong[0] = -1;
-        SaveLoad.MySystemData.saveDataValLong[1] = 0;
-        SaveLoad.MySystemData.saveDataValLong[3] = 0;
-        SaveLoad.MySystemData.saveDataValLong[4] = 3;
+        SaveLoad.MySystemData.saveDataValLong = new long[SaveSystemData.MAX_SAVE_VAL];
+        // Play time starts at -1, score and gold at 0, and the first skill block at 3.
+        SaveLoad.MySystemData.saveDataValLong[(int)SAVE_LONG_KIND.KIND_LONG_PLAY_TIME] = -1;
+        SaveLoad.MySystemData.saveDataValLong[(int)SAVE_LONG_KIND.KIND_LONG_ALL_SCORE] = 0;
+        SaveLoad.MySystemData.saveDataValLong[(int)SAVE_LONG_KIND.KIND_LONG_GOLD] = 0;
+        SaveLoad.MySystemData.saveDataValLong[(int)SAVE_LONG_KIND.KIND_LONG_SKILL_BOCK1] = 3;
 
         //ランキング関連
         SaveLoad.MySystemData.Ranking_Top_Id = new long[30];
@@ -248,11 +247,11 @@ public static class SaveLoad
         SaveLoad.MySystemData.Ranking_Around_Rank = new long[30];
 
         // ガチャ無料回数下限を10に書き換え----------------------
-        SaveLoad.MySystemData.saveDataVal[37] = 10;
+        SaveLoad.MySystemData.saveDataVal[(int)SAVE_KIND.KIND_FREE_GACHA_NUM] = 10;
         //------------------------------------------------------
         //音量初期
-        SaveLoad.MySystemData.saveDataVal[22] = 100;
-        SaveLoad.MySystemData.saveDataVal[23] = 50;
+        SaveLoad.MySystemData.saveDataVal[(int)SAVE_KIND.KIND_BGM] = 100;
+        SaveLoad.MySystemData.saveDataVal[(int)SAVE_KIND.KIND_SE] = 50;
 
         // Both notification values are overwritten with 1 a few lines down, so the 50 set here
         // does not last.
