@@ -635,7 +635,7 @@ public static class SaveLoad
 
     public static bool IsOkCharaLevelUp()
     {
-        for (int i = 0; i < 3; i += 1)
+        for (int i = 0; i < SaveLoad.PARTY_CHAR; i += 1)
         {
 
             int charaId = SaveLoad.Get_Party_List(i);
@@ -677,7 +677,7 @@ public static class SaveLoad
         long SumBattlePoint = 0;
         // Only the first three party slots are counted, so party_List must hold at least three
         // entries or the index throws.
-        for (int i = 0; i < 3; i += 1)
+        for (int i = 0; i < SaveLoad.PARTY_CHAR; i += 1)
         {
             int charaId = SaveLoad.Get_Party_List(i);
 
@@ -1013,7 +1013,7 @@ public class SaveLoad_Ranking
         System.Collections.Generic.List<int> result = new System.Collections.Generic.List<int>();
         int index = 0;
 
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < SaveLoad.PARTY_CHAR; i++)
         {
             try
             {
@@ -1069,7 +1069,7 @@ public class SaveLoadGacha
                 // per second) rather than resetting it to now, so leftover minutes carry over. If
                 // three hours have passed, three passes of the loop each add one pull and one
                 // hour.
-                MySystemData.saveDataValLong[(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER] += 36000000000L;
+                MySystemData.saveDataValLong[(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER] += TimeSpan.TicksPerHour;
             }
             else
             {
