@@ -425,8 +425,7 @@ public static class SaveLoad
 
     public static int getSkillLevelUpMoney(int charaIndex, int skillIndex)
     {
-        int val = GetSkillNextMoney(charaIndex, skillIndex);
-        return val;
+        return GetSkillNextMoney(charaIndex, skillIndex);
     }
 
     public static bool IsOkSkillLevelUp(int charaIndex)
@@ -493,8 +492,7 @@ public static class SaveLoad
     {
         // Three attack percent per player level; GetPlayerAttackPar divides by 100, so level 10
         // gives 0.3.
-        int res = SaveLoad.MySystemData.player_Levels[(int)index] * 3;
-        return res;
+        return SaveLoad.MySystemData.player_Levels[(int)index] * 3;
     }
     //三つに共通しているstatus
     public static float GetPlayerLevelHP(SkillStatusFixingManager.CHARA_KIND kind)
@@ -503,7 +501,7 @@ public static class SaveLoad
         int lv = SaveLoad.MySystemData.player_Levels[(int)kind];
         ret += (lv) * 0.1f;
         // Every full ten levels adds 0.5 more. Level 25: 15 + 2.5 + 1.0 = 18.5.
-        int lvBase = ((int)lv) / 10;
+        int lvBase = lv / 10;
 
         if (lvBase >= 1)
         {
@@ -587,9 +585,7 @@ public static class SaveLoad
         // skillIndex is made 1-based first, so index 0 still costs gold. Level 3 at index 0:
         // 10*3*3*1*1000 = 90,000. The int overflows once level squared times the index passes
         // about 214,748.
-        int needGold = (10* level  * level) * skillIndex * 1000;
-
-        return needGold;
+        return (10* level  * level) * skillIndex * 1000;
     }
 
 
@@ -628,8 +624,7 @@ public static class SaveLoad
         // The cap grows by one every six player levels from a base of 3. Player level 13 gives
         // 13/6 + 3 = 5.
         int lv = SaveLoad.MySystemData.player_Levels[chara] / 6;
-        int maxLv = lv + 3;
-        return maxLv;
+        return lv + 3;
     }
 
 
@@ -755,7 +750,6 @@ public static class SaveLoad
         // zone shifts every timer.
         System.DateTime dt = System.DateTime.Now;
 
-        TimeSpan ts =new TimeSpan(tick);
         long DayResult = dt.Ticks - tick;
         TimeSpan TotalResult = new TimeSpan(DayResult); 
         return (int)TotalResult.TotalMinutes;
@@ -770,8 +764,7 @@ public static class SaveLoad
         System.DateTime dt1 = System.DateTime.Now;
         System.DateTime dt2 = new System.DateTime(tick);        
         long DayResult = dt1.Ticks - tick;
-        TimeSpan TotalResult = new TimeSpan(DayResult);
-        return TotalResult;
+        return new TimeSpan(DayResult);
     }
 
     /// <summary>
@@ -865,8 +858,7 @@ public static class SaveLoad
         System.DateTime dt = System.DateTime.Now;
 
         long DayResult = dt.Ticks - SaveLoad.MySystemData.saveDataValLong[kind];
-        TimeSpan TotalResult = new TimeSpan(DayResult);
-        return TotalResult;
+        return new TimeSpan(DayResult);
     }
 }
 
