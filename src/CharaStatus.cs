@@ -203,9 +203,7 @@ public class CharaStatus
     {
         long itemAdd = (long)((exp * GameManager.getInstance().specialItemDataBase.GetAllExpUp())/100f);
 
-        long plusExp = exp + itemAdd;
-        
-        return plusExp;
+        return exp + itemAdd;
     }
     public void InitExp()
     {

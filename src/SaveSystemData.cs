@@ -311,8 +311,7 @@ public struct SaveSystemData
 			specialItemLevelList.Add(0);
 			specialItemParList.Add(0);
 		}
-		int num = -1;
-		num = specialItemIdList.FindIndex((int x) => x == id);
+		int num = specialItemIdList.FindIndex((int x) => x == id);
 		specialItemParList[num] += val;
 		// A negative val lowers progress without lowering the level, and progress can go below
 		// zero.
@@ -330,8 +329,7 @@ public struct SaveSystemData
 		{
 			return null;
 		}
-		int num = -1;
-		num = specialItemIdList.FindIndex((int x) => x == id);
+		int num = specialItemIdList.FindIndex((int x) => x == id);
 		return new Save_SpecialItemStatus(specialItemIdList[num], specialItemLevelList[num], specialItemParList[num]);
 	}
 

@@ -376,7 +376,6 @@ public class SpecialItemDataBase
     /// </summary>
     public static Color GetItemRankColor(int rank)
     {
-        Color col = new Color(1, 1, 1);
-        return col;
+        return new Color(1, 1, 1);
     }
 }
