@@ -46,7 +46,7 @@ public class SpecialItemStatus {
     {
         // One slot per hero kind; a charaKind cast to int must stay below 7 or the indexed writes
         // below throw.
-        int size = 7;
+        int size = (int)SkillStatusFixingManager.CHARA_KIND.CHARA_MAX;
 
         Powers = new float[size];
         AddDamages = new long[size];
