@@ -30,11 +30,11 @@ public class DebugTitle : MonoBehaviour {
 
         if (GUI.Button(new Rect(10, FontX + FontY, 210, 20), "カギゲット"))
         {
-            SaveLoad.MaterialData.AddSkillBock(0, 10);
-            SaveLoad.MaterialData.AddSkillBock(1, 10);
-            SaveLoad.MaterialData.AddSkillBock(2, 10);
-            SaveLoad.MaterialData.AddSkillBock(3, 10);
-            SaveLoad.MaterialData.AddSkillBock(4, 10);
+            SaveLoad.MaterialData.AddSkillBook(0, 10);
+            SaveLoad.MaterialData.AddSkillBook(1, 10);
+            SaveLoad.MaterialData.AddSkillBook(2, 10);
+            SaveLoad.MaterialData.AddSkillBook(3, 10);
+            SaveLoad.MaterialData.AddSkillBook(4, 10);
         }
         FontY += 20;
 

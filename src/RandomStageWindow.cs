@@ -33,7 +33,7 @@ public class RandomStageWindow : MonoBehaviour {
 			button.onClick.Add (new EventDelegate (delegate() {
 				// The first button opens every chest of this type, using the current count.
 				int type = int.Parse (button.name);
-				int num =(int) SaveLoad.MaterialData.GetSkillBock(type);
+				int num =(int) SaveLoad.MaterialData.GetSkillBook(type);
 				TresureOpen (type, num);
 			}));
 
@@ -67,14 +67,14 @@ public class RandomStageWindow : MonoBehaviour {
 
 		// This only checks that the count is above 0, not that it covers num; opening takes num
 		// away from the count and saves.
-		if ((int)SaveLoad.MaterialData.GetSkillBock (type) <= 0) {
+		if ((int)SaveLoad.MaterialData.GetSkillBook (type) <= 0) {
 			SoundManager.main.Play (SoundManager.SOUND_TYPE.Buzzer);
 			return;
 		}
 
 		SoundManager.main.Play (SoundManager.SOUND_TYPE.coin05);
 
-		SaveLoad.MaterialData.AddSkillBock (type, -num);
+		SaveLoad.MaterialData.AddSkillBook (type, -num);
 
 		SaveLoad.SaveAll ();
 
@@ -92,7 +92,7 @@ public class RandomStageWindow : MonoBehaviour {
 			string  placeName = TreasureBoxDataBase.GetBockName (i);	
 			obj.labels [0].text = placeName;
 
-			int num = (int)SaveLoad.MaterialData.GetSkillBock (i);
+			int num = (int)SaveLoad.MaterialData.GetSkillBook (i);
 			// Row i shows the name and count for chest type i, so list order must match the chest
 			// type indices.
 			obj.labels [1].text = "" + num + "こ";

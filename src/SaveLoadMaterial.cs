@@ -56,13 +56,13 @@ public class SaveLoadMaterial
 		return gold;
 	}
 
-	public long GetSkillBock( int type)
+	public long GetSkillBook( int type)
 	{
 		// Type 0 to 4 maps to slots 4 to 8.
 		return MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_SKILL_BOCK1 + type];
 	}
 
-	public bool IsHaveSkillBock()
+	public bool IsHaveSkillBook()
 	{
 		for ( int i = 0; i < 5; ++i)
 		{
@@ -74,7 +74,7 @@ public class SaveLoadMaterial
 		return false;
 	}
 
-	public void AddSkillBock( int type, long point)
+	public void AddSkillBook( int type, long point)
 	{
 		MySystemData.saveDataValLong [(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_SKILL_BOCK1 + type] += point;
 	}

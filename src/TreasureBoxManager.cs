@@ -107,7 +107,7 @@ public class TreasureBoxManager : TreasureBoxDataBase
 		int awakeningVal = GiveItemAndMakeResultMsg(treasureData);
 		treasureData =null;
 
-		SaveLoad.MaterialData.AddSkillBock(bockKind,-1);
+		SaveLoad.MaterialData.AddSkillBook(bockKind,-1);
 
 		return awakeningVal;
 	}
@@ -175,9 +175,9 @@ public class TreasureBoxManager : TreasureBoxDataBase
 			kind = ITEM_KIND.ITEM_KEY;
 			title = GetBockName(bockId) + bockVal + GetMsgDataManager().GetMsgList("ItemNum");
 			mess = GetBockDetail(bockId);
-			beforeVal = (int)SaveLoad.MaterialData.GetSkillBock(bockId);
-			afterVal = (int)(SaveLoad.MaterialData.GetSkillBock(bockId) + bockVal);
-			SaveLoad.MaterialData.AddSkillBock(bockId, bockVal);
+			beforeVal = (int)SaveLoad.MaterialData.GetSkillBook(bockId);
+			afterVal = (int)(SaveLoad.MaterialData.GetSkillBook(bockId) + bockVal);
+			SaveLoad.MaterialData.AddSkillBook(bockId, bockVal);
 			icon = "takara";
 			break;
 		case ITEM_KIND.ITEM_SKILL:

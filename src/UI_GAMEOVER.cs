@@ -82,8 +82,8 @@ public class UI_GAMEOVER : UIBase {
 			dialog.SetScreenSize (DialogBase.SCREEN_SIZE.S);
 
 			dialog.OnClose += ()=>{
-				SaveLoad.MaterialData.AddSkillBock(0,3);
-				SaveLoad.MaterialData.AddSkillBock(1,3);
+				SaveLoad.MaterialData.AddSkillBook(0,3);
+				SaveLoad.MaterialData.AddSkillBook(1,3);
 				GoHome();
 			};
 

@@ -165,7 +165,7 @@ public class UI_HOME_UnderUI : MonoBehaviour
                     break;
 
                 case CANP:
-                    if (SaveLoad.MaterialData.IsHaveSkillBock())
+                    if (SaveLoad.MaterialData.IsHaveSkillBook())
                     {
                         enable_icon = true;
                     }

@@ -46,7 +46,7 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 		base.CharaButtonPush (charaID);
 		
 		//学ばせるしょう
-		if (SaveLoad.MaterialData.GetSkillBock(_ui_Treasure.GetKeyIndex ()) <= 0)
+		if (SaveLoad.MaterialData.GetSkillBook(_ui_Treasure.GetKeyIndex ()) <= 0)
 		{
 			SoundManager.main.Play (SoundManager.SOUND_TYPE.Buzzer,false,1,0.8f);
 			return;
@@ -141,7 +141,7 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 		string name = TreasureBoxDataBase.GetBockName(index);
 
 		// The item count is cast to int for display.
-		int haveBock = (int)SaveLoad.MaterialData.GetSkillBock (index);
+		int haveBock = (int)SaveLoad.MaterialData.GetSkillBook (index);
 		_ui_Treasure.SetTitleLabel (name + " " + haveBock + _msgManager.GetMsgList ("ItemNum") + "\n" + _msgManager.GetMsgList("SkillLarningUI4"));
 	
 		//charaのstatus表示
@@ -202,7 +202,7 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 			return;
 		}
 		// The mark shows only when an item is held and the character hasn't learned the skill.
-		if(SaveLoad.MaterialData.GetSkillBock (_ui_Treasure.GetKeyIndex ()) >= 1)
+		if(SaveLoad.MaterialData.GetSkillBook (_ui_Treasure.GetKeyIndex ()) >= 1)
 		{
 			List<int> playerKindList = SaveLoad.get_player_Id_List();
 			if(SaveLoad.get_skill_Level(playerKindList[index],_ui_Treasure.GetKeyIndex () + 1) <= 0)

@@ -35,7 +35,7 @@ public class UI_SkillLearningLevelSelect {
 			button.onClick.Add(new EventDelegate(() => {
 				int index = int.Parse(button.name);
 				// 持っていないブックは選べない
-				if (SaveLoad.MaterialData.GetSkillBock(index) <= 0) {
+				if (SaveLoad.MaterialData.GetSkillBook(index) <= 0) {
 					SoundManager.main.Play(SoundManager.SOUND_TYPE.Buzzer, false, 1, 0.8f);
 					return;
 				}
@@ -66,7 +66,7 @@ public class UI_SkillLearningLevelSelect {
 	public void UpdateKeyWindow() {
 		for (int i = 0; i < _keyButtonList.Count; i++) {
 			_keyButtonList[i].labels[Label_Name].text = TreasureBoxDataBase.GetBockName(i);
-			_keyButtonList[i].labels[Label_Num].text = SaveLoad.MaterialData.GetSkillBock(i) + _skillLearning.MsgMaster.GetMsgList("ItemNum");
+			_keyButtonList[i].labels[Label_Num].text = SaveLoad.MaterialData.GetSkillBook(i) + _skillLearning.MsgMaster.GetMsgList("ItemNum");
 		}
 	}
 

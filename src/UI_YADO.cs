@@ -267,7 +267,7 @@ public class UI_YADO : UIBase
             _powerupOkIcon.gameObject.SetActive(false);
         }
 
-        if (SaveLoad.MaterialData.IsHaveSkillBock())
+        if (SaveLoad.MaterialData.IsHaveSkillBook())
         {
             _skillGetOkIcon.gameObject.SetActive(true);
         }

@@ -95,11 +95,11 @@ public class BaseTests {
 			run.Home();
 			SaveLoad.set_party_List(1, 100);
 			SaveLoad.set_party_List(2, 100);
-			long books = SaveLoad.MaterialData.GetSkillBock(0);
+			long books = SaveLoad.MaterialData.GetSkillBook(0);
 			Assert.Contains("turnButton 0 1 2 3 4 5 6", run.Do("tap 1", "wait 2", "tap SkillGetButton", "wait 1", "tap 0", "wait 1"));
 			run.Do("tap 3", "wait 1");
 			Assert.Equal(1, SaveLoad.get_skill_Level(3, 1));
-			Assert.Equal(books - 1, SaveLoad.MaterialData.GetSkillBock(0));
+			Assert.Equal(books - 1, SaveLoad.MaterialData.GetSkillBook(0));
 		}
 	}
 

@@ -110,14 +110,14 @@ public class VictoryTests {
 	public void AFirstLossGivesSkillBooksAndGoesHomeSaved() {
 		using (GameRun run = new GameRun()) {
 			Random.InitState(3);
-			long books = SaveLoad.MaterialData.GetSkillBock(1);
+			long books = SaveLoad.MaterialData.GetSkillBook(1);
 			Assert.Contains(GameRun.Msg("GameOverMsg2"), Lose(run, 0));
 			run.Do("tap Ok", "wait 1");
 			Assert.Null(GameRun.Open<UI_Battle>());
 
 			run.Restart();
 			Assert.Equal(1, SaveLoad.GetLose());
-			Assert.Equal(books + 3, SaveLoad.MaterialData.GetSkillBock(1));
+			Assert.Equal(books + 3, SaveLoad.MaterialData.GetSkillBook(1));
 		}
 	}
 
