@@ -24,7 +24,7 @@ public class HomeDropMaster : CsvLoadBase {
 
 		dropData = new List<DropData> ();
 
-		StartLoadCard (dropData, "privateHome_master");
+		StartLoadDrop (dropData, "privateHome_master");
 
 
 
@@ -38,7 +38,7 @@ public class HomeDropMaster : CsvLoadBase {
 
 	//プライベートホームドロップCSV
 
-	void StartLoadCard(List<DropData> dropList, string fileName) {
+	void StartLoadDrop(List<DropData> dropList, string fileName) {
 
 
 
