@@ -30,13 +30,13 @@ public class SettingCharaStatus
     //Ç±Ç±Ç©ÇÁóLå¯
     private UIButton _skillLevelUpButton;
 
-    public SettingCharaStatus(CustomChara charaStatus,CustomSkill cusSkill, ViewLabels statusBase)
+    public SettingCharaStatus(CustomChara cusChara,CustomSkill cusSkill, ViewLabels statusBase)
     {
-        customChara = charaStatus;
+        customChara = cusChara;
         customSkill = cusSkill;
         charaStatusBase = statusBase;
         // Label 9 is the fixed "SkillLv" caption and is set once here, never in CharaStatusUpdate.
-        charaStatusBase.labels[9].text = charaStatus.MsgMaster.GetMsgList("SkillLv");
+        charaStatusBase.labels[9].text = cusChara.MsgMaster.GetMsgList("SkillLv");
 
 
         _skillLevelUpButton = charaStatusBase.buttons[0];
