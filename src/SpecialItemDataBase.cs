@@ -28,13 +28,13 @@ public class SpecialItemDataBase
             string[] array = (string[])col.ToArray(typeof(string));
 
             // Language order 0 to 3 here must match the values that GetLanguage returns.
-            string[] nameDatas = new string[4];
+            string[] nameDatas = new string[(int)MsgDataManager.LANGUAGE_TYPE.LANGUAGE_NUM];
             nameDatas[0] = array[1];//日本語
             nameDatas[1] = array[2];//英語
             nameDatas[2] = array[3];//中国語簡体
             nameDatas[3] = array[4];//中国語繁体
 
-            string[] detailDatas = new string[4];
+            string[] detailDatas = new string[(int)MsgDataManager.LANGUAGE_TYPE.LANGUAGE_NUM];
             detailDatas[0] = array[9];//日本語
             detailDatas[1] = array[10];//英語
             detailDatas[2] = array[11];//中国語簡体
