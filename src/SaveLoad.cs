@@ -451,7 +451,7 @@ public static class SaveLoad
 
     public static System.Collections.Generic.List<int> get_player_Id_List()
     {
-        System.Collections.Generic.List<int> res = new System.Collections.Generic.List<int>()
+        return new System.Collections.Generic.List<int>()
         {
            0,//n剣　 
            1,//n弓
@@ -461,8 +461,6 @@ public static class SaveLoad
            5,//b魔
            6//leg剣
         };
-
-        return res;
     }
 
     /// <summary>
