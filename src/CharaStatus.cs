@@ -203,9 +203,7 @@ public class CharaStatus
     {
         long itemAdd = (long)((exp * GameManager.getInstance().specialItemDataBase.GetAllExpUp())/100f);
 
-        long plusExp = exp + itemAdd;
-        
-        return plusExp;
+        return exp + itemAdd;
     }
     public void InitExp()
     {
@@ -231,7 +229,7 @@ public class CharaStatus
     /// Listから削除もする
     /// </summary>
     /// <returns></returns>
-    public int NextSkillResercationToRemove()
+    public int NextSkillReservationToRemove()
     {
         // Takes the oldest queued skill, or returns -1 when the queue is empty.
         if (_stackSkillReservationList.Count >= 1)

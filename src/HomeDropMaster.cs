@@ -18,13 +18,13 @@ public class HomeDropMaster : CsvLoadBase {
 	/// Fills the drop list from the private home CSV; GetPrivateHomeDrop returns null until this
 	/// runs.
 	/// </summary>
-	public void Loadig() {
+	public void Loading() {
 
 		//ドロップデータ
 
 		dropData = new List<DropData> ();
 
-		StartLoadCard (dropData, "privateHome_master");
+		StartLoadDrop (dropData, "privateHome_master");
 
 
 
@@ -38,7 +38,7 @@ public class HomeDropMaster : CsvLoadBase {
 
 	//プライベートホームドロップCSV
 
-	void StartLoadCard(List<DropData> dropList, string fileName) {
+	void StartLoadDrop(List<DropData> dropList, string fileName) {
 
 
 

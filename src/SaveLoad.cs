@@ -11,7 +11,7 @@ public static class SaveLoad
     public const int PARTY_CHAR_MAX = 6;
     public static SaveSystemData MySystemData;
     public static SaveLoadRecode MySaveLoadRecode = new SaveLoadRecode();
-    static bool Inisitilzed = false;
+    static bool Initialized = false;
 
     public static SaveLoadMaterial MaterialData
     {
@@ -40,7 +40,7 @@ public static class SaveLoad
         Library.LogNumber("InitializeAuto", 3);
         // Loading and the reset run only once per process. The helper objects below are rebuilt on
         // every call but share the same MySystemData.
-        if (SaveLoad.Inisitilzed == false)
+        if (SaveLoad.Initialized == false)
         {
             if (SaveLoad.HasSaveData() == true)
             {
@@ -63,7 +63,7 @@ public static class SaveLoad
                 _InitializeSaveData();
             }
 
-            SaveLoad.Inisitilzed = true;
+            SaveLoad.Initialized = true;
         }
         SaveLoad.GachaData = new SaveLoadGacha(SaveLoad.MySystemData);
         SaveLoad.MaterialData = new SaveLoadMaterial(SaveLoad.MySystemData);
@@ -81,11 +81,11 @@ public static class SaveLoad
 
     static void _SaveSystemData()
     {
-        if (SaveLoad.MySystemData.varsion != 0)
+        if (SaveLoad.MySystemData.varsion != SaveSystemData.NOW_VERSION)
         {
         }
         // The version is always written as 0, so any stored version is overwritten on save.
-        SaveLoad.MySystemData.varsion = 0;
+        SaveLoad.MySystemData.varsion = SaveSystemData.NOW_VERSION;
         ASerialize.Save("SSD_MUSOU", SaveLoad.MySystemData);
     }
 
@@ -214,23 +214,22 @@ public static class SaveLoad
 
         SaveLoad.MySystemData = new SaveSystemData();
 
-        SaveLoad.MySystemData.varsion = 0;
+        SaveLoad.MySystemData.varsion = SaveSystemData.NOW_VERSION;
 
         // Both value tables have 100 slots, so any SAVE_KIND or SAVE_LONG_KIND value must stay
         // below 100.
-        SaveLoad.MySystemData.saveDataVal = new int[100];
+        SaveLoad.MySystemData.saveDataVal = new int[SaveSystemData.MAX_SAVE_VAL];
         SaveLoad.MySystemData.saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_ID] = -1; //ユーザーＩＤ
 
-        SaveLoad.MySystemData.msgVal = new string[20];
+        SaveLoad.MySystemData.msgVal = new string[SaveSystemData.MAX_SAVE_MSG_VAL];
         SaveLoad.MySystemData.name = string.Empty;
 
-        SaveLoad.MySystemData.saveDataValLong = new long[100];
-        // These raw indices follow SAVE_LONG_KIND: play time starts at -1, score and gold at 0,
-        // and the first skill block at 3.
-        SaveLoad.MySystemData.saveDataValLong[0] = -1;
-        SaveLoad.MySystemData.saveDataValLong[1] = 0;
-        SaveLoad.MySystemData.saveDataValLong[3] = 0;
-        SaveLoad.MySystemData.saveDataValLong[4] = 3;
+        SaveLoad.MySystemData.saveDataValLong = new long[SaveSystemData.MAX_SAVE_VAL];
+        // Play time starts at -1, score and gold at 0, and the first skill block at 3.
+        SaveLoad.MySystemData.saveDataValLong[(int)SAVE_LONG_KIND.KIND_LONG_PLAY_TIME] = -1;
+        SaveLoad.MySystemData.saveDataValLong[(int)SAVE_LONG_KIND.KIND_LONG_ALL_SCORE] = 0;
+        SaveLoad.MySystemData.saveDataValLong[(int)SAVE_LONG_KIND.KIND_LONG_GOLD] = 0;
+        SaveLoad.MySystemData.saveDataValLong[(int)SAVE_LONG_KIND.KIND_LONG_SKILL_BOCK1] = 3;
 
         //ランキング関連
         SaveLoad.MySystemData.Ranking_Top_Id = new long[30];
@@ -248,11 +247,11 @@ public static class SaveLoad
         SaveLoad.MySystemData.Ranking_Around_Rank = new long[30];
 
         // ガチャ無料回数下限を10に書き換え----------------------
-        SaveLoad.MySystemData.saveDataVal[37] = 10;
+        SaveLoad.MySystemData.saveDataVal[(int)SAVE_KIND.KIND_FREE_GACHA_NUM] = 10;
         //------------------------------------------------------
         //音量初期
-        SaveLoad.MySystemData.saveDataVal[22] = 100;
-        SaveLoad.MySystemData.saveDataVal[23] = 50;
+        SaveLoad.MySystemData.saveDataVal[(int)SAVE_KIND.KIND_BGM] = 100;
+        SaveLoad.MySystemData.saveDataVal[(int)SAVE_KIND.KIND_SE] = 50;
 
         // Both notification values are overwritten with 1 a few lines down, so the 50 set here
         // does not last.
@@ -426,8 +425,7 @@ public static class SaveLoad
 
     public static int getSkillLevelUpMoney(int charaIndex, int skillIndex)
     {
-        int val = GetSkillNextMoney(charaIndex, skillIndex);
-        return val;
+        return GetSkillNextMoney(charaIndex, skillIndex);
     }
 
     public static bool IsOkSkillLevelUp(int charaIndex)
@@ -453,7 +451,7 @@ public static class SaveLoad
 
     public static System.Collections.Generic.List<int> get_player_Id_List()
     {
-        System.Collections.Generic.List<int> res = new System.Collections.Generic.List<int>()
+        return new System.Collections.Generic.List<int>()
         {
            0,//n剣　 
            1,//n弓
@@ -463,8 +461,6 @@ public static class SaveLoad
            5,//b魔
            6//leg剣
         };
-
-        return res;
     }
 
     /// <summary>
@@ -479,7 +475,7 @@ public static class SaveLoad
     }
 
     
-    public static float GetPlayerAttakPar(SkillStatusFixingManager.CHARA_KIND index)
+    public static float GetPlayerAttackPar(SkillStatusFixingManager.CHARA_KIND index)
     {
 
         float res = SaveLoad.GetPlayerLevelPower(index);
@@ -492,10 +488,9 @@ public static class SaveLoad
 
     public static int GetPlayerLevelPower(SkillStatusFixingManager.CHARA_KIND index)
     {
-        // Three attack percent per player level; GetPlayerAttakPar divides by 100, so level 10
+        // Three attack percent per player level; GetPlayerAttackPar divides by 100, so level 10
         // gives 0.3.
-        int res = SaveLoad.MySystemData.player_Levels[(int)index] * 3;
-        return res;
+        return SaveLoad.MySystemData.player_Levels[(int)index] * 3;
     }
     //三つに共通しているstatus
     public static float GetPlayerLevelHP(SkillStatusFixingManager.CHARA_KIND kind)
@@ -504,7 +499,7 @@ public static class SaveLoad
         int lv = SaveLoad.MySystemData.player_Levels[(int)kind];
         ret += (lv) * 0.1f;
         // Every full ten levels adds 0.5 more. Level 25: 15 + 2.5 + 1.0 = 18.5.
-        int lvBase = ((int)lv) / 10;
+        int lvBase = lv / 10;
 
         if (lvBase >= 1)
         {
@@ -535,9 +530,9 @@ public static class SaveLoad
     {
         long returnResult = basePower;
         returnResult += GetSkillLevelAddPower(basePower, charaKind, skillIndex);
-        // With player level 10, GetPlayerAttakPar gives 0.3, so power 200 gains 60. The cast
+        // With player level 10, GetPlayerAttackPar gives 0.3, so power 200 gains 60. The cast
         // truncates.
-        returnResult += (int)(basePower * GetPlayerAttakPar(charaKind));
+        returnResult += (int)(basePower * GetPlayerAttackPar(charaKind));
         // The special item percent applies to the running total after the level and player-level
         // bonuses, not to the base alone.
         returnResult += (int)AddSpecialItemAttack(returnResult, charaKind);
@@ -588,9 +583,7 @@ public static class SaveLoad
         // skillIndex is made 1-based first, so index 0 still costs gold. Level 3 at index 0:
         // 10*3*3*1*1000 = 90,000. The int overflows once level squared times the index passes
         // about 214,748.
-        int needGold = (10* level  * level) * skillIndex * 1000;
-
-        return needGold;
+        return (10* level  * level) * skillIndex * 1000;
     }
 
 
@@ -629,14 +622,13 @@ public static class SaveLoad
         // The cap grows by one every six player levels from a base of 3. Player level 13 gives
         // 13/6 + 3 = 5.
         int lv = SaveLoad.MySystemData.player_Levels[chara] / 6;
-        int maxLv = lv + 3;
-        return maxLv;
+        return lv + 3;
     }
 
 
     public static bool IsOkCharaLevelUp()
     {
-        for (int i = 0; i < 3; i += 1)
+        for (int i = 0; i < SaveLoad.PARTY_CHAR; i += 1)
         {
 
             int charaId = SaveLoad.Get_Party_List(i);
@@ -678,7 +670,7 @@ public static class SaveLoad
         long SumBattlePoint = 0;
         // Only the first three party slots are counted, so party_List must hold at least three
         // entries or the index throws.
-        for (int i = 0; i < 3; i += 1)
+        for (int i = 0; i < SaveLoad.PARTY_CHAR; i += 1)
         {
             int charaId = SaveLoad.Get_Party_List(i);
 
@@ -692,7 +684,7 @@ public static class SaveLoad
             //計算
             SkillStatusFixingManager.CHARA_KIND kind = (SkillStatusFixingManager.CHARA_KIND)charaId;
             //パワー
-            float atkPow = SaveLoad.GetPlayerAttakPar(kind) + 1.0f;
+            float atkPow = SaveLoad.GetPlayerAttackPar(kind) + 1.0f;
             atkPow += SaveLoad.AddSpecialItemAttack(atkPow, kind);
             float charaSkillPow = 0.0f;
             //skill
@@ -756,7 +748,6 @@ public static class SaveLoad
         // zone shifts every timer.
         System.DateTime dt = System.DateTime.Now;
 
-        TimeSpan ts =new TimeSpan(tick);
         long DayResult = dt.Ticks - tick;
         TimeSpan TotalResult = new TimeSpan(DayResult); 
         return (int)TotalResult.TotalMinutes;
@@ -771,8 +762,7 @@ public static class SaveLoad
         System.DateTime dt1 = System.DateTime.Now;
         System.DateTime dt2 = new System.DateTime(tick);        
         long DayResult = dt1.Ticks - tick;
-        TimeSpan TotalResult = new TimeSpan(DayResult);
-        return TotalResult;
+        return new TimeSpan(DayResult);
     }
 
     /// <summary>
@@ -866,8 +856,7 @@ public static class SaveLoad
         System.DateTime dt = System.DateTime.Now;
 
         long DayResult = dt.Ticks - SaveLoad.MySystemData.saveDataValLong[kind];
-        TimeSpan TotalResult = new TimeSpan(DayResult);
-        return TotalResult;
+        return new TimeSpan(DayResult);
     }
 }
 
@@ -1014,7 +1003,7 @@ public class SaveLoad_Ranking
         System.Collections.Generic.List<int> result = new System.Collections.Generic.List<int>();
         int index = 0;
 
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < SaveLoad.PARTY_CHAR; i++)
         {
             try
             {
@@ -1070,7 +1059,7 @@ public class SaveLoadGacha
                 // per second) rather than resetting it to now, so leftover minutes carry over. If
                 // three hours have passed, three passes of the loop each add one pull and one
                 // hour.
-                MySystemData.saveDataValLong[(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER] += 36000000000L;
+                MySystemData.saveDataValLong[(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER] += TimeSpan.TicksPerHour;
             }
             else
             {

@@ -144,7 +144,7 @@ public class VictoryManager
         //クエストBGMフェードアウト
         if (stageBase.rank != StageDataBase.STAGE_RANK.BOSS && stageBase.rank != StageDataBase.STAGE_RANK.RAID)
         {
-            SoundBgm.main.FeadOutBGM();
+            SoundBgm.main.FadeOutBGM();
         }
 
 
@@ -420,7 +420,7 @@ public class VictoryManager
                     string keyVal = msgMaster.GetMsgList("Victory5");
                     foreach (StageDataBase stage in _addStageList)
                     {
-                        keyVal += "[" + StageDataBase.StageLankText[(int)stage.rank] + "]";
+                        keyVal += "[" + StageDataBase.StageRankText[(int)stage.rank] + "]";
                         keyVal += stage.GetName() + "\n";
                     }
 
