@@ -32,7 +32,7 @@ public class PlayerSelectUIBase {
 		charaButtonIconList = new List<ViewLabels>();
 
 		for (int i = 0; i <= SaveLoad.PARTY_CHAR_MAX; i++) {
-			ViewLabels view = GameObject.Instantiate(viewOriginal) as ViewLabels;
+			ViewLabels view = GameObject.Instantiate(viewOriginal);
 			view.transform.transform.parent = scrollBase.transform;
 			// Slot 0 sits at -220, so i=3 goes to 440.
 			view.transform.localPosition = new Vector3(-INTERVAL_ICON_SIZE + i * INTERVAL_ICON_SIZE, 0);

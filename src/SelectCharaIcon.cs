@@ -32,7 +32,7 @@ public class SelectCharaIcon
 
         for (int i = 0; i < _iconMax; ++i)
         {
-            ViewLabels tempIcon = GameObject.Instantiate(CharaIconOriginal) as ViewLabels;
+            ViewLabels tempIcon = GameObject.Instantiate(CharaIconOriginal);
 
             UIButton iconButton = tempIcon.buttons[0];
             // The button name stores the icon index, and the click handler parses it back, so

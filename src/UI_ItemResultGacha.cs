@@ -16,7 +16,7 @@ public class UI_ItemResultGacha : UI_ItemResult
             ItemIcons[i].transform.localScale = new Vector3(0.9f, 0.9f, 1);
             // Five icons per row, 110 apart from x -220; row r is at y 75 - 150r, so index 7 lands
             // at (-110, -75).
-            ItemIcons[i].transform.localPosition = new Vector3(-220 + (110) * (i % 5), 75 - (((int)i / 5)*150));
+            ItemIcons[i].transform.localPosition = new Vector3(-220 + (110) * (i % 5), 75 - ((i / 5)*150));
         }
     }
 

@@ -180,7 +180,7 @@ public class UI_RANK : UIBase
         // 0 to -5800.
         for (int i = 0; i < 30; i++)
         {
-            UIRankMyData uiRankersObject = ((UIRankMyData)UIRankMyData.Instantiate(UIRankersObjectOriginal)).GetComponent<UIRankMyData>();
+            UIRankMyData uiRankersObject = UIRankMyData.Instantiate(UIRankersObjectOriginal).GetComponent<UIRankMyData>();
             uiRankersObject.transform.parent = RankerScrollObject.transform;
             uiRankersObject.transform.localPosition = new Vector3(UIRankersObjectOriginal.transform.localPosition.x, i * -200, 0);
             uiRankersObject.transform.localScale= new Vector3(1f, 1f, 1f);

@@ -57,7 +57,7 @@ public class UI_SkillLearning : UIBase
 		base.OnStart(manager);
 		// A copy of the character window is made under this screen, so the original prefab stays
 		// untouched.
-		charaWindow = UnityEngine.Object.Instantiate(charaWindowOriginal) as GameObject;
+		charaWindow = UnityEngine.Object.Instantiate(charaWindowOriginal);
 		charaWindow.transform.parent = this.transform;
 		charaWindow.transform.localScale = new Vector3(1,1,1);
 		charaWindow.transform.localPosition = new Vector3(0,-15,0);
