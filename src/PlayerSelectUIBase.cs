@@ -33,7 +33,7 @@ public class PlayerSelectUIBase {
 
 		for (int i = 0; i <= SaveLoad.PARTY_CHAR_MAX; i++) {
 			ViewLabels view = GameObject.Instantiate(viewOriginal);
-			view.transform.transform.parent = scrollBase.transform;
+			view.transform.parent = scrollBase.transform;
 			// Slot 0 sits at -220, so i=3 goes to 440.
 			view.transform.localPosition = new Vector3(-INTERVAL_ICON_SIZE + i * INTERVAL_ICON_SIZE, 0);
 			view.name = "" + i;
@@ -98,7 +98,7 @@ public class PlayerSelectUIBase {
 			view.transform.localPosition = new Vector3(-INTERVAL_ICON_SIZE + charaIndex * INTERVAL_ICON_SIZE, 0);
 
 		}
-		scrollBase.GetComponent<UIScrollView>().ResetPosition();
+		scrollBase.ResetPosition();
 	}
 	//キャラ性能など表示を更新する処理
 	protected void UpdateCharaWindow() {
