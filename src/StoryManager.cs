@@ -119,7 +119,7 @@ public StoryManager(GameManager gameManager) {
 			// tutorial dialog.
 			case SaveStoryTool.STORY_PROGRESS.PARTY_SETTING_NEXT:
 				SaveLoad.SetStoryProgress(SaveStoryTool.STORY_PROGRESS.SLIME_KING_END_CHECK);
-				UI_HOME ui = UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_HOME).GetComponent<UI_HOME>();
+				UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_HOME);
 				PlayerManagerMap.GetInstance().SettingFirstMap();
 				PlayerManagerMap.GetInstance().OffEventStop();
                 UI_HOME.main.HelpCommentManagerBaseHome.UpdateTutorial();
@@ -203,19 +203,19 @@ public StoryManager(GameManager gameManager) {
 	void YadoGoStory() {
 		PlayerManagerMap.GetInstance().OffEventStop();
 		RouteManager.GetInstance().StoryYadoGo();//ルート
-		UI_HOME uiHome = UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_HOME).GetComponent<UI_HOME>();
+		UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_HOME);
 	}
 
 	void BattleGo() {
 		RouteManager.GetInstance().StoryBattleGo();//ルート
-		UI_HOME uiHome = UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_HOME).GetComponent<UI_HOME>();
+		UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_HOME);
 	}
 	void BossGo() {
 		RouteManager.GetInstance().StoryBossBattleGo();//ルート
-		UI_HOME uiHome = UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_HOME).GetComponent<UI_HOME>();
+		UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_HOME);
 	}
 	void TutorialEnd() {
 		RouteManager.GetInstance().TutorialEnd();//ルート
-		UI_HOME uiHome = UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_HOME).GetComponent<UI_HOME>();
+		UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_HOME);
 	}
 }
