@@ -27,7 +27,7 @@ public class MakeSpecialItemParameterWindow
         SpecialItemDataBase _specialItemDataBase = GameManager.getInstance().specialItemDataBase;
         // Copies the per-character add damage values into a float array of 7, because the text
         // builder takes float arrays for every parameter.
-        var AddDamages = new float[7];
+        var AddDamages = new float[charaMax];
         for (int i = 0; i < AddDamages.Length; i++)
         {
             AddDamages[i] = _specialItemDataBase.GetAddDamage()[i];

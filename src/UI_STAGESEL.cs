@@ -397,7 +397,7 @@ public class UI_STAGESEL : UIBase {
                 //モンスターの強さ計算する為に必要なのが、ステージタイプの数値
                 var stageTypeVal = _stageDataSaveLoad.GetStageLevelToStageTypeVal(showStage.stageId);
                 //テキスト
-                thisObj.labels[0].text = "[000000]" + showStage.GetName() + "[ff00ff]Lv" + stageLevel;
+                thisObj.labels[Label_StageName].text = "[000000]" + showStage.GetName() + "[ff00ff]Lv" + stageLevel;
                 string str = "[ffffff]";
                 long power = StageCalculate.CalcStageBattlePower(stageTypeVal, showStage);
                 long playerbp = SaveLoad.CalculationBattlePoint();
@@ -415,7 +415,7 @@ public class UI_STAGESEL : UIBase {
                 // The power is calculated a second time here rather than reusing power, so both
                 // calls must give the same value for the colour to match the number.
                 underStr += "[000000]" + MsgMaster.GetMsgList("battlePower") + str + StageCalculate.CalcStageBattlePower(stageTypeVal, showStage) + "[-]";
-                thisObj.labels[1].text = underStr;
+                thisObj.labels[Label_BattlePower].text = underStr;
                 isShow = true;
             }
 
