@@ -21,7 +21,7 @@ public class TitleManager {
 	public void TitleStartSetting() {
 		CameraManager.getInstance().setCameraPoint(new Vector3(0 - 845, 0, 0));
 		if (PlayerPrefs.GetInt("bisfirst") != 1) {
-			SaveLoad.MySystemData.SetLanguage(2);
+			SaveLoad.MySystemData.SetLanguage(Language.CHINA_S);
 			SaveLoad.SaveAll();
 			ResetGame();
 		} else {

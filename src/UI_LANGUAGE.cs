@@ -35,7 +35,7 @@ public class UI_LANGUAGE : UIBase
         JapanButton.onClick.Clear();
         JapanButton.onClick.Add(new EventDelegate(() =>
         {
-            SaveLoad.MySystemData.SetLanguage(0);
+            SaveLoad.MySystemData.SetLanguage(Language.JAPAN);
             SoundManager.main.Play(SoundManager.SOUND_TYPE.select, false);
             UpdateSetting();
             Close();
@@ -43,7 +43,7 @@ public class UI_LANGUAGE : UIBase
 		ChinaButton.onClick.Clear();
         ChinaButton.onClick.Add(new EventDelegate(() =>
         {
-            SaveLoad.MySystemData.SetLanguage(2);
+            SaveLoad.MySystemData.SetLanguage(Language.CHINA_S);
             SoundManager.main.Play(SoundManager.SOUND_TYPE.select, false);
             UpdateSetting();
             Close();

@@ -173,7 +173,7 @@ public class UI_SETTING : UIBase
                                 // 初期化処理
                                 PlayerPrefs.DeleteAll();
                                 SaveLoad._InitializeSaveData();
-                                SaveLoad.MySystemData.SetLanguage(2);
+                                SaveLoad.MySystemData.SetLanguage(Language.CHINA_S);
                                 SaveLoad.SaveAll();
                                 // 再読込
                                 UnityEngine.SceneManagement.SceneManager.LoadScene("game");
