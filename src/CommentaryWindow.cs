@@ -29,7 +29,7 @@ public class CommentaryWindow : MonoBehaviour
     private float timer;
     IEnumerator coroutineNextCommentary = null;
 
-    private bool isToak = false;
+    private bool isTalking = false;
 
 
     // ÉåÉXÉ|ÉìÉXó 01
@@ -62,7 +62,7 @@ public class CommentaryWindow : MonoBehaviour
     {
         OnMove();
 
-        if (isToak == false)
+        if (isTalking == false)
         {
             return;
         }
@@ -80,7 +80,7 @@ public class CommentaryWindow : MonoBehaviour
             if ( stackTextIndex >= stackText.Length)
             {
                 commentaryText.text = stackText;
-                isToak = false;
+                isTalking = false;
                 startNextCommentary();
                 return;
             }
@@ -140,7 +140,7 @@ public class CommentaryWindow : MonoBehaviour
         }
 
         // ÉOÉçÅ[ÉoÉãÇöåå
-        isToak = true;
+        isTalking = true;
         // åƒå_
         stopNextCommentary();
     }
@@ -177,14 +177,14 @@ public class CommentaryWindow : MonoBehaviour
     {
         // A touch while idle asks for a new message; a touch while typing shows the rest of the
         // text at once.
-        if (isToak == false)
+        if (isTalking == false)
         {
             if (OnTouchEvent != null) OnTouchEvent();
             return;
         }
 
         // Skipping does not start the timed next message; only finishing by typing does that.
-        isToak = false;
+        isTalking = false;
         commentaryText.text = stackText;
     }
 
@@ -200,11 +200,11 @@ public class CommentaryWindow : MonoBehaviour
     void startNextCommentary()
     {
         stopNextCommentary();
-        coroutineNextCommentary = CoroutineNextCommntary();
+        coroutineNextCommentary = CoroutineNextCommentary();
         StartCoroutine(coroutineNextCommentary);
     }
 
-	IEnumerator CoroutineNextCommntary()
+	IEnumerator CoroutineNextCommentary()
 	{
 		// The next message fires ten seconds after typing finishes unless a new message arrives
 		// first.
@@ -214,7 +214,7 @@ public class CommentaryWindow : MonoBehaviour
 
 	}
 
-    public void EraseTolkButton()
+    public void EraseTalkButton()
     {
         TalkButton.gameObject.SetActive(false);
 

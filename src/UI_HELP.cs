@@ -45,7 +45,7 @@ public class UI_HELP : UIBase {
 		// Depth 300 keeps the commentary window drawn above the scroll list.
 		commentaryWindow.GetComponent<UIPanel>().depth = 300;
 		commentaryWindow.SettingCharaAnime("Home_Help");
-		commentaryWindow.EraseTolkButton();
+		commentaryWindow.EraseTalkButton();
 
 		//基本操作
 		_helpDataList = new List<HelpData>();

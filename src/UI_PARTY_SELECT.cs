@@ -58,7 +58,7 @@ public class UI_PARTY_SELECT : UIBase {
 
 		commentaryWindow = manager.CreateCommentaryWindow(this.gameObject);
 		commentaryWindow.SettingCharaAnime("Home_Azito");
-		commentaryWindow.EraseTolkButton();
+		commentaryWindow.EraseTalkButton();
 
 		partySelectButtonsManager.OnCharaSelect +=
 			index => {
