@@ -144,7 +144,7 @@ public class CustomSkill
 				component2.labels[6].text = customChara.MsgMaster.GetMsgList("yadoUI6");
 				// Created at size S and then set to M after the content object is attached.
 				DialogBase dialogBase = DialogManager.GetInstance().createDialog(null, _skillDataBase.getSkillName(nowSelectSkill), string.Empty, DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);
-				dialogBase.setObjct(component2.gameObject);
+				dialogBase.setObject(component2.gameObject);
 				dialogBase.SetScreenSize(DialogBase.SCREEN_SIZE.M);
 			}));
 			viewLabels.transform.parent = skillListWindow.transform;

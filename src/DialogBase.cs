@@ -220,7 +220,7 @@ public class DialogBase : MonoBehaviour {
 		WindowObj.SetDimensions(defaultX, Y);
 	}
 
-	public void setObjct(GameObject obj) {
+	public void setObject(GameObject obj) {
 		obj.transform.parent = panelObj.transform;
 		obj.transform.localPosition = new Vector3(0, 000, 0);
 		obj.transform.localScale = new Vector3(1, 1, 1);

@@ -129,7 +129,7 @@ public class UI_RANK : UIBase
                     DialogBase dialogSNS = DialogManager.GetInstance().createDialog(this.gameObject, MsgMaster.GetMsgList("RankingUI9"), MsgMaster.GetMsgList("RankingUI10"), DialogBase.DIALOG_TYPE.NO_BUTTON, DialogBase.SCREEN_SIZE.S);
                     var snsOriginalObject = PresentSnsButton.Instantiate(SnsObject);
                     snsOriginalObject.gameObject.SetActive(true);
-                    dialogSNS.setObjct(snsOriginalObject.gameObject);
+                    dialogSNS.setObject(snsOriginalObject.gameObject);
                     snsOriginalObject.transform.localPosition = new Vector3(0, 150, 0);
 
                     snsOriginalObject.OnTwitter += () =>
