@@ -22,7 +22,7 @@ public class MakeSpecialItemParameterWindow
 	/// <summary>
 	/// パラメーター表示Winodowを生成し表示する
 	/// </summary>
-	public static DialogBase MakeSpecialItemParamaeter()
+	public static DialogBase MakeSpecialItemParameter()
 	{
         SpecialItemDataBase _specialItemDataBase = GameManager.getInstance().specialItemDataBase;
         // Copies the per-character add damage values into a float array of 7, because the text
@@ -32,7 +32,7 @@ public class MakeSpecialItemParameterWindow
         {
             AddDamages[i] = _specialItemDataBase.GetAddDamage()[i];
         }
-        return MakeSpecialItemParamaeter(GetMsgMaster().GetMsgList("SpecialItemUI2"), 
+        return MakeSpecialItemParameter(GetMsgMaster().GetMsgList("SpecialItemUI2"), 
             _specialItemDataBase.GetAllAddPower(), 
             _specialItemDataBase.GetAllAddHP(),
             _specialItemDataBase.GetAllAddDamage(),
@@ -50,7 +50,7 @@ public class MakeSpecialItemParameterWindow
     /// Opens an OK dialog of size M holding the bonus text and turns on scrolling, since the text
     /// can run longer than the dialog.
     /// </summary>
-    private static DialogBase MakeSpecialItemParamaeter(string title,float allPower,float allLife,long allAddDamage,float allSlip,float allExp,bool offMsg, float[] AddPowers, float[] AddHPs, float[] AddDamages, float[] Slips, float[] Exps)
+    private static DialogBase MakeSpecialItemParameter(string title,float allPower,float allLife,long allAddDamage,float allSlip,float allExp,bool offMsg, float[] AddPowers, float[] AddHPs, float[] AddDamages, float[] Slips, float[] Exps)
 	{
         string text = MakePowerUpText(allPower, allLife, allAddDamage, allSlip, allExp, offMsg, AddPowers, AddHPs, AddDamages, Slips, Exps);
         DialogBase dialogBase = DialogManager.GetInstance().createDialog(null, title, text, DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.M);

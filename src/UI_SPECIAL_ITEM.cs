@@ -71,7 +71,7 @@ public class UI_SPECIAL_ITEM : UIBase
         ParameterButton.onClick.Add(new EventDelegate(() =>
         {
             SoundManager.main.Play(SoundManager.SOUND_TYPE.select, false);
-			MakeSpecialItemParameterWindow.MakeSpecialItemParamaeter();
+			MakeSpecialItemParameterWindow.MakeSpecialItemParameter();
         }));
 
         // Creates the icons before filling them, because the update methods index the lists built
