@@ -13,7 +13,7 @@ public class StoryManager {
 public StoryManager(GameManager gameManager) {
 		this._gameManager = gameManager;
 		this._gameManager.OnHomeIn += HomeIn;
-		this._gameManager.VictoryManagerBase.OnBattleVictory += BattleVictoy;
+		this._gameManager.VictoryManagerBase.OnBattleVictory += BattleVictory;
 		UIManager.getInstance().OnOpen += UI_OpenTiming;
 }
 
@@ -98,7 +98,7 @@ public StoryManager(GameManager gameManager) {
 		}
 	}
 
-	void BattleVictoy(StageDataBase stage) {
+	void BattleVictory(StageDataBase stage) {
 	}
 
 	/// <summary>
