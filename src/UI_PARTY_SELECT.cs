@@ -37,7 +37,7 @@ public class UI_PARTY_SELECT : UIBase {
 
 	CommentaryWindow commentaryWindow;
 	int nowSelect = -1;
-	string TITLE_NAME = string.Empty;
+	string titleName = string.Empty;
 
 	bool _storyPartySelectFlag = false;
 
@@ -47,7 +47,7 @@ public class UI_PARTY_SELECT : UIBase {
 
 		base.OnStart(manager);
 
-		TITLE_NAME = MsgMaster.GetMsgList("partyTitle");
+		titleName = MsgMaster.GetMsgList("partyTitle");
 
 		partySelectButtonsManager.FirstSetting( this, partyMemberListManager );
 
@@ -102,9 +102,9 @@ public class UI_PARTY_SELECT : UIBase {
 			if( _storyPartySelectFlag ){
 
 				// Story mode asks for a name first; saving happens only if the player confirms.
-				var name = DialogManager.GetInstance().CreateNameDialog();
+				var nameDialog = DialogManager.GetInstance().CreateNameDialog();
 
-				name.OnYes = ()=>{
+				nameDialog.OnYes = ()=>{
 					SaveAndClose();
 				};
 			}
@@ -165,7 +165,7 @@ public class UI_PARTY_SELECT : UIBase {
 
 		partySelectButtonsManager.SettingClear();
 
-		commentaryWindow.SettingCommentary(TITLE_NAME, MsgMaster.GetMsgList("partyMsg2"));
+		commentaryWindow.SettingCommentary(titleName, MsgMaster.GetMsgList("partyMsg2"));
 
 		// Every opening starts with three empty slots, ignoring the saved party.
 		nowPartyList = new List<int>();
@@ -174,7 +174,7 @@ public class UI_PARTY_SELECT : UIBase {
 			nowPartyList.Add(100);
 		}
 
-		UpdatDispNowMember();
+		UpdateDispNowMember();
 	}
 
 	//-------------------------
@@ -205,7 +205,7 @@ public class UI_PARTY_SELECT : UIBase {
 	}
 
 	//-------------------------
-	void UpdatDispNowMember(){
+	void UpdateDispNowMember(){
 
 		for(int i = 0; i < nowPartyList.Count; i++){
 
