@@ -21,7 +21,7 @@ public class UI_NewTitle : UIBase
 	[SerializeField]
 	private UISprite logoSprite;
 
-	private UIBase langage;
+	private UIBase language;
 
 
 
@@ -45,8 +45,8 @@ public class UI_NewTitle : UIBase
 			// The title view is hidden while the language screen is open and restored by OpenTitle
 			// on its close.
 			viewActive.gameObject.SetActive(false);
-			langage = UIManager.getInstance().UI_Open (UIEnum.UI_TYPE.UI_LANGUAGE);
-			langage.OnClose += OpenTitle;
+			language = UIManager.getInstance().UI_Open (UIEnum.UI_TYPE.UI_LANGUAGE);
+			language.OnClose += OpenTitle;
 		}));
 
 		privacyPolicyButton.onClick.Clear();
@@ -72,7 +72,7 @@ public class UI_NewTitle : UIBase
 	{
 		viewActive.gameObject.SetActive(true);
 		// Unsubscribed after one call so later language screens don't stack handlers.
-		langage.OnClose -= OpenTitle;
+		language.OnClose -= OpenTitle;
 	}
 
 	public override void Move ()
