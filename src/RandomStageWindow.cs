@@ -34,14 +34,14 @@ public class RandomStageWindow : MonoBehaviour {
 				// The first button opens every chest of this type, using the current count.
 				int type = int.Parse (button.name);
 				int num =(int) SaveLoad.MaterialData.GetSkillBock(type);
-				TresureOpen (type, num);
+				TreasureOpen (type, num);
 			}));
 
 			obj.buttons[1].onClick.Clear ();
 			obj.buttons[1].onClick.Add (new EventDelegate (delegate() {
 				int type = int.Parse (button.name);
 				// The second button opens a single chest.
-				TresureOpen (type,1);
+				TreasureOpen (type,1);
 			}));
 
 			for(int j=0;j<i;j++){
@@ -63,7 +63,7 @@ public class RandomStageWindow : MonoBehaviour {
 	
 
 	//宝箱の数が0以下なら開けない
-	private void TresureOpen(int type,int num){
+	private void TreasureOpen(int type,int num){
 
 		// This only checks that the count is above 0, not that it covers num; opening takes num
 		// away from the count and saves.
