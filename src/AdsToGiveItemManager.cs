@@ -52,10 +52,10 @@ public class AdsToGiveItemManager : MonoBehaviour {
 			// The hit test is a circle of radius 80 centred 40 units above this object's local
 			// position, compared against the touch point in the character camera's world space.
 			Vector3 pos = PlayerManager.GetInstance().getCharaCamera ().ScreenToWorldPoint (Library.GetTouchPoint ());
-			Vector2 posa = transform.localPosition;
-			posa.y += 40;
-			float distanceq = Vector2.Distance (posa, pos);
-			if (distanceq <= 80) {
+			Vector2 bubblePos = transform.localPosition;
+			bubblePos.y += 40;
+			float distance = Vector2.Distance (bubblePos, pos);
+			if (distance <= 80) {
 
 				DialogBase d = DialogManager.GetInstance ().createDialog (this.gameObject, msg.GetMsgList("Ads1"), msg.GetMsgList("Ads2"), DialogBase.DIALOG_TYPE.YES_NO, DialogBase.SCREEN_SIZE.S);
 				d.OnYes = delegate() {
