@@ -7,7 +7,7 @@ using UnityEngine;
 public class FlashIcon : MonoBehaviour {
 
 	public bool flashFirst;
-	private float nowAlphe;
+	private float nowAlpha;
 	private bool flash;
 
 	private UISprite _uiSpriteBase;
@@ -56,35 +56,35 @@ public class FlashIcon : MonoBehaviour {
 		// about 2 seconds.
 		if(flash){
 			if (flashFirst) {
-				nowAlphe += Time.deltaTime;
+				nowAlpha += Time.deltaTime;
 			} else {
-				nowAlphe += Time.deltaTime/2;
+				nowAlpha += Time.deltaTime/2;
 			}
-			if(nowAlphe >= 1){
-				nowAlphe = 1;
+			if(nowAlpha >= 1){
+				nowAlpha = 1;
 				flash = false;
 			}
 		}else{
 			if (flashFirst) {
-				nowAlphe -= Time.deltaTime;
+				nowAlpha -= Time.deltaTime;
 			} else {
-				nowAlphe -= Time.deltaTime/2;
+				nowAlpha -= Time.deltaTime/2;
 			}
-			if(nowAlphe <= 0.5f){
-				nowAlphe = 0.5f;
+			if(nowAlpha <= 0.5f){
+				nowAlpha = 0.5f;
 				flash = true;
 			}
 		}
 	
-		col.a = nowAlphe;
+		col.a = nowAlpha;
 
-		// Red mode keeps the icon opaque and fades it from white toward red, e.g. nowAlphe 0.5
+		// Red mode keeps the icon opaque and fades it from white toward red, e.g. nowAlpha 0.5
 		// gives (1, 0.5, 0.5).
 		if (isRed) {
 
 			col.r = 1;
-			col.g = 1 - nowAlphe;
-			col.b = 1 - nowAlphe;
+			col.g = 1 - nowAlpha;
+			col.b = 1 - nowAlpha;
 			col.a = 1;
 		}
 
