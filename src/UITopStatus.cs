@@ -20,11 +20,11 @@ public class UITopStatus : MonoBehaviour
     List<UILabel> DetailTitleLabels;
 
 	/// <summary>
-	/// nowBattlePower is the value shown. affterBattlePower is the latest calculated value, which
+	/// nowBattlePower is the value shown. afterBattlePower is the latest calculated value, which
 	/// the display counts up toward.
 	/// </summary>
 	long nowBattlePower;
-	long affterBattlePower;
+	long afterBattlePower;
 
 	private bool isFirstUpdateStatus;
 
@@ -51,14 +51,14 @@ public class UITopStatus : MonoBehaviour
         // without animating.
         if (isFirst == true)
         {
-            affterBattlePower = 0;
+            afterBattlePower = 0;
         }
     }
 
     void UpdateLabelAddBattlePower()
     {
         BattlePowerLabel.text = "[000000]" + nowBattlePower;
-		AddBattlePowerLabel.text = "[ff0707]+" + (affterBattlePower - nowBattlePower);
+		AddBattlePowerLabel.text = "[ff0707]+" + (afterBattlePower - nowBattlePower);
     }
 
     /// <summary>
@@ -70,18 +70,18 @@ public class UITopStatus : MonoBehaviour
         CristalLabel.text = SaveLoad.MaterialData.GetShowCristal();
 
         // The previous target is kept so that a change in the calculated power can be detected.
-        long affterCache = affterBattlePower;
-        affterBattlePower = SaveLoad.CalculationBattlePoint();
+        long afterCache = afterBattlePower;
+        afterBattlePower = SaveLoad.CalculationBattlePoint();
         if (isFirstUpdateStatus == false)
         {
             SettingLabelTrueBattlePower();
         }
 
-        if (affterCache != affterBattlePower)
+        if (afterCache != afterBattlePower)
         {
             // A previous target of 0 means no earlier value exists, so the label is set without
             // the count-up.
-            if (affterCache != 0)
+            if (afterCache != 0)
             {
                 StartCoroutine(UpdateBattlePoint());
             }
@@ -113,33 +113,33 @@ public class UITopStatus : MonoBehaviour
 
         while (true)
         {
-            if (nowBattlePower + 1500 < affterBattlePower)
+            if (nowBattlePower + 1500 < afterBattlePower)
             {
                 nowBattlePower += 300;
             }
-            else if (nowBattlePower + 100 < affterBattlePower)
+            else if (nowBattlePower + 100 < afterBattlePower)
             {
                 nowBattlePower += 100;
             }
-            else if (nowBattlePower + 10 < affterBattlePower)
+            else if (nowBattlePower + 10 < afterBattlePower)
             {
                 nowBattlePower += 10;
             }
-            else if (nowBattlePower + 1 < affterBattlePower)
+            else if (nowBattlePower + 1 < afterBattlePower)
             {
                 nowBattlePower += 1;
             }
             else
             {
                 // The last step, or a drop in power, lands on the target at once.
-                nowBattlePower = affterBattlePower;
+                nowBattlePower = afterBattlePower;
             }
 
             UpdateLabelAddBattlePower();
 
             // Counting stops when the shown value matches the target. The label is then resynced
             // from save data and the gain text is hidden.
-            if (nowBattlePower == affterBattlePower)
+            if (nowBattlePower == afterBattlePower)
             {
                 SettingLabelTrueBattlePower();
                 AddBattlePowerLabel.gameObject.SetActive(false);
