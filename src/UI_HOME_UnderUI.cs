@@ -18,7 +18,7 @@ public class UI_HOME_UnderUI : MonoBehaviour
 
     private const int MAX_BUTTON = 5;
     private const int BATTLE = 0;
-    private const int CANP = 1;
+    private const int CAMP = 1;
     private const int GACHA = 2;
     private const int SHOP = 3;
     private const int RANK = 4;
@@ -55,7 +55,7 @@ public class UI_HOME_UnderUI : MonoBehaviour
                 case BATTLE:
                     label = msgdata.GetMsgList("HomeUnder1");
                     break;
-                case CANP:
+                case CAMP:
                     label = msgdata.GetMsgList("HomeUnder2");
                     break;
                 case GACHA:
@@ -84,7 +84,7 @@ public class UI_HOME_UnderUI : MonoBehaviour
                     case BATTLE:
                         name = RouteManager.TownRouteNames.PointQuest;
                         break;
-                    case CANP:
+                    case CAMP:
                         name = RouteManager.TownRouteNames.PointCamp;
                         break;
                     case GACHA:
@@ -112,7 +112,7 @@ public class UI_HOME_UnderUI : MonoBehaviour
                 case BATTLE:
                     spriteName = "ene_slime_g1";
                     break;
-                case CANP:
+                case CAMP:
                     spriteName = "sord";
                     break;
                 case GACHA:
@@ -164,7 +164,7 @@ public class UI_HOME_UnderUI : MonoBehaviour
                     }
                     break;
 
-                case CANP:
+                case CAMP:
                     if (SaveLoad.MaterialData.IsHaveSkillBock())
                     {
                         enable_icon = true;
@@ -238,7 +238,7 @@ public class UI_HOME_UnderUI : MonoBehaviour
                     position.x = 0;
                     break;
                 case (int)GameEnum.Help_STEP.CAMP2:
-                    OffButtonTargetOutSide(new List<int> { CANP });
+                    OffButtonTargetOutSide(new List<int> { CAMP });
                     position.x = -130;
                     break;
                 case (int)GameEnum.Help_STEP.ISEKAI:
@@ -250,7 +250,7 @@ public class UI_HOME_UnderUI : MonoBehaviour
                 case (int)GameEnum.Help_STEP.SHOP:
                     // In the SHOP step every button except SHOP is enabled, and the marker stays
                     // at x 0.
-                    OffButtonTargetOutSide(new List<int> { BATTLE, CANP, GACHA, RANK });
+                    OffButtonTargetOutSide(new List<int> { BATTLE, CAMP, GACHA, RANK });
                     break;
             }
 
