@@ -27,16 +27,16 @@ public class PartyMemberList : MonoBehaviour {
 	const int Object_None = 1;
 
 	/// <summary>
-	/// Despite the name, true means setup has already run.
+	/// True once setup has run.
 	/// </summary>
-	bool isFirstOpen = false;
+	bool isFirstSettingDone = false;
 
 	//------------------------
 	void FirstSetting(){
 
 		//１回のみ処理をおこなう
-		if( isFirstOpen ){ return; }
-		isFirstOpen = true;
+		if( isFirstSettingDone ){ return; }
+		isFirstSettingDone = true;
 
 		ui_PartySelect = UI_PARTY_SELECT.main;
 		partySelectButtonsManager = ui_PartySelect.GetPartySelectButtonsManager();
