@@ -39,9 +39,9 @@ public class UI_HELP : UIBase {
 
 		base.OnStart(manager);
 
-		string ShopName = MsgMaster.GetMsgList("HelpTitle");
+		string helpTitle = MsgMaster.GetMsgList("HelpTitle");
 		commentaryWindow = manager.CreateCommentaryWindow(this.gameObject);
-		commentaryWindow.SettingCommentary(ShopName,MsgMaster.GetMsgList("HelpFirst"));
+		commentaryWindow.SettingCommentary(helpTitle,MsgMaster.GetMsgList("HelpFirst"));
 		// Depth 300 keeps the commentary window drawn above the scroll list.
 		commentaryWindow.GetComponent<UIPanel>().depth = 300;
 		commentaryWindow.SettingCharaAnime("Home_Help");
@@ -128,7 +128,7 @@ public class UI_HELP : UIBase {
 		button.onClick.Add (new EventDelegate (delegate() {
 			
 				SoundManager.main.Play( SoundManager.SOUND_TYPE.select );
-				commentaryWindow.SettingCommentary(ShopName,_helpDataList[int.Parse(button.name)].msg);
+				commentaryWindow.SettingCommentary(helpTitle,_helpDataList[int.Parse(button.name)].msg);
 		}));
 		}
 

@@ -66,13 +66,13 @@ public class UI_SkillLearning : UIBase
 		
 		//キャラのコメント表示
 		
-		string ShopName = MsgMaster.GetMsgList("SkillLarningTitle");
+		string title = MsgMaster.GetMsgList("SkillLarningTitle");
 		commentaryWindow = manager.CreateCommentaryWindow(this.gameObject);
 		commentaryWindow.SettingCharaAnime ("Home_Azito");
-		commentaryWindow.SettingCommentary (ShopName, MsgMaster.GetMsgList("SkillLarningFirst"));
+		commentaryWindow.SettingCommentary (title, MsgMaster.GetMsgList("SkillLarningFirst"));
 		
 		
-		// Touch and timer pick a random line but keep the shop title.
+		// Touch and timer pick a random line but keep the title.
 		string[] randomText = new string[] { MsgMaster.GetMsgList("SkillLarningMsg1"),
 			MsgMaster.GetMsgList("SkillLarningMsg2"),
 			MsgMaster.GetMsgList("SkillLarningMsg3"),
@@ -81,11 +81,11 @@ public class UI_SkillLearning : UIBase
 		
 		commentaryWindow.OnTouchEvent += ()    => {
 			commentaryWindow.SettingCommentary (
-				ShopName,randomText[UnityEngine.Random.Range(0,randomText.Length)]);
+				title,randomText[UnityEngine.Random.Range(0,randomText.Length)]);
 		};
 		commentaryWindow.OnTimeEvent += ()     => {
 			commentaryWindow.SettingCommentary (
-				ShopName,randomText[UnityEngine.Random.Range(0,randomText.Length)]);
+				title,randomText[UnityEngine.Random.Range(0,randomText.Length)]);
 		};
 		
 		
