@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 {
 	private GameObject _skillLearningBaseObject;
-	private UI_SkillLearning _ui_Treasure;
+	private UI_SkillLearning _skillLearning;
 	private UIButton _turnButton;
 	private UILabel _learningLabel;
 	private MonoBehaviour _mono;
@@ -19,15 +19,15 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 	/// Clears the button's old handlers first; the turn button goes back to the key select through
 	/// the screen's Close, which also clears its open flag.
 	/// </summary>
-	public UI_LearningCharacterSelectWindow (GameObject window,GameObject baseObject,UIButton button,UI_SkillLearning Treasure, UILabel label) : base(window)
+	public UI_LearningCharacterSelectWindow (GameObject window,GameObject baseObject,UIButton button,UI_SkillLearning skillLearning, UILabel label) : base(window)
 	{
-		this._ui_Treasure = Treasure;
+		this._skillLearning = skillLearning;
 		this._turnButton = button;
 		this._turnButton.onClick.Clear ();
 		this._skillLearningBaseObject = baseObject;
 		this._learningLabel = label;
 		this._turnButton.onClick.Add (new EventDelegate(()=>{
-			_ui_Treasure.Close();
+			_skillLearning.Close();
 		}));
 		
 		_msgManager = GameManager.getInstance().GetMsgDataManager();
@@ -46,7 +46,7 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 		base.CharaButtonPush (charaID);
 		
 		//学ばせるしょう
-		if (SaveLoad.MaterialData.GetSkillBock(_ui_Treasure.GetKeyIndex ()) <= 0)
+		if (SaveLoad.MaterialData.GetSkillBock(_skillLearning.GetKeyIndex ()) <= 0)
 		{
 			SoundManager.main.Play (SoundManager.SOUND_TYPE.Buzzer,false,1,0.8f);
 			return;
@@ -56,7 +56,7 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 		string learningMsg = string.Empty;
 
 		// Skill numbers start at 1 while key indices start at 0, so key 0 is skill 1.
-		int skillKind = _ui_Treasure.GetKeyIndex() + 1;
+		int skillKind = _skillLearning.GetKeyIndex() + 1;
 
 		SkillFixingBase chara = SkillStatusFixingManager.getInstance().getSkillData ((SkillStatusFixingManager.CHARA_KIND)charaID);
 		
@@ -66,11 +66,11 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 		bool openMessageFlag = false;
 
 		// Read before spending so the total can be compared after the grant.
-		int beforeRate = SaveLoad.GetSkillAwakeningPar(charaID,_ui_Treasure.GetKeyIndex () + 1);
+		int beforeRate = SaveLoad.GetSkillAwakeningPar(charaID,_skillLearning.GetKeyIndex () + 1);
 
 		// Skill level 0 means the skill is not learned yet; the item teaches it instead of adding
 		// a rate.
-		if(SaveLoad.get_skill_Level(charaID,_ui_Treasure.GetKeyIndex () + 1) <= 0)
+		if(SaveLoad.get_skill_Level(charaID,_skillLearning.GetKeyIndex () + 1) <= 0)
 		{
 			SoundManager.main.Play (SoundManager.SOUND_TYPE.congratulations,false,1,0.8f);
 			
@@ -88,7 +88,7 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 		// charaID is mapped through the player id list here, while the save lookups above use
 		// charaID directly; the list holds each kind at its own index, so both are the same
 		// character.
-		int newRate = TreasureBoxManager.GetInstance().SettingGiveBockTreasure((SkillStatusFixingManager.CHARA_KIND)playerKindList[charaID],_ui_Treasure.GetKeyIndex ());
+		int newRate = TreasureBoxManager.GetInstance().SettingGiveBockTreasure((SkillStatusFixingManager.CHARA_KIND)playerKindList[charaID],_skillLearning.GetKeyIndex ());
 
 		if(!openMessageFlag)
 		{
@@ -137,12 +137,12 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 	{
 		//スキル情報の更新
 		
-		int index = _ui_Treasure.GetKeyIndex ();
+		int index = _skillLearning.GetKeyIndex ();
 		string name = TreasureBoxDataBase.GetBockName(index);
 
 		// The item count is cast to int for display.
 		int haveBock = (int)SaveLoad.MaterialData.GetSkillBock (index);
-		_ui_Treasure.SetTitleLabel (name + " " + haveBock + _msgManager.GetMsgList ("ItemNum") + "\n" + _msgManager.GetMsgList("SkillLarningUI4"));
+		_skillLearning.SetTitleLabel (name + " " + haveBock + _msgManager.GetMsgList ("ItemNum") + "\n" + _msgManager.GetMsgList("SkillLarningUI4"));
 	
 		//charaのstatus表示
 		UpdateCharaWindow();
@@ -168,7 +168,7 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 	{
 		base.OffWindow ();
 		
-		_ui_Treasure.OpenKeySelect ();
+		_skillLearning.OpenKeySelect ();
 
 		_skillLearningBaseObject.SetActive (false);
 	}
@@ -179,33 +179,33 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 	/// </summary>
 	protected override string SettingStatusText (int charaId)
 	{
-		if( this._ui_Treasure == null)
+		if( this._skillLearning == null)
 		{
 			return string.Empty;
 		}
-		if(SaveLoad.get_skill_Level(charaId ,_ui_Treasure.GetKeyIndex () + 1) <= 0)
+		if(SaveLoad.get_skill_Level(charaId ,_skillLearning.GetKeyIndex () + 1) <= 0)
 		{
 			return _msgManager.GetMsgList ("SkillLarningUI5");
 		}
 		
-		int level = SaveLoad.GetSkillAwakening (charaId,_ui_Treasure.GetKeyIndex () + 1);
+		int level = SaveLoad.GetSkillAwakening (charaId,_skillLearning.GetKeyIndex () + 1);
 		
-		int rate = SaveLoad.GetSkillAwakeningPar (charaId,_ui_Treasure.GetKeyIndex () + 1);
+		int rate = SaveLoad.GetSkillAwakeningPar (charaId,_skillLearning.GetKeyIndex () + 1);
 		
 		return _msgManager.GetMsgList ("Awakening") +  "Lv" + level + " " + rate + "%";
 	}
 	
 	protected override void SettingActionMark (int index)
 	{
-		if( this._ui_Treasure == null)
+		if( this._skillLearning == null)
 		{
 			return;
 		}
 		// The mark shows only when an item is held and the character hasn't learned the skill.
-		if(SaveLoad.MaterialData.GetSkillBock (_ui_Treasure.GetKeyIndex ()) >= 1)
+		if(SaveLoad.MaterialData.GetSkillBock (_skillLearning.GetKeyIndex ()) >= 1)
 		{
 			List<int> playerKindList = SaveLoad.get_player_Id_List();
-			if(SaveLoad.get_skill_Level(playerKindList[index],_ui_Treasure.GetKeyIndex () + 1) <= 0)
+			if(SaveLoad.get_skill_Level(playerKindList[index],_skillLearning.GetKeyIndex () + 1) <= 0)
 			{
 				this.charaButtonIconList[index].objs[0].gameObject.SetActive(true);
 			}

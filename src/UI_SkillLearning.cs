@@ -27,7 +27,7 @@ public class UI_SkillLearning : UIBase
 	private UI_SkillLearningLevelSelect _skillLearningLevelSelect;
 
 	//character
-	private UI_LearningCharacterSelectWindow _treasureCharaSelect;
+	private UI_LearningCharacterSelectWindow _charaSelectWindow;
 	
 	//-----
 	private int selectKeyIndex;
@@ -91,8 +91,8 @@ public class UI_SkillLearning : UIBase
 		
 		
 		_skillLearningLevelSelect = new UI_SkillLearningLevelSelect(this,keyButtonOriginal,keyWindow);
-		_treasureCharaSelect = new UI_LearningCharacterSelectWindow(charaWindow,skillLearningObject,turnButton,this,learningLabel);
-		_treasureCharaSelect.SetMono (this);
+		_charaSelectWindow = new UI_LearningCharacterSelectWindow(charaWindow,skillLearningObject,turnButton,this,learningLabel);
+		_charaSelectWindow.SetMono (this);
 		
 		main = this;
 		type = UIEnum.UI_TYPE.UI_SKILL_LEARNING;
@@ -122,7 +122,7 @@ public class UI_SkillLearning : UIBase
 		
 		if(isOpenCharaSelectWindow)
 		{
-			_treasureCharaSelect.OffWindow();
+			_charaSelectWindow.OffWindow();
 			isOpenCharaSelectWindow = false;
 
 		}else{
@@ -142,7 +142,7 @@ public class UI_SkillLearning : UIBase
 		_skillLearningLevelSelect.UpdateKeyWindow ();
 		
 		// Each opening starts on the key select with the character list hidden.
-		_treasureCharaSelect.OffWindow();	
+		_charaSelectWindow.OffWindow();	
 			isOpenCharaSelectWindow = false;
 		
 		
@@ -152,7 +152,7 @@ public class UI_SkillLearning : UIBase
 
 	public void OpenCharaSelect()
 	{
-		_treasureCharaSelect.OnWindow ();
+		_charaSelectWindow.OnWindow ();
 		
 		isOpenCharaSelectWindow = true;
 	}
