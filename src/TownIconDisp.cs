@@ -105,7 +105,7 @@ public class TownIconDisp
             }
 
             List<int> randomStages = GameManager.getInstance().stageDataSaveLoad.GetRandomStage();
-            bool OKNum = false;
+            bool hasPlayableStage = false;
             for (int i = 0; i < randomStages.Count; i++)
             {
                 StageDataBase stageData = StageDataBaseManager.getInstance().GetStage(randomStages[i]);
@@ -114,13 +114,13 @@ public class TownIconDisp
                 // such stage is enough.
                 if (playNum <= 3)
                 {
-                    OKNum = true;
+                    hasPlayableStage = true;
                     break;
                 }
             }
             // The badge needs both the shuffle reset to be available and at least one playable
             // random stage.
-            if (SaveLoad.IsOK_ResetSpecialShuffle() == true && OKNum == true)
+            if (SaveLoad.IsOK_ResetSpecialShuffle() == true && hasPlayableStage == true)
             {
                 SpecialDungeon.objs[0].gameObject.SetActive(true);
             }
@@ -161,15 +161,15 @@ public class TownIconDisp
                 {
                     continue;
                 }
-                int askrillmoney = SaveLoad.getSkillLevelUpMoney(charaNo, j);
+                int levelUpMoney = SaveLoad.getSkillLevelUpMoney(charaNo, j);
                 // A cost of 0 is skipped so that it cannot count as affordable.
-                if (askrillmoney == 0)
+                if (levelUpMoney == 0)
                 {
                     continue;
                 }
 
                 long nowGold = SaveLoad.MaterialData.getGold();
-                if (nowGold >= askrillmoney)
+                if (nowGold >= levelUpMoney)
                 {
                     return true;
                 }
