@@ -172,9 +172,9 @@ public class UI_PrivateHome : UIBase {
 			var se = 59 - timeSpan.Seconds;
 			var mi = 59 - timeSpan.Minutes;
 			// Minutes and seconds are zero-padded to two digits, e.g. 5 shows as 05.
-			var str = mi.ToString().PadLeft(2, '0');
-			var str2 = se.ToString().PadLeft(2, '0');
-            this.TimeLabel.text = "[ff0000]" + MsgMaster.GetMsgList("FreeGachaUI2") + " " + hour + ":" + str + ":" + str2;
+			var minuteText = mi.ToString().PadLeft(2, '0');
+			var secondText = se.ToString().PadLeft(2, '0');
+            this.TimeLabel.text = "[ff0000]" + MsgMaster.GetMsgList("FreeGachaUI2") + " " + hour + ":" + minuteText + ":" + secondText;
 			this.RunButton.enabled = false;
             this.RunButton.GetComponent<UISprite>().color = new Color(0.5f, 0.5f, 0.5f);
 		}
@@ -186,12 +186,12 @@ public class UI_PrivateHome : UIBase {
 		MakeSpecialItemParameterWindow.MemoryBeforeItemData ();
 		// RandomTreasureKind results index this list, so it must have entries for kinds 0 to 7.
 		var list = uiManager.GetHomeManager().HomeDropMasterData.GetPrivateHomeDrop();
-		var rand = new List<int>();
+		var kinds = new List<int>();
 		UIManager.getInstance().ClearItemResultData();
 		for (var i = 0; i < numRandom; i++) {
 			var kind = this.RandomTreasureKind();
 			TreasureBoxManager.GetInstance().SettingGiveDropTreasure(list[kind].TreasureDataList, list[kind].fixednessTreasureDataList);
-			rand.Add(kind);
+			kinds.Add(kind);
 		}
 		// Materials are spent only after all draws are queued and before SaveAll, so the spend and
 		// the rewards are saved together.
@@ -203,7 +203,7 @@ public class UI_PrivateHome : UIBase {
 			SaveLoad.SetTutorialFirstHelp (1);
 		}
 		SaveLoad.SaveAll();
-		StartCoroutine(this.privateHomeDropEffect.PlayAnimation(rand, GetBaseEffectYPoint()));
+		StartCoroutine(this.privateHomeDropEffect.PlayAnimation(kinds, GetBaseEffectYPoint()));
 		// Blocks input until RunEffectEnd; the delay grows 0.3 s per draw, e.g. 10 draws wait 3.8
 		// s.
 		this.notTouchWindow.gameObject.SetActive(true);
