@@ -148,27 +148,27 @@ public class RouteManager : MonoBehaviour {
 		
 			float distance = 222220;
 
-		    GameObject f = null;
+		    GameObject nearestPoint = null;
 
 			//現在地点から移動可能な地点の最短を見つける
 			for(int i = 0;i< currentPoint.WayOKPoint.Count; i++){
 
 				//今いる場所は除外
-				bool t = false;
+				bool isExcluded = false;
 				// Names are compared, so two points with the same name count as already visited.
 				foreach(GameObject obj in MoveWay){
 					if(obj.name == currentPoint.WayOKPoint[i].name){
-						t = true;
+						isExcluded = true;
 					}
 				}
 
 				//移動できない地点は除外
 					if(currentPoint.WayOKPoint[i].GetComponent<RouteObj>().displayType != UI_HOME.ACTION_KIND_MAPROUTE.NONE
 					&& startPoint.name != currentPoint.WayOKPoint[i].name){
-					t = true;
+					isExcluded = true;
 				}
 
-				if(t){
+				if(isExcluded){
 					continue;
 				}
 
@@ -176,24 +176,24 @@ public class RouteManager : MonoBehaviour {
 					float dis = Vector2.Distance(startPoint.transform.localPosition,currentPoint.WayOKPoint[i].transform.localPosition);
 					if(distance > dis){
 						distance = dis;
-						f = currentPoint.WayOKPoint[i].gameObject;
+						nearestPoint = currentPoint.WayOKPoint[i].gameObject;
 					}
 
 			}
 
 			//見つからなかったよ…
-			if(f == null){
+			if(nearestPoint == null){
 				break;
 			}
 
-			MoveWay.Insert(0,f);
+			MoveWay.Insert(0,nearestPoint);
 
 			//スタートポイントならbreak
-			if(f.name == startPoint.name){
+			if(nearestPoint.name == startPoint.name){
 				break;
 			}
 
-			currentPoint = f.GetComponent<RouteObj>();
+			currentPoint = nearestPoint.GetComponent<RouteObj>();
 
 
 			count ++;
