@@ -66,18 +66,18 @@ public class PartySelectButtonsManager : MonoBehaviour {
 
 				var nowParty = ui_PartySelect.GetNowPartyList();
 
-				var isNowParty = nowParty.FindIndex( u => u == selectIndex );
+				var inPartyIndex = nowParty.FindIndex( u => u == selectIndex );
 				// Pressing a hero already in the party does nothing here; removal happens from the
 				// slot list.
-				if( isNowParty == -1 ){
+				if( inPartyIndex == -1 ){
 
 					// The first empty slot (100) is filled; if all three are taken the press only
 					// updates the selection.
-					var needIndex = nowParty.FindIndex( u => u == 100 );
-					if( needIndex != -1 ){
-						ui_PartySelect.SetNowPartyList(needIndex, selectIndex);
-						partyMemberListManager.UpdateMemberDisp(needIndex, selectIndex);
-						GoPartyPosition(nowSelect, needIndex);
+					var emptyIndex = nowParty.FindIndex( u => u == 100 );
+					if( emptyIndex != -1 ){
+						ui_PartySelect.SetNowPartyList(emptyIndex, selectIndex);
+						partyMemberListManager.UpdateMemberDisp(emptyIndex, selectIndex);
+						GoPartyPosition(nowSelect, emptyIndex);
 					}
 
 				}
