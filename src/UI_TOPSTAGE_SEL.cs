@@ -240,9 +240,9 @@ public class  UI_TOPSTAGE_SEL : UIBase
 	
 	private void OpenStageSelectUI()
 	{
-		UI_STAGESEL UI = UIManager.getInstance().UI_Open (UIEnum.UI_TYPE.UI_STAGE_SEL) as UI_STAGESEL;
+		UI_STAGESEL stageSelect = UIManager.getInstance().UI_Open (UIEnum.UI_TYPE.UI_STAGE_SEL) as UI_STAGESEL;
 		// Marks the stage list as opened from this screen.
-		UI.IsCloseOpenTopStageSelect = true;
+		stageSelect.IsCloseOpenTopStageSelect = true;
 	}
 	
 	public override void OpenMove()
