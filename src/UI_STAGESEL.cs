@@ -398,7 +398,7 @@ public class UI_STAGESEL : UIBase {
                 var stageTypeVal = _stageDataSaveLoad.GetStageLevelToStageTypeVal(showStage.stageId);
                 //テキスト
                 thisObj.labels[Label_StageName].text = "[000000]" + showStage.GetName() + "[ff00ff]Lv" + stageLevel;
-                string str = "[ffffff]";
+                string powerColor = "[ffffff]";
                 long power = StageCalculate.CalcStageBattlePower(stageTypeVal, showStage);
                 long playerbp = SaveLoad.CalculationBattlePoint();
                 // The battle power colour is red when the stage is at least as strong as the
@@ -406,15 +406,15 @@ public class UI_STAGESEL : UIBase {
                 // player value of 1000, a stage of 600 shows yellow and 400 shows white.
                 if (power >= playerbp)
                 {
-                    str = "[ff0000]";
+                    powerColor = "[ff0000]";
                 }
                 else if (power >= playerbp / 2L)
                 {
-                    str = "[ffff00]";
+                    powerColor = "[ffff00]";
                 }
                 // The power is calculated a second time here rather than reusing power, so both
                 // calls must give the same value for the colour to match the number.
-                underStr += "[000000]" + MsgMaster.GetMsgList("battlePower") + str + StageCalculate.CalcStageBattlePower(stageTypeVal, showStage) + "[-]";
+                underStr += "[000000]" + MsgMaster.GetMsgList("battlePower") + powerColor + StageCalculate.CalcStageBattlePower(stageTypeVal, showStage) + "[-]";
                 thisObj.labels[Label_BattlePower].text = underStr;
                 isShow = true;
             }
