@@ -27,14 +27,14 @@ public class UI_HOME_MapMove
         {
             // When dungeon is true, the player goes to the WayTutorial route and the camera goes
             // to x 0. When false, the player goes to WayDungeonExit and the camera goes to x 765.
-            var dgmoObj = RouteManager.GetInstance().GetRouteObj(RouteManager.TownRouteNames.WayTutorial.ToString());
-            PlayerManagerMap.GetInstance().MoveTargetTownRoute(dgmoObj, false);
+            var townRoute = RouteManager.GetInstance().GetRouteObj(RouteManager.TownRouteNames.WayTutorial.ToString());
+            PlayerManagerMap.GetInstance().MoveTargetTownRoute(townRoute, false);
             CameraManager.getInstance().moveCamera(new Vector3(0, 0, 0));
         }
         else
         {
-            var town = RouteManager.GetInstance().GetRouteObj(RouteManager.TownRouteNames.WayDungeonExit.ToString());
-            PlayerManagerMap.GetInstance().MoveTargetTownRoute(town, false);
+            var dungeonRoute = RouteManager.GetInstance().GetRouteObj(RouteManager.TownRouteNames.WayDungeonExit.ToString());
+            PlayerManagerMap.GetInstance().MoveTargetTownRoute(dungeonRoute, false);
             CameraManager.getInstance().moveCamera(new Vector3(765, 0, 0));
         }
 
