@@ -127,12 +127,12 @@ public class UI_RANK : UIBase
                     PresentCristal();
 
                     DialogBase dialogSNS = DialogManager.GetInstance().createDialog(this.gameObject, MsgMaster.GetMsgList("RankingUI9"), MsgMaster.GetMsgList("RankingUI10"), DialogBase.DIALOG_TYPE.NO_BUTTON, DialogBase.SCREEN_SIZE.S);
-                    var snsOriginalObject = PresentSnsButton.Instantiate(SnsObject);
-                    snsOriginalObject.gameObject.SetActive(true);
-                    dialogSNS.setObject(snsOriginalObject.gameObject);
-                    snsOriginalObject.transform.localPosition = new Vector3(0, 150, 0);
+                    var snsPanel = PresentSnsButton.Instantiate(SnsObject);
+                    snsPanel.gameObject.SetActive(true);
+                    dialogSNS.setObject(snsPanel.gameObject);
+                    snsPanel.transform.localPosition = new Vector3(0, 150, 0);
 
-                    snsOriginalObject.OnTwitter += () =>
+                    snsPanel.OnTwitter += () =>
                     {
                         dialogSNS.close();
                         Library.OpenTwitter(SaveLoad.MySystemData.getRanking(), PlayerManager.GetInstance().GetPlayer(0).charakind);
@@ -140,7 +140,7 @@ public class UI_RANK : UIBase
                         Tutorial();
                     };
 
-                    snsOriginalObject.OnFaceBook += () =>
+                    snsPanel.OnFaceBook += () =>
                     {
                         dialogSNS.close();
                         Library.FacebockForWebPlayer();
@@ -148,7 +148,7 @@ public class UI_RANK : UIBase
                         Tutorial();
                     };
 
-                    snsOriginalObject.OnClose += () =>
+                    snsPanel.OnClose += () =>
                     {
                         dialogSNS.close();
                         Tutorial();
