@@ -39,7 +39,7 @@ public class BattleManager
 		_gameManager.SetScene(GameManager.GAME_SCENE.BATTLE_SCENE);
 		Library.UpdateBattleTimeSpeed();
 		// 戦闘中はホームの下のバーを隠し、戦闘用の設定ボタンを出す
-		UI_HOME.main.ChangeBatteMode(true);
+		UI_HOME.main.ChangeBattleMode(true);
 		// チュートリアル: 強化を終えて最初の戦闘へ
 		if (SaveLoad.GetTutorialHelp() == 2)
 		{
@@ -123,7 +123,7 @@ public class BattleManager
 		EffectManager.main.EffectOff();
 		UI_Battle.main.ChangeUnderButtonOnOff(false);
 		UIManager.getInstance().UI_Close(UIEnum.UI_TYPE.UI_BATTLE);
-		UI_HOME.main.ChangeBatteMode(false);
+		UI_HOME.main.ChangeBattleMode(false);
 		Library.timeScaleChange(1f);
 	}
 

@@ -71,7 +71,7 @@ public class UI_HOME : UIBase
 
         // The screen starts in town mode: bottom bar and normal settings button shown, battle
         // settings button hidden.
-        main.ChangeBatteMode(false);
+        main.ChangeBattleMode(false);
 
         // Escape is handled in Move as a quit prompt, so it must not close this UI.
         notEscapeKeyCloseUI = true;
@@ -138,7 +138,7 @@ public class UI_HOME : UIBase
         uITopStatus.SettingLabelTrueBattlePower(true);
     }
 
-    public void ChangeBatteMode(bool battleMode)
+    public void ChangeBattleMode(bool battleMode)
     {
         if (battleMode)
         {
