@@ -397,8 +397,8 @@ public class UI_STAGESEL : UIBase {
                 //モンスターの強さ計算する為に必要なのが、ステージタイプの数値
                 var stageTypeVal = _stageDataSaveLoad.GetStageLevelToStageTypeVal(showStage.stageId);
                 //テキスト
-                thisObj.labels[0].text = "[000000]" + showStage.GetName() + "[ff00ff]Lv" + stageLevel;
-                string str = "[ffffff]";
+                thisObj.labels[Label_StageName].text = "[000000]" + showStage.GetName() + "[ff00ff]Lv" + stageLevel;
+                string powerColor = "[ffffff]";
                 long power = StageCalculate.CalcStageBattlePower(stageTypeVal, showStage);
                 long playerbp = SaveLoad.CalculationBattlePoint();
                 // The battle power colour is red when the stage is at least as strong as the
@@ -406,16 +406,16 @@ public class UI_STAGESEL : UIBase {
                 // player value of 1000, a stage of 600 shows yellow and 400 shows white.
                 if (power >= playerbp)
                 {
-                    str = "[ff0000]";
+                    powerColor = "[ff0000]";
                 }
                 else if (power >= playerbp / 2L)
                 {
-                    str = "[ffff00]";
+                    powerColor = "[ffff00]";
                 }
                 // The power is calculated a second time here rather than reusing power, so both
                 // calls must give the same value for the colour to match the number.
-                underStr += "[000000]" + MsgMaster.GetMsgList("battlePower") + str + StageCalculate.CalcStageBattlePower(stageTypeVal, showStage) + "[-]";
-                thisObj.labels[1].text = underStr;
+                underStr += "[000000]" + MsgMaster.GetMsgList("battlePower") + powerColor + StageCalculate.CalcStageBattlePower(stageTypeVal, showStage) + "[-]";
+                thisObj.labels[Label_BattlePower].text = underStr;
                 isShow = true;
             }
 

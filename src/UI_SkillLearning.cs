@@ -27,7 +27,7 @@ public class UI_SkillLearning : UIBase
 	private UI_SkillLearningLevelSelect _skillLearningLevelSelect;
 
 	//character
-	private UI_LearningCharacterSelectWindow _treasureCharaSelect;
+	private UI_LearningCharacterSelectWindow _charaSelectWindow;
 	
 	//-----
 	private int selectKeyIndex;
@@ -57,7 +57,7 @@ public class UI_SkillLearning : UIBase
 		base.OnStart(manager);
 		// A copy of the character window is made under this screen, so the original prefab stays
 		// untouched.
-		charaWindow = UnityEngine.Object.Instantiate(charaWindowOriginal) as GameObject;
+		charaWindow = UnityEngine.Object.Instantiate(charaWindowOriginal);
 		charaWindow.transform.parent = this.transform;
 		charaWindow.transform.localScale = new Vector3(1,1,1);
 		charaWindow.transform.localPosition = new Vector3(0,-15,0);
@@ -66,13 +66,13 @@ public class UI_SkillLearning : UIBase
 		
 		//キャラのコメント表示
 		
-		string ShopName = MsgMaster.GetMsgList("SkillLarningTitle");
+		string title = MsgMaster.GetMsgList("SkillLarningTitle");
 		commentaryWindow = manager.CreateCommentaryWindow(this.gameObject);
 		commentaryWindow.SettingCharaAnime ("Home_Azito");
-		commentaryWindow.SettingCommentary (ShopName, MsgMaster.GetMsgList("SkillLarningFirst"));
+		commentaryWindow.SettingCommentary (title, MsgMaster.GetMsgList("SkillLarningFirst"));
 		
 		
-		// Touch and timer pick a random line but keep the shop title.
+		// Touch and timer pick a random line but keep the title.
 		string[] randomText = new string[] { MsgMaster.GetMsgList("SkillLarningMsg1"),
 			MsgMaster.GetMsgList("SkillLarningMsg2"),
 			MsgMaster.GetMsgList("SkillLarningMsg3"),
@@ -81,18 +81,18 @@ public class UI_SkillLearning : UIBase
 		
 		commentaryWindow.OnTouchEvent += ()    => {
 			commentaryWindow.SettingCommentary (
-				ShopName,randomText[UnityEngine.Random.Range(0,randomText.Length)]);
+				title,randomText[UnityEngine.Random.Range(0,randomText.Length)]);
 		};
 		commentaryWindow.OnTimeEvent += ()     => {
 			commentaryWindow.SettingCommentary (
-				ShopName,randomText[UnityEngine.Random.Range(0,randomText.Length)]);
+				title,randomText[UnityEngine.Random.Range(0,randomText.Length)]);
 		};
 		
 		
 		
 		_skillLearningLevelSelect = new UI_SkillLearningLevelSelect(this,keyButtonOriginal,keyWindow);
-		_treasureCharaSelect = new UI_LearningCharacterSelectWindow(charaWindow,skillLearningObject,turnButton,this,learningLabel);
-		_treasureCharaSelect.SetMono (this);
+		_charaSelectWindow = new UI_LearningCharacterSelectWindow(charaWindow,skillLearningObject,turnButton,this,learningLabel);
+		_charaSelectWindow.SetMono (this);
 		
 		main = this;
 		type = UIEnum.UI_TYPE.UI_SKILL_LEARNING;
@@ -122,7 +122,7 @@ public class UI_SkillLearning : UIBase
 		
 		if(isOpenCharaSelectWindow)
 		{
-			_treasureCharaSelect.OffWindow();
+			_charaSelectWindow.OffWindow();
 			isOpenCharaSelectWindow = false;
 
 		}else{
@@ -142,7 +142,7 @@ public class UI_SkillLearning : UIBase
 		_skillLearningLevelSelect.UpdateKeyWindow ();
 		
 		// Each opening starts on the key select with the character list hidden.
-		_treasureCharaSelect.OffWindow();	
+		_charaSelectWindow.OffWindow();	
 			isOpenCharaSelectWindow = false;
 		
 		
@@ -152,7 +152,7 @@ public class UI_SkillLearning : UIBase
 
 	public void OpenCharaSelect()
 	{
-		_treasureCharaSelect.OnWindow ();
+		_charaSelectWindow.OnWindow ();
 		
 		isOpenCharaSelectWindow = true;
 	}
