@@ -9,9 +9,9 @@ public class BossAnimationObj : EnemyMove {
 	float redColor = 0.0f;
 
 	// ダメージを受けた時
-	public override void damgeHit()
+	public override void damageHit()
 	{
-		base.damgeHit ();
+		base.damageHit ();
 		// Restarts the red tint for 0.25 seconds; Move fades it back to white.
 		redColor = 0.25f;
 	}

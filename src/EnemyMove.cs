@@ -166,7 +166,7 @@ public class EnemyMove : MonoBehaviour
 	/// <summary>
 	/// 被弾した時。通常の敵の色はEnemyMove_Damageが、ボスの色はサブクラスが変える
 	/// </summary>
-	public virtual void damgeHit()
+	public virtual void damageHit()
 	{
 	}
 

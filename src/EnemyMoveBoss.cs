@@ -12,8 +12,8 @@ public class EnemyMoveBoss : EnemyMove {
 	}
 
 	// ダメージを受けた時に色を変える
-	public override void damgeHit(){
-		base.damgeHit ();
+	public override void damageHit(){
+		base.damageHit ();
 		damageTimer = 1;
 	}
 

@@ -84,7 +84,7 @@ public class EnemyMove_Damage {
 			damNum = 1;
 
 		//被弾
-		_enemyMove.damgeHit();
+		_enemyMove.damageHit();
 
 		// Score is the damage actually absorbed, capped at remaining hp, so overkill earns nothing
 		// extra.
