@@ -81,7 +81,7 @@ public class EnemyMove : MonoBehaviour
 		Status.IsHiding = false;
 		Status.pushEnd = false;
 		Status.DeadType = EnemyStatus.DEAD_TYPE.NONE;
-		Status.damgeAddPar = 0;
+		Status.damageAddPar = 0;
 		Status.damageCut = 0;
 		Status.deadScaleVal = 1;
 		Status.sort_id = _id;

@@ -30,7 +30,7 @@ public class EnemyMove_Damage {
 		GameManager gm = GameManager.getInstance();
 
 		//データベース参照に変更
-		damNum = damNum + ((long)(damNum * _enemyStatus.damgeAddPar));
+		damNum = damNum + ((long)(damNum * _enemyStatus.damageAddPar));
 
 		//ダメージを多少乱数化
 		damNum = damNum + (long)Random.Range(0, damNum / 10);
@@ -80,7 +80,7 @@ public class EnemyMove_Damage {
 		}
 
 		//完全耐性持ちはバカみたいなダメージ軽減する
-		if (_enemyStatus.damgeAddPar <= -1f)
+		if (_enemyStatus.damageAddPar <= -1f)
 			damNum = 1;
 
 		//被弾

@@ -75,7 +75,7 @@ public class EnemyStatus {
 	/// <summary>
 	/// Added on top of base damage; -1 or lower means full resistance.
 	/// </summary>
-	public float damgeAddPar; //ダメージの倍率
+	public float damageAddPar; //ダメージの倍率
 	/// <summary>
 	/// Damage divisor, used only when at least 1.
 	/// </summary>
