@@ -36,7 +36,7 @@ public class EnemyManager : BattleObj
 	public List<EnemyStatus.ENEMY_TYPE> leaderTypes;
 	[System.NonSerialized]
 	public List<float> leaderPars;
-	public EnemyWeaponManager GetEnemeyWeaponManager { get; private set; }
+	public EnemyWeaponManager GetEnemyWeaponManager { get; private set; }
 	private EnemyMove leaderObj;
 	private List<EnemyMove> _enemys;   //モンスター
 	private bool NormalBossCreate;
@@ -99,9 +99,9 @@ public class EnemyManager : BattleObj
 		{
 			_enemyManagerData = new EnemyManagerData();
 		}
-		if (GetEnemeyWeaponManager == null)
+		if (GetEnemyWeaponManager == null)
 		{
-			GetEnemeyWeaponManager = new EnemyWeaponManager(this, EnemyWeaponOriginal);
+			GetEnemyWeaponManager = new EnemyWeaponManager(this, EnemyWeaponOriginal);
 		}
 
 		if (enemyManager_Count == null)
@@ -158,7 +158,7 @@ public class EnemyManager : BattleObj
 		}
 
 		//エネミーウエポンマネージャーの初期化をするぞい
-		GetEnemeyWeaponManager.InitEnemyWeaponList();
+		GetEnemyWeaponManager.InitEnemyWeaponList();
 
 		// The weapon list is initialised only after the whole pool exists.
 		StopCoroutine(UpdateCreateEnemy());
@@ -581,7 +581,7 @@ public class EnemyManager : BattleObj
 			leaderObj.ShadowDestroy();
 			Destroy(leaderObj.gameObject);
 		}
-		GetEnemeyWeaponManager.ClearEnemyWeaponList();
+		GetEnemyWeaponManager.ClearEnemyWeaponList();
 		NormalBossCreate = false;
 		NormalBossCreateEnd = false;
 		NotCreateFlag = false;

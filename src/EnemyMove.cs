@@ -67,7 +67,7 @@ public class EnemyMove : MonoBehaviour
 		EnemyBadStatusManager = new EnemyBadStatus(this, stanStar);
 		// 同じStatusを使い続ける(EnemyMove_Damageが参照を持つ)
 		EnemyDamageManager = new EnemyMove_Damage(this, Status, enemyAnimeBase);
-		EnemyAttack = new EnemyAttackMove(displayEnemyAttackGage, EnemyManager.getInstance().GetEnemeyWeaponManager);
+		EnemyAttack = new EnemyAttackMove(displayEnemyAttackGage, EnemyManager.getInstance().GetEnemyWeaponManager);
 
 		int level = GameManager.getInstance().stageDataSaveLoad.GetNowStageLevelToStageTypeVal();
 		long life = (long)(EnemyManager.GetBaseLife(level) * strong);
