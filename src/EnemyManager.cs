@@ -177,7 +177,7 @@ public class EnemyManager : BattleObj
 
 
 			// The spawn loop runs roughly every 0.6 seconds, and each death can also trigger a
-			// spawn through DelCrateTimer.
+			// spawn through DelCreateTimer.
 			yield return new WaitForSeconds(0.6f);
 		}
 	}
@@ -273,7 +273,7 @@ public class EnemyManager : BattleObj
 
 	public void createEnemy()
 	{
-		// Resets the number of deaths needed before DelCrateTimer spawns again.
+		// Resets the number of deaths needed before DelCreateTimer spawns again.
 		deadCreateCount = 3;
 		// Random.Range with ints excludes the maximum; when EnemyNum / 4 is 2 or less, the result
 		// is always 2.
@@ -593,7 +593,7 @@ public class EnemyManager : BattleObj
 	}
 
 	//敵が削除されたら生成するカウントを１減らす
-	public void DelCrateTimer()
+	public void DelCreateTimer()
 	{
 		// Every third removal triggers an immediate spawn, in addition to the timed loop.
 		deadCreateCount -= 1;

@@ -235,7 +235,7 @@ public class EnemyMove : MonoBehaviour
 		if (_deadTimer >= DEAD_TIME)
 		{
 			setErase();
-			_enemyManager.DelCrateTimer();
+			_enemyManager.DelCreateTimer();
 		}
 	}
 
