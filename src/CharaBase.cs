@@ -368,7 +368,7 @@ public class CharaBase : MonoBehaviour
 		EnemyMove target = null;
 		if (status.targetType == CharaStatus.CHARA_TARGET.BOSS_TARGET)
 		{
-			target = EnemyManager.getInstance().GetWeekPoint();
+			target = EnemyManager.getInstance().GetWeakPoint();
 		}
 		else if (status.targetType == CharaStatus.CHARA_TARGET.RANDOM_TARGET)
 		{

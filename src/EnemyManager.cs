@@ -511,7 +511,7 @@ public class EnemyManager : BattleObj
 	}
 
 	//弱点のある敵を探す
-	public EnemyMove GetWeekPoint()
+	public EnemyMove GetWeakPoint()
 	{
 		List<EnemyMove> enemyList = GetEnemyList();
 

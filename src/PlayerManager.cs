@@ -247,7 +247,7 @@ public class PlayerManager : PlayerManagerBase {
         {
             if (stageDataBase.rank == StageDataBase.STAGE_RANK.BOSS || stageDataBase.rank == StageDataBase.STAGE_RANK.RAID)
             {
-                NowTargetEnemy = EnemyManager.getInstance().GetWeekPoint();
+                NowTargetEnemy = EnemyManager.getInstance().GetWeakPoint();
             }
             else 
             {

@@ -58,7 +58,7 @@ public class BossTests {
 
 			// The intro ends in the fight; the marker stands on the first part in the target order
 			screen = Until(run, GameManager.GAME_SCENE.BOSS_SCENE, 25);
-			Assert.Same(targets[0], EnemyManager.getInstance().GetWeekPoint());
+			Assert.Same(targets[0], EnemyManager.getInstance().GetWeakPoint());
 			GameObject marker = (GameObject)GameRun.Get(parts[0].transform.parent.GetComponent<BossObj>(), "targetObj");
 			Assert.True(marker.activeSelf);
 			Assert.Equal(targets[0].transform.localPosition.x, marker.transform.localPosition.x);
@@ -79,7 +79,7 @@ public class BossTests {
 			Assert.True(targets[0].getStatus().hp < long.Parse(tapped.Groups[1].Value));
 			run.Do("tap AutoButton");
 			for (int i = 0; i < 60 && GameManager.getInstance().getScene() == GameManager.GAME_SCENE.BOSS_SCENE; i++) {
-				Assert.Same(targets.First(part => !part.getDead()), EnemyManager.getInstance().GetWeekPoint());
+				Assert.Same(targets.First(part => !part.getDead()), EnemyManager.getInstance().GetWeakPoint());
 				run.Do("wait 1");
 			}
 			Assert.Equal(GameManager.GAME_SCENE.BOSS_DEAD, GameManager.getInstance().getScene());
