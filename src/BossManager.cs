@@ -217,11 +217,11 @@ public class BossManager : BattleObj {
     /// While any part still has at least 1 HP, only the target marker is moved to the next living
     /// part.
     /// </summary>
-    public void checkBossdead() {
+    public void checkBossDead() {
         List<EnemyMove> enemy = getBossEnemyList();
         for (int i = 0; i < enemy.Count; i++) {
             if (enemy[i].getStatus().hp >= 1) {
-                craftedBoss.targetRiset();
+                craftedBoss.targetReset();
                 return;
             }
         }

@@ -74,7 +74,7 @@ public class BossObj : MonoBehaviour {
     /// Marks the first living part in targetOrderList as the weak target; if every part is dead the
     /// marker stays where it was.
     /// </summary>
-    public void targetRiset() {
+    public void targetReset() {
         for (int i = 0; i < targetOrderList.Count; i++) {
             var enemy = AttackPoints[targetOrderList[i]];
             if (enemy.getStatus().hp <= 0) {
@@ -117,7 +117,7 @@ public class BossObj : MonoBehaviour {
 	}
 
     /// <summary>
-    /// The target marker is created only once and only here, so targetErase and targetRiset need
+    /// The target marker is created only once and only here, so targetErase and targetReset need
     /// bossStart to have run first.
     /// </summary>
     public void bossStart() {
@@ -130,7 +130,7 @@ public class BossObj : MonoBehaviour {
         BossBgmPlay();
         BossManager.getInstance().setNowBossStart();
         normalMoveOk = true;
-        targetRiset();
+        targetReset();
 		// Speech starts 0.5 s after the fight begins.
 		Invoke ("BossSerifu", 0.5f);
     }

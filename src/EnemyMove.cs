@@ -206,7 +206,7 @@ public class EnemyMove : MonoBehaviour
 			// 部位は残り、次の部位に狙いが移る
 			if (killed)
 			{
-				BossManager.getInstance().checkBossdead();
+				BossManager.getInstance().checkBossDead();
 			}
 			return;
 		}
