@@ -92,46 +92,46 @@ public class BossManager : BattleObj {
         long bossLifeTmp = BossManager.GetBaseBossLife(level);
         // Random.Range with int arguments excludes the upper bound, and level 0 makes the range
         // empty and returns 0.
-        long boussGoldTmp = 250 + level * 200 + UnityEngine.Random.Range(0, level * 30);
+        long bossGoldTmp = 250 + level * 200 + UnityEngine.Random.Range(0, level * 30);
 
         MsgDataManager MsgMaster = GameManager.getInstance().GetMsgDataManager();
 
         // Types not listed here, such as NONE, keep the base gold and the previous BossName.
         switch (type) {
             case BOSS_TYPE.KingSlime:
-                boussGoldTmp = (boussGoldTmp);
+                bossGoldTmp = (bossGoldTmp);
                 BossName = MsgMaster.GetMsgList("boss1");
                 break;
             case BOSS_TYPE.KingMetal:
-                boussGoldTmp = (boussGoldTmp);
+                bossGoldTmp = (bossGoldTmp);
                 BossName = MsgMaster.GetMsgList("boss2");
                 break;
             case BOSS_TYPE.KingSlime2:
-                boussGoldTmp = (boussGoldTmp) * 5;
+                bossGoldTmp = (bossGoldTmp) * 5;
                 BossName = MsgMaster.GetMsgList("boss3");
                 break;
             case BOSS_TYPE.BossGolem:
-                boussGoldTmp = (boussGoldTmp) * 3;
+                bossGoldTmp = (bossGoldTmp) * 3;
                 BossName = MsgMaster.GetMsgList("boss4");
                 break;
             case BOSS_TYPE.BossKuzira:
-                boussGoldTmp = (boussGoldTmp) * 5;
+                bossGoldTmp = (bossGoldTmp) * 5;
                 BossName = MsgMaster.GetMsgList("boss5");
                 break;
             case BOSS_TYPE.BossMukuro:
-                boussGoldTmp = (boussGoldTmp) * 10;
+                bossGoldTmp = (bossGoldTmp) * 10;
                 BossName = MsgMaster.GetMsgList("boss6");
                 break;
             case BOSS_TYPE.BossDarkKing:
-                boussGoldTmp = (boussGoldTmp) * 15;
+                bossGoldTmp = (bossGoldTmp) * 15;
                 BossName = MsgMaster.GetMsgList("boss7");
                 break;
             case BOSS_TYPE.BossDragon:
-                boussGoldTmp = (boussGoldTmp) * 30;
+                bossGoldTmp = (bossGoldTmp) * 30;
                 BossName = MsgMaster.GetMsgList("boss8");
                 break;
             case BOSS_TYPE.BossDarkKingBroth:
-                boussGoldTmp = (boussGoldTmp) * 40;
+                bossGoldTmp = (bossGoldTmp) * 40;
                 BossName = MsgMaster.GetMsgList("bossParts9-1");
                 break;
         }
@@ -145,7 +145,7 @@ public class BossManager : BattleObj {
         bossFlag = true;
         bossType = type;
         bossLife = bossLifeTmp;
-        bossGold = boussGoldTmp;
+        bossGold = bossGoldTmp;
         // bossLife and bossGold must be set before bossCreate, because InitHitPoint reads them
         // there.
         bossCreate();
