@@ -99,39 +99,37 @@ public class BossManager : BattleObj {
         // Types not listed here, such as NONE, keep the base gold and the previous BossName.
         switch (type) {
             case BOSS_TYPE.KingSlime:
-                bossGoldTmp = (bossGoldTmp);
                 BossName = MsgMaster.GetMsgList("boss1");
                 break;
             case BOSS_TYPE.KingMetal:
-                bossGoldTmp = (bossGoldTmp);
                 BossName = MsgMaster.GetMsgList("boss2");
                 break;
             case BOSS_TYPE.KingSlime2:
-                bossGoldTmp = (bossGoldTmp) * 5;
+                bossGoldTmp = bossGoldTmp * 5;
                 BossName = MsgMaster.GetMsgList("boss3");
                 break;
             case BOSS_TYPE.BossGolem:
-                bossGoldTmp = (bossGoldTmp) * 3;
+                bossGoldTmp = bossGoldTmp * 3;
                 BossName = MsgMaster.GetMsgList("boss4");
                 break;
             case BOSS_TYPE.BossKuzira:
-                bossGoldTmp = (bossGoldTmp) * 5;
+                bossGoldTmp = bossGoldTmp * 5;
                 BossName = MsgMaster.GetMsgList("boss5");
                 break;
             case BOSS_TYPE.BossMukuro:
-                bossGoldTmp = (bossGoldTmp) * 10;
+                bossGoldTmp = bossGoldTmp * 10;
                 BossName = MsgMaster.GetMsgList("boss6");
                 break;
             case BOSS_TYPE.BossDarkKing:
-                bossGoldTmp = (bossGoldTmp) * 15;
+                bossGoldTmp = bossGoldTmp * 15;
                 BossName = MsgMaster.GetMsgList("boss7");
                 break;
             case BOSS_TYPE.BossDragon:
-                bossGoldTmp = (bossGoldTmp) * 30;
+                bossGoldTmp = bossGoldTmp * 30;
                 BossName = MsgMaster.GetMsgList("boss8");
                 break;
             case BOSS_TYPE.BossDarkKingBroth:
-                bossGoldTmp = (bossGoldTmp) * 40;
+                bossGoldTmp = bossGoldTmp * 40;
                 BossName = MsgMaster.GetMsgList("bossParts9-1");
                 break;
         }
