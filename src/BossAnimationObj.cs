@@ -1,7 +1,7 @@
 using UnityEngine;
 using SmoothMoves;
 public class BossAnimationObj : EnemyMove {
-	BoneAnimation bossAnimeation;
+	BoneAnimation bossAnimation;
 	[SerializeField]
 	string[] animeName = null;
 
@@ -23,7 +23,7 @@ public class BossAnimationObj : EnemyMove {
 		redColor = 0;
 		SetColor (new Color (0.3f, 0.3f, 0.3f));
 		// Set so the grey bone colours take effect.
-		bossAnimeation.updateColors = true;
+		bossAnimation.updateColors = true;
 		base.DeadHit ();
 	}
 
@@ -42,12 +42,12 @@ public class BossAnimationObj : EnemyMove {
 
 	}
 	public void SetAnimation(BoneAnimation anime){
-		bossAnimeation = anime;
+		bossAnimation = anime;
 	}
 
 	void SetColor(Color col){
 		for (int i = 0; i < animeName.Length; ++i) {
-			bossAnimeation.SetBoneColor (animeName[i], col, 1f);
+			bossAnimation.SetBoneColor (animeName[i], col, 1f);
 		}
 
 	}
