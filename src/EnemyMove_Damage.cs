@@ -2,11 +2,11 @@ using UnityEngine;
 
 /// <summary>
 /// Applies one hit to one enemy and plays the knockback sequence; consecutive hits stack in
-/// _damage_HitPluse until the sequence ends.
+/// _damage_HitPlus until the sequence ends.
 /// </summary>
 public class EnemyMove_Damage {
 	int damageScene;
-	int _damage_HitPluse;
+	int _damage_HitPlus;
 	int _damage_Push;
 	EnemyMove _enemyMove;
 	EnemyStatus _enemyStatus;
@@ -52,7 +52,7 @@ public class EnemyMove_Damage {
 		}
 
 		//ダメージが増える
-		damNum = damNum + (damNum * _damage_HitPluse) / 30;
+		damNum = damNum + (damNum * _damage_HitPlus) / 30;
 
 		//敵の弱点をターゲットしていたら
 		if (_enemyMove.targetWeak) {
@@ -72,11 +72,11 @@ public class EnemyMove_Damage {
 		var addToku = gm.specialItemDataBase.GetAddDamage((int)PlayerManager.GetInstance().GetPlayer(charaIndex).charakind);
 		if (addToku >= 1)
 		{
-			var ramge = gm.specialItemDataBase.GetAddDamage((int)PlayerManager.GetInstance().GetPlayer(charaIndex).charakind);
+			var range = gm.specialItemDataBase.GetAddDamage((int)PlayerManager.GetInstance().GetPlayer(charaIndex).charakind);
 			// Clamped because Random.Range takes an int upper bound.
-			if (ramge >= int.MaxValue)
-				ramge = int.MaxValue;
-			damNum = damNum + Random.Range(0, (int)ramge);
+			if (range >= int.MaxValue)
+				range = int.MaxValue;
+			damNum = damNum + Random.Range(0, (int)range);
 		}
 
 		//完全耐性持ちはバカみたいなダメージ軽減する
@@ -168,7 +168,7 @@ public class EnemyMove_Damage {
 		if (_enemyStatus.nowStatus == EnemyStatus.NOW_STATUS.DEAD) { return; }
 
 		damageScene = 0;
-		_damage_HitPluse++;
+		_damage_HitPlus++;
 		damageTimer = 0f;
 		if (_enemyStatus.condition == EnemyStatus.ENEMY_CONDITION.BOSS || _enemyStatus.condition == EnemyStatus.ENEMY_CONDITION.NORMAL_BOSS) {
 			// Bosses skip the knockback and only wait one second before the stack resets.
@@ -196,9 +196,9 @@ public class EnemyMove_Damage {
 			iTween.Stop(_enemyMove.gameObject);
 			// Push distance shrinks as hits stack (25, 12, 8 with integer division) while the tilt
 			// grows; the pushes are summed for the return.
-			_damage_Push += 25 / _damage_HitPluse;
-			iTween.MoveAdd(_enemyMove.gameObject, iTween.Hash("x", 25 / _damage_HitPluse, "time", 0.1f, "easeType", iTween.EaseType.linear));
-			iTween.RotateTo(_animeBase.GetAnimeObject(), iTween.Hash("z", -5 * _damage_HitPluse, "time", 0.1f, "easeType", iTween.EaseType.linear));
+			_damage_Push += 25 / _damage_HitPlus;
+			iTween.MoveAdd(_enemyMove.gameObject, iTween.Hash("x", 25 / _damage_HitPlus, "time", 0.1f, "easeType", iTween.EaseType.linear));
+			iTween.RotateTo(_animeBase.GetAnimeObject(), iTween.Hash("z", -5 * _damage_HitPlus, "time", 0.1f, "easeType", iTween.EaseType.linear));
 			damageTimer = 0.1f;
 			damageScene++;
 			break;
@@ -228,7 +228,7 @@ public class EnemyMove_Damage {
 	}
 
 	void InitHitCount() {
-		_damage_HitPluse = 0;
+		_damage_HitPlus = 0;
 		_damage_Push = 0;
 		_enemyStatus.nowStatus = EnemyStatus.NOW_STATUS.NORMAL;
 	}
