@@ -23,23 +23,23 @@ public class BossMukuro : BossObj {
     public override void firstMove() {
        SerifuDataList = new List<SerifuData>();
         // Every line of this boss appears at the same screen point.
-        Vector3 mopPoint = new Vector3(180, 315, 05);
+        Vector3 serifuPoint = new Vector3(180, 315, 05);
 
         SerifuDataList.Add(new SerifuData(
                     new string[] { MsgMaster.GetMsgList("bossMsg6-1-1"), MsgMaster.GetMsgList("bossMsg6-1-2") },
-                    StageDataBase.STAGE_RANK.BOSS, 1, mopPoint));
+                    StageDataBase.STAGE_RANK.BOSS, 1, serifuPoint));
 
         SerifuDataList.Add(new SerifuData(
                     new string[] { MsgMaster.GetMsgList("bossMsg6-2-1") },
-            StageDataBase.STAGE_RANK.RAID, 1, mopPoint));
+            StageDataBase.STAGE_RANK.RAID, 1, serifuPoint));
 
         SerifuDataList.Add(new SerifuData(
                     new string[] { MsgMaster.GetMsgList("bossMsg6-3-1") },
-            StageDataBase.STAGE_RANK.RAID, 10, mopPoint));
+            StageDataBase.STAGE_RANK.RAID, 10, serifuPoint));
 
         SerifuDataList.Add(new SerifuData(
                     new string[] { MsgMaster.GetMsgList("bossMsg6-4-1") },
-            StageDataBase.STAGE_RANK.RAID, 30, mopPoint));
+            StageDataBase.STAGE_RANK.RAID, 30, serifuPoint));
 
         List<EnemyMove> attackList = getBossAttackPointList();
         attackList[Head].setName(MsgMaster.GetMsgList("bossParts6-1"));
@@ -54,38 +54,38 @@ public class BossMukuro : BossObj {
             new EnemyWeapon.EnemyWeaponStatus(0, 0));
 
         // Each weapon's first timer is a random value from 8 to 12 seconds.
-        float waponTimer1 = 8f;
-        float waponTimer2 = 12f;
+        float weaponTimer1 = 8f;
+        float weaponTimer2 = 12f;
 
-        float mamageUp = 8f;
+        float damageUp = 8f;
 
         //バフ回数
-        int mamageUpCount = 4;
+        int damageUpCount = 4;
 
         attackList[Weapon1].setName(MsgMaster.GetMsgList("bossParts6-3"));
         attackList[Weapon1].setId(000053);
-        attackList[Weapon1].EnemyAttack.StartEnemyAttack(true, UnityEngine.Random.Range(waponTimer1, waponTimer2),
-            new EnemyWeapon.EnemyWeaponStatus(mamageUp, mamageUpCount));
+        attackList[Weapon1].EnemyAttack.StartEnemyAttack(true, UnityEngine.Random.Range(weaponTimer1, weaponTimer2),
+            new EnemyWeapon.EnemyWeaponStatus(damageUp, damageUpCount));
         attackList[Weapon2].setName(MsgMaster.GetMsgList("bossParts6-4"));
         attackList[Weapon2].setId(000053);
-        attackList[Weapon2].EnemyAttack.StartEnemyAttack(true, UnityEngine.Random.Range(waponTimer1, waponTimer2),
-            new EnemyWeapon.EnemyWeaponStatus(mamageUp, mamageUpCount));
+        attackList[Weapon2].EnemyAttack.StartEnemyAttack(true, UnityEngine.Random.Range(weaponTimer1, weaponTimer2),
+            new EnemyWeapon.EnemyWeaponStatus(damageUp, damageUpCount));
         attackList[Weapon3].setName(MsgMaster.GetMsgList("bossParts6-5"));
         attackList[Weapon3].setId(000053);
-        attackList[Weapon3].EnemyAttack.StartEnemyAttack(true, UnityEngine.Random.Range(waponTimer1, waponTimer2),
-            new EnemyWeapon.EnemyWeaponStatus(mamageUp, mamageUpCount));
+        attackList[Weapon3].EnemyAttack.StartEnemyAttack(true, UnityEngine.Random.Range(weaponTimer1, weaponTimer2),
+            new EnemyWeapon.EnemyWeaponStatus(damageUp, damageUpCount));
         attackList[Weapon4].setName(MsgMaster.GetMsgList("bossParts6-6"));
         attackList[Weapon4].setId(000053);
-        attackList[Weapon4].EnemyAttack.StartEnemyAttack(true, UnityEngine.Random.Range(waponTimer1, waponTimer2),
-            new EnemyWeapon.EnemyWeaponStatus(mamageUp, mamageUpCount));
+        attackList[Weapon4].EnemyAttack.StartEnemyAttack(true, UnityEngine.Random.Range(weaponTimer1, weaponTimer2),
+            new EnemyWeapon.EnemyWeaponStatus(damageUp, damageUpCount));
         attackList[Weapon5].setName(MsgMaster.GetMsgList("bossParts6-7"));
         attackList[Weapon5].setId(000053);
-        attackList[Weapon5].EnemyAttack.StartEnemyAttack(true, UnityEngine.Random.Range(waponTimer1, waponTimer2),
-            new EnemyWeapon.EnemyWeaponStatus(mamageUp, mamageUpCount));
+        attackList[Weapon5].EnemyAttack.StartEnemyAttack(true, UnityEngine.Random.Range(weaponTimer1, weaponTimer2),
+            new EnemyWeapon.EnemyWeaponStatus(damageUp, damageUpCount));
         attackList[Weapon6].setName(MsgMaster.GetMsgList("bossParts6-8"));
         attackList[Weapon6].setId(000053);
-        attackList[Weapon6].EnemyAttack.StartEnemyAttack(true, UnityEngine.Random.Range(waponTimer1, waponTimer2),
-            new EnemyWeapon.EnemyWeaponStatus(mamageUp, mamageUpCount));
+        attackList[Weapon6].EnemyAttack.StartEnemyAttack(true, UnityEngine.Random.Range(weaponTimer1, weaponTimer2),
+            new EnemyWeapon.EnemyWeaponStatus(damageUp, damageUpCount));
 
         // Targeting goes through three weapons, then the body, the last three weapons, and finally
         // the head.
