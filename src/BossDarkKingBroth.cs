@@ -14,9 +14,9 @@ public class BossDarkKingBroth : BossDarkKing
 {
 	const int Body  = 0;
 	const int Weapon  = 1;
-	const int Orbu1  = 2;
-	const int Orbu2  = 3;
-	const int Orbu3  = 4;
+	const int Orb1  = 2;
+	const int Orb2  = 3;
+	const int Orb3  = 4;
 
 
     /// <summary>

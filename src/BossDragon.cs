@@ -14,7 +14,7 @@ using UnityEngine.UI;
 /// </summary>
 public class BossDragon : BossObj
 {
- 	const int Orbu  = 0;
+ 	const int Orb  = 0;
  	const int Head  = 1;
  	const int UpperBody  = 2;
  	const int UnderBody  = 3;

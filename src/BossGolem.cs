@@ -13,7 +13,7 @@ using UnityEngine.UI;
 /// </summary>
 public class BossGolem : BossObj
 {
-	const int Coa  = 0;
+	const int Core  = 0;
 	const int Finger1  = 1;
 	const int Finger2  = 2;
 	const int Finger3  = 3;
@@ -119,10 +119,10 @@ public class BossGolem : BossObj
 
         // Core gets life/2 and each finger gets life/10. With life 1001 that is 500 and 100 each,
         // totaling 1000, so remainders are lost.
-        long coaHP = life / 2;
+        long coreHP = life / 2;
         long eachFingerHP = life / 2 / 5;
 
-        AttackPoints[0].SetMaxHP(coaHP);
+        AttackPoints[0].SetMaxHP(coreHP);
         AttackPoints[1].SetMaxHP(eachFingerHP);
         AttackPoints[2].SetMaxHP(eachFingerHP);
         AttackPoints[3].SetMaxHP(eachFingerHP);

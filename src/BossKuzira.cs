@@ -16,7 +16,7 @@ public class BossKuzira : BossObj
 {
     [SerializeField]
     GameObject Shadow;
-	const int Coa  = 0;
+	const int Core  = 0;
 	const int Shio  = 1;
 	const int Hire  = 2;
 	const float BaseY  = 15;
