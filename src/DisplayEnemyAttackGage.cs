@@ -23,10 +23,10 @@ public class DisplayEnemyAttackGage : MonoBehaviour {
         if (isStan == true)
         {
 			//スタンされた場合は暗く表示
-			float damgeCol = 0.4f;
-			attackGage.color = new Color (damgeCol, damgeCol,damgeCol, 0.3f);
-			attackGageBack.color = new Color (damgeCol, damgeCol,damgeCol, 0.3f);
-            attackIcon.color = new Color(damgeCol, damgeCol, damgeCol, 0.3f);
+			float darkCol = 0.4f;
+			attackGage.color = new Color (darkCol, darkCol,darkCol, 0.3f);
+			attackGageBack.color = new Color (darkCol, darkCol,darkCol, 0.3f);
+            attackIcon.color = new Color(darkCol, darkCol, darkCol, 0.3f);
 		} else {
 			//ゲージに応じてアルファ値を変える
 			float alpha = 0.2f + value;

@@ -24,8 +24,8 @@ public class EnemyMoveBoss : EnemyMove {
 		damageTimer = 0;
 		deadBoss = true;
 		//ゲームオーバーの色に変更
-		float damgeCol = 0.45f;
-		bossPartSprite.color = new Color (damgeCol, damgeCol, damgeCol);
+		float deadCol = 0.45f;
+		bossPartSprite.color = new Color (deadCol, deadCol, deadCol);
 
 	}
 	public override void Move(){
