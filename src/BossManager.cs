@@ -176,7 +176,7 @@ public class BossManager : BattleObj {
         for (int i = 0; i < bossOriginal.Length; i++) {
 
             if (bossOriginal[i].name == bossType.ToString()) {
-                craftedBoss = Instantiate(bossOriginal[i]) as BossObj;
+                craftedBoss = Instantiate(bossOriginal[i]);
                 break;
             }
         }

@@ -132,11 +132,11 @@ public class EnemyManager : BattleObj
 			EnemyMove ene;
 			if (leader)
 			{
-				ene = (EnemyLeader)Instantiate(enemyLeaderOriginal);
+				ene = Instantiate(enemyLeaderOriginal);
 			}
 			else
 			{
-				ene = (EnemyMove)Instantiate(enemyOriginal);
+				ene = Instantiate(enemyOriginal);
 			}
 			ene.transform.parent = transform;
 			ene.setErase();

@@ -16,7 +16,7 @@ public class EnemyWeapon : MonoBehaviour {
         {
             Power = power;
             // Hit diameter is fixed at 60 units; the hit check uses half, a 30 unit radius.
-            Width = (int)(20 * 3);
+            Width = 20 * 3;
             MissPar = miss;
         }
         public int Width {

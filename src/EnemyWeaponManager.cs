@@ -29,7 +29,7 @@ public class EnemyWeaponManager {
         for (int i = 0; i < MAX_ENEMY_WEAPON; ++i)
         {
             // Fixed pool of 10 inactive copies; attacks reuse them instead of instantiating.
-            EnemyWeapon obj = Object.Instantiate(_enemyWeaponOriginal) as EnemyWeapon;
+            EnemyWeapon obj = Object.Instantiate(_enemyWeaponOriginal);
             obj.transform.parent = _enemyManager.transform;
             obj.gameObject.SetActive(false);
             obj.gameObject.name = "EnemyWeapon" + i;
