@@ -288,23 +288,23 @@ public class EnemyManager : BattleObj
 			if (NormalBossCreateEnd) { return; }
 
 			//プレイヤーの倒す数が規定値以下になったらボス湧き
-			int tmp = 0;
+			int liveCount = 0;
 			// Counts the live enemies among the slots in use to judge how many remain against the
 			// target; EnemyNum is clamped to the pool only below, so the pool bounds the loop too.
 			for (int i = 0; i < EnemyNum && i < _enemys.Count; i++)
 			{
 				if (_enemys[i].getDead()) { continue; }
 
-				tmp++;
+				liveCount++;
 			}
 
-			if (tmp == 0)
+			if (liveCount == 0)
 			{
 				startcreateNum = EnemyNum / 2;
 			}
 
 			//ボスモンスターを生成しない設定
-			if (!_enemyManagerData.IsNotCreateBoss && (tmp + startcreateNum) >= _enemyCount)
+			if (!_enemyManagerData.IsNotCreateBoss && (liveCount + startcreateNum) >= _enemyCount)
 			{
 				startcreateNum /= 2;
 
@@ -347,34 +347,34 @@ public class EnemyManager : BattleObj
 				startcreateNum -= 1;
 
 				//どの敵を生成するか。
-				int cr = -1;
+				int typeIndex = -1;
 
 
-				float pp = 0;
+				float parTotal = 0;
 				//どの状態で参照するかを設定
-				List<EnemyStatus.ENEMY_TYPE> ety = enemyTypes;
-				List<float> ep = enemyPars;
+				List<EnemyStatus.ENEMY_TYPE> types = enemyTypes;
+				List<float> pars = enemyPars;
 				if (NormalBossCreate)
 				{
-					ety = leaderTypes;
-					ep = leaderPars;
+					types = leaderTypes;
+					pars = leaderPars;
 				}
 
-				for (int t = 0; t < ety.Count; t++)
+				for (int t = 0; t < types.Count; t++)
 				{
-					pp += ep[t];
+					parTotal += pars[t];
 				}
 
 				// Weighted pick: with weights 1, 3 and a roll of 2.5, the running sums 1 and 4
 				// select index 1.
-				float rand = Library.getRandomFloat(0, pp);
-				float ss = 0;
-				for (int t = 0; t < ety.Count; t++)
+				float rand = Library.getRandomFloat(0, parTotal);
+				float parSum = 0;
+				for (int t = 0; t < types.Count; t++)
 				{
-					ss += ep[t];
-					if (rand <= ss)
+					parSum += pars[t];
+					if (rand <= parSum)
 					{
-						cr = t;
+						typeIndex = t;
 						break;
 					}
 				}
@@ -385,7 +385,7 @@ public class EnemyManager : BattleObj
 					NormalBossCreateEnd = true;
 					//ステージボス 
 					//最初にタイプ設定してから作らないとバグるわ
-					leaderObj.CreateData(ety[cr], 12, 1.5f, EnemyStatus.ENEMY_CONDITION.NORMAL_BOSS);
+					leaderObj.CreateData(types[typeIndex], 12, 1.5f, EnemyStatus.ENEMY_CONDITION.NORMAL_BOSS);
 
 					var Msg = GameManager.getInstance().GetMsgDataManager();
 
@@ -398,11 +398,11 @@ public class EnemyManager : BattleObj
 					{
 						// Boss stages spawn adds with 0.7 in the first scale argument, compared
 						// with 1 in normal stages.
-						_enemys[i].CreateData(ety[cr], 0.7f, 1, EnemyStatus.ENEMY_CONDITION.NORMAL);
+						_enemys[i].CreateData(types[typeIndex], 0.7f, 1, EnemyStatus.ENEMY_CONDITION.NORMAL);
 					}
 					else
 					{
-						_enemys[i].CreateData(ety[cr], 1, 1, EnemyStatus.ENEMY_CONDITION.NORMAL);
+						_enemys[i].CreateData(types[typeIndex], 1, 1, EnemyStatus.ENEMY_CONDITION.NORMAL);
 					}
 				}
 			}
