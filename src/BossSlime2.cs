@@ -48,18 +48,18 @@ public class BossSlime2 : BossSlime
 		);
 
 		// Assumes at least four attack points; indices 0 to 3 are read without a check.
-		List<EnemyMove> tmpList = getBossAttackPointList();
-		tmpList[0].setName(MsgMaster.GetMsgList("bossParts3-1"));
-		tmpList[0].setId(501);
+		List<EnemyMove> attackList = getBossAttackPointList();
+		attackList[0].setName(MsgMaster.GetMsgList("bossParts3-1"));
+		attackList[0].setId(501);
 
-		tmpList[1].setName(MsgMaster.GetMsgList("bossParts3-2"));
-		tmpList[1].setId(502);
+		attackList[1].setName(MsgMaster.GetMsgList("bossParts3-2"));
+		attackList[1].setId(502);
 
-		tmpList[2].setName(MsgMaster.GetMsgList("bossParts3-3"));
-		tmpList[2].setId(503);
+		attackList[2].setName(MsgMaster.GetMsgList("bossParts3-3"));
+		attackList[2].setId(503);
 
-		tmpList[3].setName(MsgMaster.GetMsgList("bossParts3-4"));
-		tmpList[3].setId(504);
+		attackList[3].setName(MsgMaster.GetMsgList("bossParts3-4"));
+		attackList[3].setId(504);
 		// Holds indices into the attack point list, so the order here is 3, 1, 2, 0 rather than
 		// the part ids 501 to 504.
 		targetOrderList = new List<int>();
@@ -70,10 +70,10 @@ public class BossSlime2 : BossSlime
 
 		// Each later part gets a window one second higher and a larger weapon value, so the parts
 		// stagger rather than fire together.
-		tmpList[0].EnemyAttack.StartEnemyAttack(true, Random.Range(12f, 17f), new EnemyWeapon.EnemyWeaponStatus(10f, 1));
-		tmpList[1].EnemyAttack.StartEnemyAttack(true, Random.Range(13f, 18f), new EnemyWeapon.EnemyWeaponStatus(15f, 1));
-		tmpList[2].EnemyAttack.StartEnemyAttack(true, Random.Range(14f, 19f), new EnemyWeapon.EnemyWeaponStatus(20f, 1));
-		tmpList[3].EnemyAttack.StartEnemyAttack(true, Random.Range(15f, 20f), new EnemyWeapon.EnemyWeaponStatus(25f, 1));
+		attackList[0].EnemyAttack.StartEnemyAttack(true, Random.Range(12f, 17f), new EnemyWeapon.EnemyWeaponStatus(10f, 1));
+		attackList[1].EnemyAttack.StartEnemyAttack(true, Random.Range(13f, 18f), new EnemyWeapon.EnemyWeaponStatus(15f, 1));
+		attackList[2].EnemyAttack.StartEnemyAttack(true, Random.Range(14f, 19f), new EnemyWeapon.EnemyWeaponStatus(20f, 1));
+		attackList[3].EnemyAttack.StartEnemyAttack(true, Random.Range(15f, 20f), new EnemyWeapon.EnemyWeaponStatus(25f, 1));
 	}
 
 	/// <summary>
