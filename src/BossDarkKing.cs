@@ -173,10 +173,10 @@ public class BossDarkKing : BossObj
 		ShackManager.getInstance().shake(  15.1f);
 		
 		EffectMain ef = EffectManager.main.EffectCreate(EffectConst.EFFECT_TYPE.Ground);
-		Vector3 effRotePos =  transform.localPosition;
-		effRotePos.x += x;
-		effRotePos.y += y;
-		ef.transform.localPosition = effRotePos;
+		Vector3 effPos =  transform.localPosition;
+		effPos.x += x;
+		effPos.y += y;
+		ef.transform.localPosition = effPos;
 	}
 
     /// <summary>

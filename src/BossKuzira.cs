@@ -139,9 +139,9 @@ public class BossKuzira : BossObj
 		
 		EffectMain ef = EffectManager.main.EffectCreate(EffectConst.EFFECT_TYPE.Ground);
 		
-		Vector3 effRotePos =  transform.localPosition;
-		effRotePos.x += x;
-		effRotePos.y += y;
-		ef.transform.localPosition = effRotePos;
+		Vector3 effPos =  transform.localPosition;
+		effPos.x += x;
+		effPos.y += y;
+		ef.transform.localPosition = effPos;
 	}
 }
