@@ -21,9 +21,9 @@ public class EnemyManager_Count
 	/// <summary>
 	/// カウントスタート
 	/// </summary>
-	public void StartEnemyCount(int id)
+	public void StartEnemyCount(int count)
 	{
-		enemyCounter = id;
+		enemyCounter = count;
 	}
 	/// <summary>
 	/// カウント減らす
