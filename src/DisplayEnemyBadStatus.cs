@@ -24,36 +24,36 @@ public class DisplayEnemyBadStatus : MonoBehaviour {
 		for (int i = 0; i < badStatusList.Length; ++i) {
 			badStatusList [i] = false;
 		}
-		int _icon = 0;
+		int icon = 0;
 
 		// Stun outranks every other status, then attack down, defence down and slip.
 		if (manager.isStan == true) {
 			badStatusList [STAN] = true;
 			_isActive = true;
-			_icon = STAN;
+			icon = STAN;
 		}
 		//優先順位：攻撃力低下//防御力低下
 		else if (manager.isAtkDown == true) {
 			badStatusList [AT_DOWN] = true;
 			_isActive = true;
-			_icon = AT_DOWN;
+			icon = AT_DOWN;
 		}
 		else if (manager.isDefDown == true) {
 			badStatusList [DEF_DOWN] = true;
 			_isActive = true;
-			_icon = DEF_DOWN;
+			icon = DEF_DOWN;
 		}
         else if (manager.isSlip == true)
         {
             badStatusList[SLIP] = true;
             _isActive = true;
-            _icon = SLIP;
+            icon = SLIP;
         }
       
 		spriteRender.gameObject.SetActive (_isActive);
 		if (_isActive) {
 			// SpriteBaseList must hold a sprite at each status index 0 to 3 in this order.
-			spriteRender.sprite = SpriteBaseList [_icon];
+			spriteRender.sprite = SpriteBaseList [icon];
 		}
 	}
 }
