@@ -20,10 +20,10 @@ public class EnemyMove_Damage {
 	}
 
 	/// <summary>
-	/// Returns true only when this hit kills the enemy with Dead set; damNum is filled even when
+	/// Returns true only when this hit kills the enemy with deadFlag set; damNum is filled even when
 	/// the scene has already ended and nothing is applied.
 	/// </summary>
-	public bool DamageExecution(out long damNum, long attack, int charaIndex, bool Dead, EnemyStatus.DEAD_TYPE deadType) {
+	public bool DamageExecution(out long damNum, long attack, int charaIndex, bool deadFlag, EnemyStatus.DEAD_TYPE deadType) {
 
 		//敵へのダメージは倍率が乗る
 		damNum = attack;
@@ -114,7 +114,7 @@ public class EnemyMove_Damage {
 		}
 
 		//体力がここで0以下なら判定
-		if (_enemyStatus.hp <= 0 && Dead) {
+		if (_enemyStatus.hp <= 0 && deadFlag) {
 			//ゴールドを増やす
 			long addgold = SaveLoad.MaterialData.CalculationAddGold(_enemyStatus.gold, 100, false);
 			SaveLoad.MaterialData.addGold(addgold);
