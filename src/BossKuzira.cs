@@ -16,7 +16,7 @@ public class BossKuzira : BossObj
 {
     [SerializeField]
     GameObject Shadow;
-	const int Coa  = 0;
+	const int Core  = 0;
 	const int Shio  = 1;
 	const int Hire  = 2;
 	const float BaseY  = 15;
@@ -139,9 +139,9 @@ public class BossKuzira : BossObj
 		
 		EffectMain ef = EffectManager.main.EffectCreate(EffectConst.EFFECT_TYPE.Ground);
 		
-		Vector3 effRotePos =  transform.localPosition;
-		effRotePos.x += x;
-		effRotePos.y += y;
-		ef.transform.localPosition = effRotePos;
+		Vector3 effPos =  transform.localPosition;
+		effPos.x += x;
+		effPos.y += y;
+		ef.transform.localPosition = effPos;
 	}
 }

@@ -36,7 +36,7 @@ public class EnemyManager : BattleObj
 	public List<EnemyStatus.ENEMY_TYPE> leaderTypes;
 	[System.NonSerialized]
 	public List<float> leaderPars;
-	public EnemyWeaponManager GetEnemeyWeaponManager { get; private set; }
+	public EnemyWeaponManager GetEnemyWeaponManager { get; private set; }
 	private EnemyMove leaderObj;
 	private List<EnemyMove> _enemys;   //モンスター
 	private bool NormalBossCreate;
@@ -99,9 +99,9 @@ public class EnemyManager : BattleObj
 		{
 			_enemyManagerData = new EnemyManagerData();
 		}
-		if (GetEnemeyWeaponManager == null)
+		if (GetEnemyWeaponManager == null)
 		{
-			GetEnemeyWeaponManager = new EnemyWeaponManager(this, EnemyWeaponOriginal);
+			GetEnemyWeaponManager = new EnemyWeaponManager(this, EnemyWeaponOriginal);
 		}
 
 		if (enemyManager_Count == null)
@@ -132,11 +132,11 @@ public class EnemyManager : BattleObj
 			EnemyMove ene;
 			if (leader)
 			{
-				ene = (EnemyLeader)Instantiate(enemyLeaderOriginal);
+				ene = Instantiate(enemyLeaderOriginal);
 			}
 			else
 			{
-				ene = (EnemyMove)Instantiate(enemyOriginal);
+				ene = Instantiate(enemyOriginal);
 			}
 			ene.transform.parent = transform;
 			ene.setErase();
@@ -158,7 +158,7 @@ public class EnemyManager : BattleObj
 		}
 
 		//エネミーウエポンマネージャーの初期化をするぞい
-		GetEnemeyWeaponManager.InitEnemyWeaponList();
+		GetEnemyWeaponManager.InitEnemyWeaponList();
 
 		// The weapon list is initialised only after the whole pool exists.
 		StopCoroutine(UpdateCreateEnemy());
@@ -177,7 +177,7 @@ public class EnemyManager : BattleObj
 
 
 			// The spawn loop runs roughly every 0.6 seconds, and each death can also trigger a
-			// spawn through DelCrateTimer.
+			// spawn through DelCreateTimer.
 			yield return new WaitForSeconds(0.6f);
 		}
 	}
@@ -273,7 +273,7 @@ public class EnemyManager : BattleObj
 
 	public void createEnemy()
 	{
-		// Resets the number of deaths needed before DelCrateTimer spawns again.
+		// Resets the number of deaths needed before DelCreateTimer spawns again.
 		deadCreateCount = 3;
 		// Random.Range with ints excludes the maximum; when EnemyNum / 4 is 2 or less, the result
 		// is always 2.
@@ -288,23 +288,23 @@ public class EnemyManager : BattleObj
 			if (NormalBossCreateEnd) { return; }
 
 			//プレイヤーの倒す数が規定値以下になったらボス湧き
-			int tmp = 0;
+			int liveCount = 0;
 			// Counts the live enemies among the slots in use to judge how many remain against the
 			// target; EnemyNum is clamped to the pool only below, so the pool bounds the loop too.
 			for (int i = 0; i < EnemyNum && i < _enemys.Count; i++)
 			{
 				if (_enemys[i].getDead()) { continue; }
 
-				tmp++;
+				liveCount++;
 			}
 
-			if (tmp == 0)
+			if (liveCount == 0)
 			{
 				startcreateNum = EnemyNum / 2;
 			}
 
 			//ボスモンスターを生成しない設定
-			if (!_enemyManagerData.IsNotCreateBoss && (tmp + startcreateNum) >= _enemyCount)
+			if (!_enemyManagerData.IsNotCreateBoss && (liveCount + startcreateNum) >= _enemyCount)
 			{
 				startcreateNum /= 2;
 
@@ -347,34 +347,34 @@ public class EnemyManager : BattleObj
 				startcreateNum -= 1;
 
 				//どの敵を生成するか。
-				int cr = -1;
+				int typeIndex = -1;
 
 
-				float pp = 0;
+				float parTotal = 0;
 				//どの状態で参照するかを設定
-				List<EnemyStatus.ENEMY_TYPE> ety = enemyTypes;
-				List<float> ep = enemyPars;
+				List<EnemyStatus.ENEMY_TYPE> types = enemyTypes;
+				List<float> pars = enemyPars;
 				if (NormalBossCreate)
 				{
-					ety = leaderTypes;
-					ep = leaderPars;
+					types = leaderTypes;
+					pars = leaderPars;
 				}
 
-				for (int t = 0; t < ety.Count; t++)
+				for (int t = 0; t < types.Count; t++)
 				{
-					pp += ep[t];
+					parTotal += pars[t];
 				}
 
 				// Weighted pick: with weights 1, 3 and a roll of 2.5, the running sums 1 and 4
 				// select index 1.
-				float rand = Library.getRandomFloat(0, pp);
-				float ss = 0;
-				for (int t = 0; t < ety.Count; t++)
+				float rand = Library.getRandomFloat(0, parTotal);
+				float parSum = 0;
+				for (int t = 0; t < types.Count; t++)
 				{
-					ss += ep[t];
-					if (rand <= ss)
+					parSum += pars[t];
+					if (rand <= parSum)
 					{
-						cr = t;
+						typeIndex = t;
 						break;
 					}
 				}
@@ -385,7 +385,7 @@ public class EnemyManager : BattleObj
 					NormalBossCreateEnd = true;
 					//ステージボス 
 					//最初にタイプ設定してから作らないとバグるわ
-					leaderObj.CreateData(ety[cr], 12, 1.5f, EnemyStatus.ENEMY_CONDITION.NORMAL_BOSS);
+					leaderObj.CreateData(types[typeIndex], 12, 1.5f, EnemyStatus.ENEMY_CONDITION.NORMAL_BOSS);
 
 					var Msg = GameManager.getInstance().GetMsgDataManager();
 
@@ -398,11 +398,11 @@ public class EnemyManager : BattleObj
 					{
 						// Boss stages spawn adds with 0.7 in the first scale argument, compared
 						// with 1 in normal stages.
-						_enemys[i].CreateData(ety[cr], 0.7f, 1, EnemyStatus.ENEMY_CONDITION.NORMAL);
+						_enemys[i].CreateData(types[typeIndex], 0.7f, 1, EnemyStatus.ENEMY_CONDITION.NORMAL);
 					}
 					else
 					{
-						_enemys[i].CreateData(ety[cr], 1, 1, EnemyStatus.ENEMY_CONDITION.NORMAL);
+						_enemys[i].CreateData(types[typeIndex], 1, 1, EnemyStatus.ENEMY_CONDITION.NORMAL);
 					}
 				}
 			}
@@ -511,7 +511,7 @@ public class EnemyManager : BattleObj
 	}
 
 	//弱点のある敵を探す
-	public EnemyMove GetWeekPoint()
+	public EnemyMove GetWeakPoint()
 	{
 		List<EnemyMove> enemyList = GetEnemyList();
 
@@ -581,7 +581,7 @@ public class EnemyManager : BattleObj
 			leaderObj.ShadowDestroy();
 			Destroy(leaderObj.gameObject);
 		}
-		GetEnemeyWeaponManager.ClearEnemyWeaponList();
+		GetEnemyWeaponManager.ClearEnemyWeaponList();
 		NormalBossCreate = false;
 		NormalBossCreateEnd = false;
 		NotCreateFlag = false;
@@ -593,7 +593,7 @@ public class EnemyManager : BattleObj
 	}
 
 	//敵が削除されたら生成するカウントを１減らす
-	public void DelCrateTimer()
+	public void DelCreateTimer()
 	{
 		// Every third removal triggers an immediate spawn, in addition to the timed loop.
 		deadCreateCount -= 1;

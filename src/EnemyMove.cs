@@ -67,7 +67,7 @@ public class EnemyMove : MonoBehaviour
 		EnemyBadStatusManager = new EnemyBadStatus(this, stanStar);
 		// 同じStatusを使い続ける(EnemyMove_Damageが参照を持つ)
 		EnemyDamageManager = new EnemyMove_Damage(this, Status, enemyAnimeBase);
-		EnemyAttack = new EnemyAttackMove(displayEnemyAttackGage, EnemyManager.getInstance().GetEnemeyWeaponManager);
+		EnemyAttack = new EnemyAttackMove(displayEnemyAttackGage, EnemyManager.getInstance().GetEnemyWeaponManager);
 
 		int level = GameManager.getInstance().stageDataSaveLoad.GetNowStageLevelToStageTypeVal();
 		long life = (long)(EnemyManager.GetBaseLife(level) * strong);
@@ -81,7 +81,7 @@ public class EnemyMove : MonoBehaviour
 		Status.IsHiding = false;
 		Status.pushEnd = false;
 		Status.DeadType = EnemyStatus.DEAD_TYPE.NONE;
-		Status.damgeAddPar = 0;
+		Status.damageAddPar = 0;
 		Status.damageCut = 0;
 		Status.deadScaleVal = 1;
 		Status.sort_id = _id;
@@ -166,7 +166,7 @@ public class EnemyMove : MonoBehaviour
 	/// <summary>
 	/// 被弾した時。通常の敵の色はEnemyMove_Damageが、ボスの色はサブクラスが変える
 	/// </summary>
-	public virtual void damgeHit()
+	public virtual void damageHit()
 	{
 	}
 
@@ -206,7 +206,7 @@ public class EnemyMove : MonoBehaviour
 			// 部位は残り、次の部位に狙いが移る
 			if (killed)
 			{
-				BossManager.getInstance().checkBossdead();
+				BossManager.getInstance().checkBossDead();
 			}
 			return;
 		}
@@ -235,7 +235,7 @@ public class EnemyMove : MonoBehaviour
 		if (_deadTimer >= DEAD_TIME)
 		{
 			setErase();
-			_enemyManager.DelCrateTimer();
+			_enemyManager.DelCreateTimer();
 		}
 	}
 
