@@ -181,21 +181,21 @@ public class CharaBase : MonoBehaviour
 		{
 			case CharaStatus.CHARA_ACT_STATUS.FIRST:
 			case CharaStatus.CHARA_ACT_STATUS.NORMAL:
-				_anime.ChangeAnimeation(animeBase.AnimeType.wait);
+				_anime.ChangeAnimation(animeBase.AnimeType.wait);
 				break;
 			case CharaStatus.CHARA_ACT_STATUS.MOVE_START_POINT:
 			case CharaStatus.CHARA_ACT_STATUS.OVERLAP_MOVE:
-				_anime.ChangeAnimeation(animeBase.AnimeType.walk);
+				_anime.ChangeAnimation(animeBase.AnimeType.walk);
 				break;
 			case CharaStatus.CHARA_ACT_STATUS.DASH_TARGET:
 			case CharaStatus.CHARA_ACT_STATUS.TARGET_POINT:
-				_anime.ChangeAnimeation(animeBase.AnimeType.dash);
+				_anime.ChangeAnimation(animeBase.AnimeType.dash);
 				break;
 			case CharaStatus.CHARA_ACT_STATUS.TURN:
-				_anime.ChangeAnimeation(animeBase.AnimeType.wait, true);
+				_anime.ChangeAnimation(animeBase.AnimeType.wait, true);
 				break;
 			case CharaStatus.CHARA_ACT_STATUS.DEAD:
-				_anime.ChangeAnimeation(animeBase.AnimeType.dead);
+				_anime.ChangeAnimation(animeBase.AnimeType.dead);
 				break;
 		}
 	}
@@ -222,7 +222,7 @@ public class CharaBase : MonoBehaviour
 
 	public void DisplayCharacter(bool display)
 	{
-		_anime.ChangeAnimeation(animeBase.AnimeType.wait, false, false, !display);
+		_anime.ChangeAnimation(animeBase.AnimeType.wait, false, false, !display);
 	}
 
 	public void SetRenderCamera(RenderCameraManager renderCameraManager)

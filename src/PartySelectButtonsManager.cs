@@ -157,17 +157,17 @@ public class PartySelectButtonsManager : MonoBehaviour {
 		iTween.MoveTo(anime.gameObject, iTween.Hash("position", targetPoint, "time", distance / 2000f, "easeType", iTween.EaseType.linear, "islocal", true, "oncomplete", comp, "oncompletetarget", this.gameObject, "oncompleteparams", charaIndex));
 		// Dash plays while moving; the completion handler named by comp switches to wait or
 		// victory pose.
-		anime.ChangeAnimeation( animeBase.AnimeType.dash, false, false, false );
+		anime.ChangeAnimation( animeBase.AnimeType.dash, false, false, false );
 	}
 
 	//-------------------------
 	void CompleteHandlerWait( int index ){
-		_uiCharacterAnimationMaker.CharaAnimeList[index].ChangeAnimeation( animeBase.AnimeType.wait, false, false, false );
+		_uiCharacterAnimationMaker.CharaAnimeList[index].ChangeAnimation( animeBase.AnimeType.wait, false, false, false );
 	}
 
 	//-------------------------
 	void CompleteHandler( int index ){
-		_uiCharacterAnimationMaker.CharaAnimeList[index].ChangeAnimeation( animeBase.AnimeType.victory_loop, false, false, false );
+		_uiCharacterAnimationMaker.CharaAnimeList[index].ChangeAnimation( animeBase.AnimeType.victory_loop, false, false, false );
 	}
 
 }

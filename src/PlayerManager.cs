@@ -207,7 +207,7 @@ public class PlayerManager : PlayerManagerBase {
 			{
 				continue;
 			}
-			Players[lpPlayer].getCharaAnime().ChangeAnimeation(anime);
+			Players[lpPlayer].getCharaAnime().ChangeAnimation(anime);
 		}
 	}
 

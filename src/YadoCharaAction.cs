@@ -54,16 +54,16 @@ public class YadoCharaAction : MonoBehaviour
         switch (act)
         {
             case 0:     // ë“ã@
-                _uiCharacterAnimationMaker.CharaAnimeList[partyId].ChangeAnimeation(animeBase.AnimeType.wait);
+                _uiCharacterAnimationMaker.CharaAnimeList[partyId].ChangeAnimation(animeBase.AnimeType.wait);
                 break;
             case 1:     // è˘óò
-                _uiCharacterAnimationMaker.CharaAnimeList[partyId].ChangeAnimeation(animeBase.AnimeType.victory);
+                _uiCharacterAnimationMaker.CharaAnimeList[partyId].ChangeAnimation(animeBase.AnimeType.victory);
                 break;
             case 2:     // è˘óòLoop
-                _uiCharacterAnimationMaker.CharaAnimeList[partyId].ChangeAnimeation(animeBase.AnimeType.victory_loop);
+                _uiCharacterAnimationMaker.CharaAnimeList[partyId].ChangeAnimation(animeBase.AnimeType.victory_loop);
                 break;
             case 3:     // ï‡çs
-                _uiCharacterAnimationMaker.CharaAnimeList[partyId].ChangeAnimeation(animeBase.AnimeType.walk);
+                _uiCharacterAnimationMaker.CharaAnimeList[partyId].ChangeAnimation(animeBase.AnimeType.walk);
                 break;
         }
     }

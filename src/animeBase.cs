@@ -24,7 +24,7 @@ public class animeBase : MonoBehaviour
 	/// <summary>
 	/// turn 後ろを向く、restart 同じアニメでも最初から、hide 表示しない
 	/// </summary>
-	public void ChangeAnimeation(AnimeType type, bool turn = false, bool restart = false, bool hide = false)
+	public void ChangeAnimation(AnimeType type, bool turn = false, bool restart = false, bool hide = false)
 	{
 		Vector3 scale = boneAnimation.transform.localScale;
 		scale.x = System.Math.Abs(scale.x) * (turn ? -1 : 1);
