@@ -188,7 +188,7 @@ public class ItemMove : MonoBehaviour {
 	/**=============================
 	 * 宝箱を開けた後のアイテムの動きの指定
 	 */
-	public void setTresureItemGet() {
+	public void setTreasureItemGet() {
 		// Scene 2 lasts one frame; the landed piece waits for collection in scene 3.
 		if (scene == 2 || scene == 3) {
 			scene = 3;
@@ -214,7 +214,7 @@ public class ItemMove : MonoBehaviour {
 
 		itemType = type;
 
-		// The sprite is looked up on every create, since setTresureItemGet uses coinSprite and
+		// The sprite is looked up on every create, since setTreasureItemGet uses coinSprite and
 		// needs it set.
 		coinSprite = GetComponent<tk2dSprite>();
 		coinSprite.color = new Color(1,1,1,1);
