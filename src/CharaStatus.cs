@@ -123,7 +123,7 @@ public class CharaStatus
         {
             Now_Sp = 100f;
         }
-        PlayerManager.GetInstance().upDateSpecial(charaIndex);
+        PlayerManager.GetInstance().UpdateSpecial(charaIndex);
     }
     /// <summary>
     /// Must run every frame for the lock to count down. The timer is zeroed when the lock ends.

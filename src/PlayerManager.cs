@@ -105,7 +105,7 @@ public class PlayerManager : PlayerManagerBase {
     /// Pushes the gauge to the UI. Then it uses the first special-flagged skill the character has
     /// learned at level 1 or more. If none is learned, SpecialSkillIndex keeps its previous value.
     /// </summary>
-    public void upDateSpecial(int index)
+    public void UpdateSpecial(int index)
 	{
         // スキル使えるか動作させる
         //特技の文字を選択状態に変更
@@ -185,7 +185,7 @@ public class PlayerManager : PlayerManagerBase {
             {
                 chara.status.PlaySpecialSkill();
                 // Refreshes the UI so it shows the gauge just emptied.
-                upDateSpecial(index);
+                UpdateSpecial(index);
                 if (SaveLoad.GetTutorialHelp() == 5)
                 {
                     // 赤いトリウィ攻撃
