@@ -129,10 +129,10 @@ public class PlayerManager : PlayerManagerBase {
 				};
             }
         }
-        SkillFixingBase skillDate = Players[index].skillFixingStatus;
-        for (int loop = 0; loop < skillDate.getSkillNum(); loop++)
+        SkillFixingBase skillData = Players[index].skillFixingStatus;
+        for (int loop = 0; loop < skillData.getSkillNum(); loop++)
         {
-            if (skillDate.getSpecial(loop))
+            if (skillData.getSpecial(loop))
             {
                 if (SaveLoad.get_skill_Level((int)Players[index].charakind, loop) >= 1)
                 {
