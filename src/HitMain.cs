@@ -55,12 +55,12 @@ public class HitMain : MonoBehaviour {
 		}
 	}
 
-	public void HitStart(long at, Vector3 point, Vector2 size, bool dead, EnemyStatus.DEAD_TYPE deatType, Vector3 holdVect, Vector3 holdVectRand, CharaBase chara, int hit, float HitTimer, bool slipDamage) {
+	public void HitStart(long at, Vector3 point, Vector2 size, bool dead, EnemyStatus.DEAD_TYPE deadType, Vector3 holdVect, Vector3 holdVectRand, CharaBase chara, int hit, float HitTimer, bool slipDamage) {
 		transform.localPosition = point;
 		Attack = at;
 		boxCol.size = size;
 		DeadFlag = dead;
-		DeadType = deatType;
+		DeadType = deadType;
 		HoldVect = holdVect;
 		HoldVectRand = holdVectRand;
 		timer = HitTimer;
@@ -200,7 +200,7 @@ public class HitMain : MonoBehaviour {
 			}
 
 			long damageNum = 0;
-			bool Deaded = enemy.EnemyDamageManager.DamageExecution(out damageNum, Attack, charaData.charaIndex, DeadFlag, DeadType);
+			bool killed = enemy.EnemyDamageManager.DamageExecution(out damageNum, Attack, charaData.charaIndex, DeadFlag, DeadType);
 
 
 			if (damageNum <= -1) {
@@ -210,7 +210,7 @@ public class HitMain : MonoBehaviour {
 			if (_slipDamage)
 				Library.LogNumber("Slipdamage" + damageNum, 25);
 
-			if (Deaded) {
+			if (killed) {
 				// A kill grants the attacker one SP.
 				charaData.status.addSp(1);
 			}
