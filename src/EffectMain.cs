@@ -186,7 +186,7 @@ public class EffectMain : MonoBehaviour {
     /// </summary>
     protected float CalculationEnemyAngle()
     {
-        float anilgle = 0.0f;
+        float angle = 0.0f;
 
         EnemyMove enemy = PlayerManager.GetInstance().getEnemyTarget();
 
@@ -197,15 +197,15 @@ public class EffectMain : MonoBehaviour {
 
         if (enemy == null)
         {
-            anilgle = 0.0f;
+            angle = 0.0f;
         }
         else
         {
-            anilgle = Lib_MoveBase.getTargetAngle(this.transform.position, enemy.transform.position);
+            angle = Lib_MoveBase.getTargetAngle(this.transform.position, enemy.transform.position);
         }
 
         
 
-        return anilgle;
+        return angle;
     }
 }
