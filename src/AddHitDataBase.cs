@@ -28,11 +28,11 @@ public class AddHitDataBase
     /// <summary>
     /// The int arguments are stored as floats and are set only together.
     /// </summary>
-    public void SetAwakeningData(SkillFixingBase.AWAKENING_SKILL_KIND kind, int criticalVal, int criticalPar)
+    public void SetAwakeningData(SkillFixingBase.AWAKENING_SKILL_KIND kind, int awakeningVal, int awakeningPer)
     {
         awakeningKind = kind;
-        val = criticalVal;
-        per = criticalPar;
+        val = awakeningVal;
+        per = awakeningPer;
     }
 
     public void SetIsSpecial()
