@@ -71,14 +71,14 @@ public class CustomSkill
 		for (int i = 0; i < 6; i++)
 		{
 			ViewLabels viewLabels = UnityEngine.Object.Instantiate(skillButtonOriginal);
-			UIButton uIButton = viewLabels.buttons[0];
-			uIButton.name = string.Empty + i;
-			uIButton.onClick.Clear();
-			uIButton.onClick.Add(new EventDelegate(delegate
+			UIButton levelUpButton = viewLabels.buttons[0];
+			levelUpButton.name = string.Empty + i;
+			levelUpButton.onClick.Clear();
+			levelUpButton.onClick.Add(new EventDelegate(delegate
 			{
 				// The row index travels in the button name because every delegate shares this one
 				// closure pattern; renaming the button breaks the parse.
-				nowSelectSkill = int.Parse(uIButton.name);
+				nowSelectSkill = int.Parse(levelUpButton.name);
 				int skillLevelUpMoney = SaveLoad.getSkillLevelUpMoney(nowSelectCharaId, nowSelectSkill);
 				int skill_Level = SaveLoad.get_skill_Level(nowSelectCharaId, nowSelectSkill);
 				int skillMaxLevel = SaveLoad.GetSkillMaxLevel(nowSelectCharaId, nowSelectSkill);
@@ -98,53 +98,53 @@ public class CustomSkill
 				SpriteSkillUpdate();
 				customChara.settingCharaStatus.CharaStatusUpdate();
 			}));
-			UIButton uIButton2 = viewLabels.buttons[1];
-			uIButton2.name = string.Empty + i;
-			uIButton2.onClick.Clear();
-			uIButton2.onClick.Add(new EventDelegate(delegate
+			UIButton detailButton = viewLabels.buttons[1];
+			detailButton.name = string.Empty + i;
+			detailButton.onClick.Clear();
+			detailButton.onClick.Add(new EventDelegate(delegate
 			{
-				nowSelectSkill = int.Parse(uIButton2.name);
+				nowSelectSkill = int.Parse(detailButton.name);
 				// A fresh copy of the detail template per click, handed to the dialog below.
-				ViewLabels component2 = UnityEngine.Object.Instantiate(_skillDetailObject).GetComponent<ViewLabels>();
-				component2.gameObject.SetActive(true);
+				ViewLabels detailView = UnityEngine.Object.Instantiate(_skillDetailObject).GetComponent<ViewLabels>();
+				detailView.gameObject.SetActive(true);
 				SkillFixingBase.SkillData skillData = _skillDataBase.GetSkillData(nowSelectSkill);
-				component2.labels[0].text = skillData.skill_details;
+				detailView.labels[0].text = skillData.skill_details;
 				SkillStatusFixingManager.CHARA_KIND nowCharaID = (SkillStatusFixingManager.CHARA_KIND)nowSelectCharaId;
-				long sUIDamage = SaveLoad.GetSkillUIDamage(nowSelectSkill, nowCharaID);
+				long skillDamage = SaveLoad.GetSkillUIDamage(nowSelectSkill, nowCharaID);
 				long skillLevelPower = SaveLoad.GetSkillLevelPower(skillData.skillPower, nowCharaID);
 				long awakeningPower = SaveLoad.GetAwakeningPower(skillLevelPower, nowCharaID, nowSelectSkill);
-				int num3 = (int)((float)skillData.skillPower * SaveLoad.GetPlayerAttakPar(nowCharaID));
+				int attackPower = (int)((float)skillData.skillPower * SaveLoad.GetPlayerAttakPar(nowCharaID));
 				// Remainder after the known parts, shown as one extra line so the breakdown always
 				// sums to the total. With total 500, base 200, level 150, awakening 50 and attack
 				// share 60, this line shows 40. It can go negative if the parts exceed the total.
-				long num4 = sUIDamage - skillData.skillPower - skillLevelPower - awakeningPower - num3;
-				component2.labels[1].text = string.Concat(skillData.skillPower, "\n+", skillLevelPower, "\n+", awakeningPower, "\n+", num3, "\n+", num4, "\n\n", sUIDamage);
-				component2.labels[2].text = "[0000ff]" + customChara.MsgMaster.GetMsgList("Attacks") + ":[-][000000]" + skillData.skill_Area + customChara.MsgMaster.GetMsgList("AttackNum");
+				long remainder = skillDamage - skillData.skillPower - skillLevelPower - awakeningPower - attackPower;
+				detailView.labels[1].text = string.Concat(skillData.skillPower, "\n+", skillLevelPower, "\n+", awakeningPower, "\n+", attackPower, "\n+", remainder, "\n\n", skillDamage);
+				detailView.labels[2].text = "[0000ff]" + customChara.MsgMaster.GetMsgList("Attacks") + ":[-][000000]" + skillData.skill_Area + customChara.MsgMaster.GetMsgList("AttackNum");
 				int skillAwakening = SaveLoad.GetSkillAwakening(nowSelectCharaId, nowSelectSkill);
 				if (skillAwakening < 1)
 				{
-					component2.labels[3].text = "[ffff33]" + customChara.MsgMaster.GetMsgList("AwakeingSkill") + "　[ffffff]?????";
-					component2.labels[4].text = "?????????";
+					detailView.labels[3].text = "[ffff33]" + customChara.MsgMaster.GetMsgList("AwakeingSkill") + "　[ffffff]?????";
+					detailView.labels[4].text = "?????????";
 				}
 				else
 				{
-					string empty = "000000";
+					string levelColor = "000000";
 					// Awakening level is shown capped at 10, in red once the cap is reached.
 					if (skillAwakening >= 10)
 					{
 						skillAwakening = 10;
-						empty = "ff0000";
+						levelColor = "ff0000";
 					}
 					SkillFixingBase.Awakening_Skill skill_Awakening = skillData.skill_Awakening;
 					SkillFixingBase.AWAKENING_SKILL_KIND kind = skill_Awakening.kind;
-					component2.labels[3].text = "[ffff33]" + customChara.MsgMaster.GetMsgList("AwakeingSkill") + "　[" + empty + "]" + SkillStatusFixingManager.AWAKENING_SKILL_NAME[(int)kind] + " Lv " + skillAwakening + " / " + 10;
-					component2.labels[4].text = SkillStatusFixingManager.AWAKENING_SKILL_DETAIL[(int)kind];
+					detailView.labels[3].text = "[ffff33]" + customChara.MsgMaster.GetMsgList("AwakeingSkill") + "　[" + levelColor + "]" + SkillStatusFixingManager.AWAKENING_SKILL_NAME[(int)kind] + " Lv " + skillAwakening + " / " + 10;
+					detailView.labels[4].text = SkillStatusFixingManager.AWAKENING_SKILL_DETAIL[(int)kind];
 				}
-				component2.labels[5].text = customChara.MsgMaster.GetMsgList("yadoUI5");
-				component2.labels[6].text = customChara.MsgMaster.GetMsgList("yadoUI6");
+				detailView.labels[5].text = customChara.MsgMaster.GetMsgList("yadoUI5");
+				detailView.labels[6].text = customChara.MsgMaster.GetMsgList("yadoUI6");
 				// Created at size S and then set to M after the content object is attached.
 				DialogBase dialogBase = DialogManager.GetInstance().createDialog(null, _skillDataBase.getSkillName(nowSelectSkill), string.Empty, DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);
-				dialogBase.setObjct(component2.gameObject);
+				dialogBase.setObjct(detailView.gameObject);
 				dialogBase.SetScreenSize(DialogBase.SCREEN_SIZE.M);
 			}));
 			viewLabels.transform.parent = skillListWindow.transform;
@@ -198,8 +198,8 @@ public class CustomSkill
 			}
 			if (skill_Level >= 1)
 			{
-				long sUIDamage = SaveLoad.GetSkillUIDamage(i, (SkillStatusFixingManager.CHARA_KIND)nowSelectCharaId);
-				skillButtonList[i].labels[1].text = string.Empty + sUIDamage;
+				long skillDamage = SaveLoad.GetSkillUIDamage(i, (SkillStatusFixingManager.CHARA_KIND)nowSelectCharaId);
+				skillButtonList[i].labels[1].text = string.Empty + skillDamage;
 			}
 			else
 			{
