@@ -37,9 +37,9 @@ public class CustomSkill
 
 	private const int SKILL_DETAIL_AREA = 2;
 
-	private const int SKILL_DETAIL_AWAKEINGNAME = 3;
+	private const int SKILL_DETAIL_AWAKENING_NAME = 3;
 
-	private const int SKILL_DETAIL_AWAKENINGDMSG = 4;
+	private const int SKILL_DETAIL_AWAKENING_MSG = 4;
 
 	private const int SKILL_DETAIL_TITLE = 5;
 
