@@ -71,7 +71,7 @@ public class CustomSkill
 		for (int i = 0; i < 6; i++)
 		{
 			ViewLabels viewLabels = UnityEngine.Object.Instantiate(skillButtonOriginal);
-			UIButton levelUpButton = viewLabels.buttons[0];
+			UIButton levelUpButton = viewLabels.buttons[LEVEL_UP_BUTTON];
 			levelUpButton.name = string.Empty + i;
 			levelUpButton.onClick.Clear();
 			levelUpButton.onClick.Add(new EventDelegate(delegate
@@ -98,7 +98,7 @@ public class CustomSkill
 				SpriteSkillUpdate();
 				customChara.settingCharaStatus.CharaStatusUpdate();
 			}));
-			UIButton detailButton = viewLabels.buttons[1];
+			UIButton detailButton = viewLabels.buttons[DETAIL_BUTTON];
 			detailButton.name = string.Empty + i;
 			detailButton.onClick.Clear();
 			detailButton.onClick.Add(new EventDelegate(delegate
@@ -108,7 +108,7 @@ public class CustomSkill
 				ViewLabels detailView = UnityEngine.Object.Instantiate(_skillDetailObject).GetComponent<ViewLabels>();
 				detailView.gameObject.SetActive(true);
 				SkillFixingBase.SkillData skillData = _skillDataBase.GetSkillData(nowSelectSkill);
-				detailView.labels[0].text = skillData.skill_details;
+				detailView.labels[SKILL_DETAIL_MSG].text = skillData.skill_details;
 				SkillStatusFixingManager.CHARA_KIND nowCharaID = (SkillStatusFixingManager.CHARA_KIND)nowSelectCharaId;
 				long skillDamage = SaveLoad.GetSkillUIDamage(nowSelectSkill, nowCharaID);
 				long skillLevelPower = SaveLoad.GetSkillLevelPower(skillData.skillPower, nowCharaID);
@@ -118,13 +118,13 @@ public class CustomSkill
 				// sums to the total. With total 500, base 200, level 150, awakening 50 and attack
 				// share 60, this line shows 40. It can go negative if the parts exceed the total.
 				long remainder = skillDamage - skillData.skillPower - skillLevelPower - awakeningPower - attackPower;
-				detailView.labels[1].text = string.Concat(skillData.skillPower, "\n+", skillLevelPower, "\n+", awakeningPower, "\n+", attackPower, "\n+", remainder, "\n\n", skillDamage);
-				detailView.labels[2].text = "[0000ff]" + customChara.MsgMaster.GetMsgList("Attacks") + ":[-][000000]" + skillData.skill_Area + customChara.MsgMaster.GetMsgList("AttackNum");
+				detailView.labels[SKILL_DETAIL_ATTACK].text = string.Concat(skillData.skillPower, "\n+", skillLevelPower, "\n+", awakeningPower, "\n+", attackPower, "\n+", remainder, "\n\n", skillDamage);
+				detailView.labels[SKILL_DETAIL_AREA].text = "[0000ff]" + customChara.MsgMaster.GetMsgList("Attacks") + ":[-][000000]" + skillData.skill_Area + customChara.MsgMaster.GetMsgList("AttackNum");
 				int skillAwakening = SaveLoad.GetSkillAwakening(nowSelectCharaId, nowSelectSkill);
 				if (skillAwakening < 1)
 				{
-					detailView.labels[3].text = "[ffff33]" + customChara.MsgMaster.GetMsgList("AwakeingSkill") + "　[ffffff]?????";
-					detailView.labels[4].text = "?????????";
+					detailView.labels[SKILL_DETAIL_AWAKENING_NAME].text = "[ffff33]" + customChara.MsgMaster.GetMsgList("AwakeingSkill") + "　[ffffff]?????";
+					detailView.labels[SKILL_DETAIL_AWAKENING_MSG].text = "?????????";
 				}
 				else
 				{
@@ -137,11 +137,11 @@ public class CustomSkill
 					}
 					SkillFixingBase.Awakening_Skill skill_Awakening = skillData.skill_Awakening;
 					SkillFixingBase.AWAKENING_SKILL_KIND kind = skill_Awakening.kind;
-					detailView.labels[3].text = "[ffff33]" + customChara.MsgMaster.GetMsgList("AwakeingSkill") + "　[" + levelColor + "]" + SkillStatusFixingManager.AWAKENING_SKILL_NAME[(int)kind] + " Lv " + skillAwakening + " / " + 10;
-					detailView.labels[4].text = SkillStatusFixingManager.AWAKENING_SKILL_DETAIL[(int)kind];
+					detailView.labels[SKILL_DETAIL_AWAKENING_NAME].text = "[ffff33]" + customChara.MsgMaster.GetMsgList("AwakeingSkill") + "　[" + levelColor + "]" + SkillStatusFixingManager.AWAKENING_SKILL_NAME[(int)kind] + " Lv " + skillAwakening + " / " + 10;
+					detailView.labels[SKILL_DETAIL_AWAKENING_MSG].text = SkillStatusFixingManager.AWAKENING_SKILL_DETAIL[(int)kind];
 				}
-				detailView.labels[5].text = customChara.MsgMaster.GetMsgList("yadoUI5");
-				detailView.labels[6].text = customChara.MsgMaster.GetMsgList("yadoUI6");
+				detailView.labels[SKILL_DETAIL_TITLE].text = customChara.MsgMaster.GetMsgList("yadoUI5");
+				detailView.labels[SKILL_PARAMETER_TITLE].text = customChara.MsgMaster.GetMsgList("yadoUI6");
 				// Created at size S and then set to M after the content object is attached.
 				DialogBase dialogBase = DialogManager.GetInstance().createDialog(null, _skillDataBase.getSkillName(nowSelectSkill), string.Empty, DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);
 				dialogBase.setObjct(detailView.gameObject);
@@ -245,11 +245,11 @@ public class CustomSkill
 			}
 			if (skill_Level >= 1)
 			{
-				skillButtonList[i].buttons[1].gameObject.SetActive(true);
+				skillButtonList[i].buttons[DETAIL_BUTTON].gameObject.SetActive(true);
 			}
 			else
 			{
-				skillButtonList[i].buttons[1].gameObject.SetActive(false);
+				skillButtonList[i].buttons[DETAIL_BUTTON].gameObject.SetActive(false);
 			}
 			// The awakening bar width scales with the percentage, so 100 fills it and 50 gives
 			// half width.
