@@ -507,19 +507,19 @@ public class UI_BattleLifeBar {
 		if (enemyNum) {
 			val = ((long)life) + "体";
 		} else {
-			string colol = "[ffffff]";
+			string color = "[ffffff]";
 			// At or below a quarter of max the text turns red and the player icon starts flashing.
 			// At or below half it turns yellow. For example, with a max of 200, 50 is red and 100
 			// is yellow.
 			if (life <= maxLife / 4) {
-				colol = "[ff0000]";
+				color = "[ff0000]";
 				if (_isPlayer) {
 					characterIcon_flashIcon.isOffFlash = false;
 				}
 			} else if (life <= maxLife / 2) {
-				colol = "[ffff00]";
+				color = "[ffff00]";
 			}
-			val = "[ffffff]" + colol + "HP" + ((long)life) + "/" + ((long)maxLife);
+			val = "[ffffff]" + color + "HP" + ((long)life) + "/" + ((long)maxLife);
 		}
 		label.text = val;
 	}
