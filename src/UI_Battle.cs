@@ -366,9 +366,9 @@ public class UI_Battle : UIBase {
 
 	public void OnOffLifeBar(bool isPlayer, bool on) {
 		if (isPlayer) {
-			_UI_BattleLifeBar.OnOffLifeVar(on);
+			_UI_BattleLifeBar.OnOffLifeBar(on);
 		} else {
-			_UI_BattleLifeBarEnemy.OnOffLifeVar(on);
+			_UI_BattleLifeBarEnemy.OnOffLifeBar(on);
 		}
 	}
 
@@ -544,7 +544,7 @@ public class UI_BattleLifeBar {
 		return characterIcon.transform.localPosition;
 	}
 
-	public void OnOffLifeVar(bool flag) {
+	public void OnOffLifeBar(bool flag) {
 		_lifeBarObjects.gameObject.SetActive(flag);
 	}
 
