@@ -243,7 +243,6 @@ public class UI_Battle : UIBase {
 		for (int count = 0; count < 3; count++) {
 			CharaBase chara = PlayerManager.GetInstance().GetPlayer(count);
 			if (chara == null) continue;
-			string text = chara.skillFixingStatus.player_name;
 			uI_Battle_CharaStatusClass.SetPlayerName(count, chara.skillFixingStatus.charaIcon);
 		}
 	}
@@ -391,8 +390,7 @@ public class UI_Battle : UIBase {
 	}
 
 	public Vector3 GetUnderPoint() {
-		Vector3 pos = UnderPointObject.transform.localPosition;
-		return pos;
+		return UnderPointObject.transform.localPosition;
 	}
 
 
