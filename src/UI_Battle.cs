@@ -243,7 +243,7 @@ public class UI_Battle : UIBase {
 		for (int count = 0; count < 3; count++) {
 			CharaBase chara = PlayerManager.GetInstance().GetPlayer(count);
 			if (chara == null) continue;
-			uI_Battle_CharaStatusClass.SetPlayerName(count, chara.skillFixingStatus.charaIcon);
+			uI_Battle_CharaStatusClass.SetPlayerIcon(count, chara.skillFixingStatus.charaIcon);
 		}
 	}
 

@@ -113,7 +113,7 @@ public class UI_Battle_CharaStatus {
 
 	}
 
-	public void SetPlayerName(int index, string charaIcon) {
+	public void SetPlayerIcon(int index, string charaIcon) {
 		playerStatusList[index].gameObject.SetActive(true);
 		playerStatusList[index].sprites[SPRITE_CHARA_ICON].spriteName = charaIcon;
 		skillViewerList[index].IconInit();
