@@ -78,17 +78,17 @@ public class UI_Battle_CharaStatus {
 			}
 			playerStatusList[i].transform.localScale = new Vector3(1, 1, 1);
 			playerStatusList[i].gameObject.SetActive(false);
-			var keyCodeButton = playerStatusList[i].buttons[SKILL_LABEL];
+			var skillButton = playerStatusList[i].buttons[SKILL_LABEL];
 			// The slot index is stored in the button name and parsed back on click, so renaming
 			// the button elsewhere would break the handler.
-			keyCodeButton.name = i.ToString();
-			keyCodeButton.onClick.Clear();
-			keyCodeButton.onClick.Add(new EventDelegate(() => {
-				var _charaIndex = int.Parse(keyCodeButton.name);
+			skillButton.name = i.ToString();
+			skillButton.onClick.Clear();
+			skillButton.onClick.Add(new EventDelegate(() => {
+				var charaIndex = int.Parse(skillButton.name);
 				// Only a slot whose meter is full and whose skill 5 is selectable may queue a
 				// reservation. Any other press plays the buzzer instead.
-				if (_special_SkillUseOk[_charaIndex]) {
-					if (PlayerManager.GetInstance().StackSkillReservation(_charaIndex, skillSpIndex[_charaIndex])) {
+				if (_special_SkillUseOk[charaIndex]) {
+					if (PlayerManager.GetInstance().StackSkillReservation(charaIndex, skillSpIndex[charaIndex])) {
 						SoundManager.main.Play(SoundManager.SOUND_TYPE.Speed);
 					}
 				} else {
