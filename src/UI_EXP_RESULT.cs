@@ -27,7 +27,7 @@ public class UI_EXP_RESULT : UIBase {
 	const int Label_GetExp = 2;
 	const int Label_ExpAll = 3;
 	const int Label_ExpNextPar = 4;
-	const int Lavel_LevelUp = 5;
+	const int Label_LevelUp = 5;
 	//キャラクター領域スプライト
 	const int Sprite_CharaIcon = 0;
 	const int Sprite_ExpGage = 1;
@@ -70,7 +70,7 @@ public class UI_EXP_RESULT : UIBase {
 
 		for (int i = 0; i < SaveLoad.PARTY_CHAR; i++) {
 			// Level-up labels are hidden on each open and shown again only when a level rises.
-			expCharaWindowList[i].labels[Lavel_LevelUp].gameObject.SetActive(false);
+			expCharaWindowList[i].labels[Label_LevelUp].gameObject.SetActive(false);
 		}
 
 
@@ -143,7 +143,7 @@ public class UI_EXP_RESULT : UIBase {
 				//レベルアップ演出
 				if (expResultData.levels[i] > lbefore) {
 					SoundManager.main.Play(SoundManager.SOUND_TYPE.lvUp);
-					expCharaWindowList[i].labels[Lavel_LevelUp].gameObject.SetActive(true);
+					expCharaWindowList[i].labels[Label_LevelUp].gameObject.SetActive(true);
 				}
 			}
 
