@@ -136,12 +136,12 @@ public class UI_EXP_RESULT : UIBase {
 				expResultData.addExps[i] -= exp;
 				expResultData.allExps[i] += exp;
 
-				int lbefore = expResultData.levels[i];
+				int levelBefore = expResultData.levels[i];
 				//レベル再計算
 				expResultData.levels[i] = GameManager.getInstance().charaStatusSaveData.GetExpToLevel(expResultData.allExps[i]);
 
 				//レベルアップ演出
-				if (expResultData.levels[i] > lbefore) {
+				if (expResultData.levels[i] > levelBefore) {
 					SoundManager.main.Play(SoundManager.SOUND_TYPE.lvUp);
 					expCharaWindowList[i].labels[Label_LevelUp].gameObject.SetActive(true);
 				}
@@ -177,17 +177,17 @@ public class UI_EXP_RESULT : UIBase {
 			//次のレベルまでの必要経験値
 			long toNextLevelMaxExp = saveData.GetNextExp(expResultData.levels[i] + 1) - toNextLevelExp;
 			//経験値ゲージ
-			int expParsent = (int)(((float)(expResultData.allExps[i] - toNextLevelExp)/(float)toNextLevelMaxExp) * 100);
+			int expPercent = (int)(((float)(expResultData.allExps[i] - toNextLevelExp)/(float)toNextLevelMaxExp) * 100);
 
 			expChara.labels[Label_Name].text = skillFixing.player_name;
 			expChara.labels[Label_Level].text = expResultData.levels[i].ToString();
 			expChara.labels[Label_GetExp].text = expResultData.addExps[i].ToString();
 			expChara.labels[Label_ExpAll].text = expResultData.allExps[i].ToString(); 
-			expChara.labels[Label_ExpNextPar].text = expParsent + "%";
+			expChara.labels[Label_ExpNextPar].text = expPercent + "%";
 			expChara.sprites[Sprite_CharaIcon].spriteName = skillFixing.charaIcon;
 
 			//経験値ゲージ
-			expChara.sprites[Sprite_ExpGage].transform.localScale = new Vector3(1.0f * expParsent / 100, 1, 1);
+			expChara.sprites[Sprite_ExpGage].transform.localScale = new Vector3(1.0f * expPercent / 100, 1, 1);
 		}
 	}
 }
