@@ -91,7 +91,7 @@ public class ItemManager : MonoBehaviour {
 						if (val >= 10) {
 							// Each piece takes about half of what is left, give or take a third:
 							// with 90 left it takes between 15 and 75.
-							int del_num = (int)(val / 2 + Library.getRandomInt((int)-val / 3, (int)(val / 3)));
+							int del_num = val / 2 + Library.getRandomInt(-val / 3, val / 3);
 							temp_val = del_num;
 						}
 					}

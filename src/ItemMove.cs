@@ -138,8 +138,8 @@ public class ItemMove : MonoBehaviour {
 				var centerPoint = TargetPoint;
 				// Random.Range takes its bounds in either order, so the path's midpoint ends up
 				// roughly 0 to 200 to the left of the target and 0 to 100 above it.
-				centerPoint.x += (float)UnityEngine.Random.Range(0.0105f,-200.205f);
-				centerPoint.y += (float)UnityEngine.Random.Range(-0.205f,100.105f);
+				centerPoint.x += UnityEngine.Random.Range(0.0105f,-200.205f);
+				centerPoint.y += UnityEngine.Random.Range(-0.205f,100.105f);
 				array[0] = centerPoint;
 
 				array[1] = TargetPoint;

@@ -205,7 +205,7 @@ public class TreasureBoxManager : TreasureBoxDataBase
 				awakeningVal = addVal;
 			}
 				
-			int baseVal = (int)SaveLoad.GetSkillAwakeningPar (chara, skillId);
+			int baseVal = SaveLoad.GetSkillAwakeningPar (chara, skillId);
 			
 			var awakineVal = SaveLoad.AddSkillAwakeningPar (chara, skillId, addVal);
 			var skillName = bock.getSkillName(skillId);

@@ -51,7 +51,7 @@ public class UI_EXP_RESULT : UIBase {
 
 		this.expCharaWindowList = new List<ViewLabels>();
 		for (int i = 0; i < SaveLoad.PARTY_CHAR; ++i) {
-			ViewLabels expView = Instantiate(expCharaWindowOriginal) as ViewLabels;
+			ViewLabels expView = Instantiate(expCharaWindowOriginal);
 			expView.transform.parent = expWindoBase.transform;
 			expView.transform.localScale = new Vector3(1, 1, 1);
 			// Rows start at y=110 and step 160 down, so the third row is at -210.
