@@ -91,8 +91,7 @@ public class ItemManager : MonoBehaviour {
 						if (val >= 10) {
 							// Each piece takes about half of what is left, give or take a third:
 							// with 90 left it takes between 15 and 75.
-							int del_num = val / 2 + Library.getRandomInt(-val / 3, val / 3);
-							temp_val = del_num;
+							temp_val = val / 2 + Library.getRandomInt(-val / 3, val / 3);
 						}
 					}
 					break;
@@ -158,15 +157,13 @@ public class ItemManager : MonoBehaviour {
 	/// </summary>
 	/// <returns>The cristal move point.</returns>
 	public Vector3 GetCristalMovePoint(){
-		var target = ItemMovePoint.transform.localPosition;
-		return target;
+		return ItemMovePoint.transform.localPosition;
 	}
 
 	public bool isItemAllDelete(){
 		
 		for( int i = 0; i < items.Count; i++ ){
 			if( items[i].gameObject.activeSelf == true ){
-				var type = items[i].getType();
 				return false;
 			}
 		}
