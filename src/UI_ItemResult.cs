@@ -198,14 +198,14 @@ public class UI_ItemResult : UIBase
     {
         for (int i = 0; i < GetMaxItem(); i++)
         {
-            bool isNew = false;
+            bool isSelected = false;
 
             if (nowIndex == i)
             {
-                isNew = true;
+                isSelected = true;
             }
 
-            ItemIcons[i].objs[0].gameObject.SetActive(isNew);
+            ItemIcons[i].objs[0].gameObject.SetActive(isSelected);
         }
 
         // nowIndex must be below itemList.Count; only slots that hold an item get a click handler,
