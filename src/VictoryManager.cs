@@ -26,7 +26,7 @@ public class VictoryManager
     bool isRetry;
     int _newRecordVal;
     UI_Auto_Result_Gage autoGageUI;
-    bool _isMoenyEffect;
+    bool _isMoneyEffect;
     long _scoreVal;
     bool isTutorialBattleEnd;
     bool isTutorialBossEnd;
@@ -213,7 +213,7 @@ public class VictoryManager
             SaveLoad.MySaveLoadRecode.AddBossKill(1);
         }
 
-        _isMoenyEffect = false;
+        _isMoneyEffect = false;
 
         /*          チュートリアルチェック            */
         isTutorialBattleEnd = false;
@@ -341,13 +341,13 @@ public class VictoryManager
                 break;
             case VictoryScene.TREASURE_WAIT:
                 victory_timer += Time.deltaTime;
-                // _isMoenyEffect stops the gold effect from spawning on every frame between 1 and
+                // _isMoneyEffect stops the gold effect from spawning on every frame between 1 and
                 // 2 seconds.
-                if (victory_timer >= 1.0f && !_isMoenyEffect)
+                if (victory_timer >= 1.0f && !_isMoneyEffect)
                 {
 
                     ItemManager.getInstance().CreateWaitMaterial(ItemMove.ITEM_TYPE.GOLD);
-                    _isMoenyEffect = true;
+                    _isMoneyEffect = true;
                 }
 
                 if (victory_timer >= 2.0f)
