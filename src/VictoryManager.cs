@@ -398,7 +398,7 @@ public class VictoryManager
                     DialogClose();
                     nowDialog = DialogManager.GetInstance().createDialog(null, msgMaster.GetMsgList("Victory4"), msgPlus, DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);
                     nowDialog.SetScreenSize(DialogBase.SCREEN_SIZE.S);
-                    nowDialog.OnClose += closeClearBounus;
+                    nowDialog.OnClose += closeClearBonus;
                     VictoryAutoSetting();
 
                     ItemManager.getInstance().CreateWaitMaterial(ItemMove.ITEM_TYPE.CRISTAL);
@@ -630,7 +630,7 @@ public class VictoryManager
         UI_EXP_RESULT.main.OnClose -= closeExpWindow;
     }
 
-    void closeClearBounus()
+    void closeClearBonus()
     {
         ChangeScene(VictoryScene.ADD_STAGE);
     }
