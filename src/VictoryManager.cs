@@ -695,7 +695,7 @@ public class VictoryManager
         SoundManager.main.Play(SoundManager.SOUND_TYPE.ori_gameover, false, 1f, 0.8f);
         DialogClose();
         
-        UIBase UI = UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_GAMEOVER);
+        UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_GAMEOVER);
     }
 
     void GotoRaid()
