@@ -417,15 +417,15 @@ public class VictoryManager
 
                 if (_addStageList.Count >= 1)
                 {
-                    string keyVal = msgMaster.GetMsgList("Victory5");
+                    string stageListMsg = msgMaster.GetMsgList("Victory5");
                     foreach (StageDataBase stage in _addStageList)
                     {
-                        keyVal += "[" + StageDataBase.StageLankText[(int)stage.rank] + "]";
-                        keyVal += stage.GetName() + "\n";
+                        stageListMsg += "[" + StageDataBase.StageLankText[(int)stage.rank] + "]";
+                        stageListMsg += stage.GetName() + "\n";
                     }
 
                     DialogClose();
-                    nowDialog = DialogManager.GetInstance().createDialog(null, msgMaster.GetMsgList("Victory6"), keyVal, DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);
+                    nowDialog = DialogManager.GetInstance().createDialog(null, msgMaster.GetMsgList("Victory6"), stageListMsg, DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);
                     nowDialog.OnClose += CloseAddStage;
                     nowDialog.SetScreenSize(DialogBase.SCREEN_SIZE.S);
                     VictoryAutoSetting();
