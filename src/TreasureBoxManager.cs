@@ -46,7 +46,7 @@ public class TreasureBoxManager : TreasureBoxDataBase
 	/// <summary>
 	/// ドロップ
 	/// </summary>
-	public void SettingGiveDropTreasure(List<TreasureData> tresureList, List<TreasureData> fixednessTreasureList)
+	public void SettingGiveDropTreasure(List<TreasureData> treasureList, List<TreasureData> fixednessTreasureList)
 	{
 		//======ドロップの実装======--------------------
 		List<TreasureData> giveItemList = new List<TreasureData>();
@@ -59,14 +59,14 @@ public class TreasureBoxManager : TreasureBoxDataBase
 		// Random.Range with floats includes both ends, and the walk accepts randomVal <= running
 		// sum, so each entry's chance is its weight over the total. With weights 1 and 3, the
 		// first wins when randomVal is in 0..1.
-		float allPar = tresureList.Select(d => d.itemPar).Sum();
+		float allPar = treasureList.Select(d => d.itemPar).Sum();
 		Library.LogNumber("====allPar " + allPar, (int)Library.DEBUGKIND.BUILD);
 		float randomVal = UnityEngine.Random.Range(0, allPar);
 		Library.LogNumber("====randomVal " + randomVal, (int)Library.DEBUGKIND.BUILD);
 		float nowPar =0;
-		// An empty tresureList or all-zero weights still yield the first entry when randomVal is
+		// An empty treasureList or all-zero weights still yield the first entry when randomVal is
 		// 0, and no entry when the list is empty; fixed items are always given.
-		foreach(TreasureData it in tresureList)
+		foreach(TreasureData it in treasureList)
 		{
 			nowPar += it.itemPar;
 			if( randomVal <= nowPar)
@@ -191,7 +191,7 @@ public class TreasureBoxManager : TreasureBoxDataBase
 				chara = idList[UnityEngine.Random.Range(0, idList.Count)];
 			}
 
-			SkillFixingBase bock = SkillStatusFixingManager.getInstance().getSkillData((SkillStatusFixingManager.CHARA_KIND)chara);
+			SkillFixingBase skillData = SkillStatusFixingManager.getInstance().getSkillData((SkillStatusFixingManager.CHARA_KIND)chara);
 			int skillId = treasure.itemId;
 
 			int addVal = 0;
@@ -207,10 +207,10 @@ public class TreasureBoxManager : TreasureBoxDataBase
 				
 			int baseVal = SaveLoad.GetSkillAwakeningPar (chara, skillId);
 			
-			var awakineVal = SaveLoad.AddSkillAwakeningPar (chara, skillId, addVal);
-			var skillName = bock.getSkillName(skillId);
-			var playerName = bock.player_name;
-			var skillDetail = bock.getSkillDetail(skillId);
+			var awakeningResult = SaveLoad.AddSkillAwakeningPar (chara, skillId, addVal);
+			var skillName = skillData.getSkillName(skillId);
+			var playerName = skillData.player_name;
+			var skillDetail = skillData.getSkillDetail(skillId);
 			
 			var sDetail = string.Empty;
 
@@ -220,7 +220,7 @@ public class TreasureBoxManager : TreasureBoxDataBase
 			
 			// Learning (1) or awakening (2) results get their own title and are passed to the
 			// parameter window.
-			switch (awakineVal) {
+			switch (awakeningResult) {
 				case 1:
 					messTitle = GetMsgDataManager().GetMsgList("SkillLarningTitle");
 					bLearningMsg = true;
@@ -240,7 +240,7 @@ public class TreasureBoxManager : TreasureBoxDataBase
 			mess = skillDetail + sDetail;
 			beforeVal = baseVal;
 			afterVal = (baseVal + addVal );
-			icon = bock.charaIcon;
+			icon = skillData.charaIcon;
 			break;
 		case ITEM_KIND.ITEM_SPECIAL:
 			int itemId = treasure.itemId;
