@@ -15,12 +15,12 @@ public class TouchEffectController : MonoBehaviour {
 	void Start() {
 		this._touchEffectObjectList = new List<ParticleSystem>();
 		for (int i = 0; i < MAX_EFFECT; i++) {
-			ParticleSystem touchEffct = Instantiate(TouchEffectObjectOriginal);
-			touchEffct.transform.parent = transform;
+			ParticleSystem touchEffect = Instantiate(TouchEffectObjectOriginal);
+			touchEffect.transform.parent = transform;
 			// Copies keep the template's depth, which Update preserves when moving them.
-			touchEffct.transform.localPosition = new Vector3(0, 0, TouchEffectObjectOriginal.transform.localPosition.z);
-			_touchEffectObjectList.Add(touchEffct);
-			StopEffect(touchEffct);
+			touchEffect.transform.localPosition = new Vector3(0, 0, TouchEffectObjectOriginal.transform.localPosition.z);
+			_touchEffectObjectList.Add(touchEffect);
+			StopEffect(touchEffect);
 		}
 		// The template is destroyed so that only pooled copies remain.
 		Destroy(TouchEffectObjectOriginal.gameObject);
