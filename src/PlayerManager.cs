@@ -362,7 +362,7 @@ public class PlayerManager : PlayerManagerBase {
 	public void playerStatusLoad()
 	{
 		// Three party slots. A slot stored as 100 is empty, and a character left there is removed.
-		for (int lpPlayer = 0; lpPlayer < 3; lpPlayer++)
+		for (int lpPlayer = 0; lpPlayer < SaveLoad.PARTY_CHAR; lpPlayer++)
 		{
 			if (SaveLoad.Get_Party_List(lpPlayer) == 100)
 			{
@@ -518,9 +518,9 @@ public class PlayerManager : PlayerManagerBase {
 	{
 		var resultData = new ExpResultData();
 		// Sized for the three party slots. An empty slot leaves zeros.
-		resultData.addExps = new long[3];
-		resultData.allExps = new long[3];
-        resultData.levels = new int[3];
+		resultData.addExps = new long[SaveLoad.PARTY_CHAR];
+		resultData.allExps = new long[SaveLoad.PARTY_CHAR];
+        resultData.levels = new int[SaveLoad.PARTY_CHAR];
 
         for (int lpPlayCharaIndex = 0; lpPlayCharaIndex < Players.Length; lpPlayCharaIndex++)
 		{

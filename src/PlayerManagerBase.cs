@@ -38,7 +38,7 @@ public class PlayerManagerBase : MonoBehaviour
     public virtual void startSetting()
     {
         // Three party slots, filled by playerStatusLoad.
-        Players = new CharaBase[3];
+        Players = new CharaBase[SaveLoad.PARTY_CHAR];
         PlayerOriginals = new List<CharaBase>();
 
         for (int lp = 0; lp < 7; lp++)

@@ -240,7 +240,7 @@ public class UI_Battle : UIBase {
 	}
 
 	public void updateDataChara() {
-		for (int count = 0; count < 3; count++) {
+		for (int count = 0; count < SaveLoad.PARTY_CHAR; count++) {
 			CharaBase chara = PlayerManager.GetInstance().GetPlayer(count);
 			if (chara == null) continue;
 			uI_Battle_CharaStatusClass.SetPlayerIcon(count, chara.skillFixingStatus.charaIcon);

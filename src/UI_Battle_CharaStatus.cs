@@ -61,12 +61,12 @@ public class UI_Battle_CharaStatus {
 	/// are fixed at three, indices 0 to 2.
 	/// </summary>
 	public void CreatePlayerData() {
-		playerStatusList = new ViewLabels[3];
-		SkillSpOk = new bool[3];
-		skillSpIndex = new int[3];
-		_special_SkillUseOk = new bool[3];
-		scores = new long[3];
-		for (int i = 0; i < 3; i++) {
+		playerStatusList = new ViewLabels[SaveLoad.PARTY_CHAR];
+		SkillSpOk = new bool[SaveLoad.PARTY_CHAR];
+		skillSpIndex = new int[SaveLoad.PARTY_CHAR];
+		_special_SkillUseOk = new bool[SaveLoad.PARTY_CHAR];
+		scores = new long[SaveLoad.PARTY_CHAR];
+		for (int i = 0; i < SaveLoad.PARTY_CHAR; i++) {
 			playerStatusList[i] = UnityEngine.Object.Instantiate<ViewLabels>(originalPlayerSpecialSkill);
 			playerStatusList[i].transform.parent = playerBase;
 			if (i == 0) {
