@@ -77,5 +77,5 @@ public class TreasureBoxDataBase : MonoBehaviour
 	}
 	
 	//宝箱の数
-	public const int TRESURE_KIND_MAX = 3;
+	public const int TREASURE_KIND_MAX = 3;
 }
