@@ -28,7 +28,7 @@ public class AuraMove : EffectMain {
 
         // Follows the owning character each frame, 20 lower and 10 further in z. Needs
         // SetCharaData or setPower to have run first.
-        Vector3 pos = getcharadata().GetAnimePointBase();
+        Vector3 pos = getCharaData().GetAnimePointBase();
         pos.y -= 20;
         pos.z += 10;
 

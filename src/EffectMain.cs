@@ -83,7 +83,7 @@ public class EffectMain : MonoBehaviour {
     }
 
     public void pastePower(EffectMain effectData) {
-        setPower(effectData.getcharadata(), effectData.GetShotPower());
+        setPower(effectData.getCharaData(), effectData.GetShotPower());
     }
 
     public void SetEffectPattern(int Pattern) {
@@ -175,7 +175,7 @@ public class EffectMain : MonoBehaviour {
         HitEraseEvent(obj);
     }
 
-    protected CharaBase getcharadata()
+    protected CharaBase getCharaData()
     {
         return charadata;
     }
