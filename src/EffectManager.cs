@@ -65,14 +65,14 @@ public class EffectManager:MonoBehaviour
         GameObject cloneObj = GameObject.Instantiate(_originalResourceObjects[intType]);
         cloneObj.transform.parent = this.transform;
         cloneObj.name = type.ToString() + resourceList.Count;
-        EffectMain efdata2 = cloneObj.GetComponent<EffectMain>();
+        EffectMain newEffect = cloneObj.GetComponent<EffectMain>();
         // Brings the clone to its pooled state first; EffectStart then calls InitEffect again
         // before activating it.
-        efdata2.InitEffect();
+        newEffect.InitEffect();
 
-        resourceList.Add(efdata2);
+        resourceList.Add(newEffect);
         
-        return EffectStart(efdata2);
+        return EffectStart(newEffect);
     }
 
     //エフェクトの削除
