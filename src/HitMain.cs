@@ -154,7 +154,7 @@ public class HitMain : MonoBehaviour {
 			if (!_slipDamage) {
 				if (AwakeningHitDataBase != null) {
 					// Triggers with per percent chance: per 30 passes on rolls of 70 or more.
-					bool challenge = Library.getRandomFloat(0 , 100) >= 100 - AwakeningHitDataBase.per ? true : false ;
+					bool challenge = Library.getRandomFloat(0 , 100) >= 100 - AwakeningHitDataBase.per;
 				
 					if (challenge) {
 						if (AwakeningHitDataBase.awakeningKind == SkillFixingBase.AWAKENING_SKILL_KIND.CRITICAL) {
