@@ -55,9 +55,9 @@ public class HitMain : MonoBehaviour {
 		}
 	}
 
-	public void HitStart(long at, Vector3 point, Vector2 size, bool dead, EnemyStatus.DEAD_TYPE deadType, Vector3 holdVect, Vector3 holdVectRand, CharaBase chara, int hit, float HitTimer, bool slipDamage) {
+	public void HitStart(long attack, Vector3 point, Vector2 size, bool dead, EnemyStatus.DEAD_TYPE deadType, Vector3 holdVect, Vector3 holdVectRand, CharaBase chara, int hitCount, float HitTimer, bool slipDamage) {
 		transform.localPosition = point;
-		Attack = at;
+		Attack = attack;
 		boxCol.size = size;
 		DeadFlag = dead;
 		DeadType = deadType;
@@ -65,7 +65,7 @@ public class HitMain : MonoBehaviour {
 		HoldVectRand = holdVectRand;
 		timer = HitTimer;
 		charaData = chara;
-		hitNum = hit;
+		hitNum = hitCount;
 		// Lets HitEvent fire once on the first enemy touched.
 		firstHit = false;
 		_slipDamage = slipDamage;
