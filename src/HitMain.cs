@@ -55,17 +55,17 @@ public class HitMain : MonoBehaviour {
 		}
 	}
 
-	public void HitStart(long at, Vector3 point, Vector2 size, bool dead, EnemyStatus.DEAD_TYPE deatType, Vector3 holdVect, Vector3 holdVectRand, CharaBase chara, int hit, float HitTimer, bool slipDamage) {
+	public void HitStart(long attack, Vector3 point, Vector2 size, bool dead, EnemyStatus.DEAD_TYPE deadType, Vector3 holdVect, Vector3 holdVectRand, CharaBase chara, int hitCount, float HitTimer, bool slipDamage) {
 		transform.localPosition = point;
-		Attack = at;
+		Attack = attack;
 		boxCol.size = size;
 		DeadFlag = dead;
-		DeadType = deatType;
+		DeadType = deadType;
 		HoldVect = holdVect;
 		HoldVectRand = holdVectRand;
 		timer = HitTimer;
 		charaData = chara;
-		hitNum = hit;
+		hitNum = hitCount;
 		// Lets HitEvent fire once on the first enemy touched.
 		firstHit = false;
 		_slipDamage = slipDamage;
@@ -154,7 +154,7 @@ public class HitMain : MonoBehaviour {
 			if (!_slipDamage) {
 				if (AwakeningHitDataBase != null) {
 					// Triggers with per percent chance: per 30 passes on rolls of 70 or more.
-					bool challenge = Library.getRandomFloat(0 , 100) >= 100 - AwakeningHitDataBase.per ? true : false ;
+					bool challenge = Library.getRandomFloat(0 , 100) >= 100 - AwakeningHitDataBase.per;
 				
 					if (challenge) {
 						if (AwakeningHitDataBase.awakeningKind == SkillFixingBase.AWAKENING_SKILL_KIND.CRITICAL) {
@@ -200,7 +200,7 @@ public class HitMain : MonoBehaviour {
 			}
 
 			long damageNum = 0;
-			bool Deaded = enemy.EnemyDamageManager.DamageExecution(out damageNum, Attack, charaData.charaIndex, DeadFlag, DeadType);
+			bool killed = enemy.EnemyDamageManager.DamageExecution(out damageNum, Attack, charaData.charaIndex, DeadFlag, DeadType);
 
 
 			if (damageNum <= -1) {
@@ -210,7 +210,7 @@ public class HitMain : MonoBehaviour {
 			if (_slipDamage)
 				Library.LogNumber("Slipdamage" + damageNum, 25);
 
-			if (Deaded) {
+			if (killed) {
 				// A kill grants the attacker one SP.
 				charaData.status.addSp(1);
 			}

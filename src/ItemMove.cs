@@ -138,8 +138,8 @@ public class ItemMove : MonoBehaviour {
 				var centerPoint = TargetPoint;
 				// Random.Range takes its bounds in either order, so the path's midpoint ends up
 				// roughly 0 to 200 to the left of the target and 0 to 100 above it.
-				centerPoint.x += (float)UnityEngine.Random.Range(0.0105f,-200.205f);
-				centerPoint.y += (float)UnityEngine.Random.Range(-0.205f,100.105f);
+				centerPoint.x += UnityEngine.Random.Range(0.0105f,-200.205f);
+				centerPoint.y += UnityEngine.Random.Range(-0.205f,100.105f);
 				array[0] = centerPoint;
 
 				array[1] = TargetPoint;
@@ -188,7 +188,7 @@ public class ItemMove : MonoBehaviour {
 	/**=============================
 	 * 宝箱を開けた後のアイテムの動きの指定
 	 */
-	public void setTresureItemGet() {
+	public void setTreasureItemGet() {
 		// Scene 2 lasts one frame; the landed piece waits for collection in scene 3.
 		if (scene == 2 || scene == 3) {
 			scene = 3;
@@ -214,7 +214,7 @@ public class ItemMove : MonoBehaviour {
 
 		itemType = type;
 
-		// The sprite is looked up on every create, since setTresureItemGet uses coinSprite and
+		// The sprite is looked up on every create, since setTreasureItemGet uses coinSprite and
 		// needs it set.
 		coinSprite = GetComponent<tk2dSprite>();
 		coinSprite.color = new Color(1,1,1,1);

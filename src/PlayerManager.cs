@@ -105,7 +105,7 @@ public class PlayerManager : PlayerManagerBase {
     /// Pushes the gauge to the UI. Then it uses the first special-flagged skill the character has
     /// learned at level 1 or more. If none is learned, SpecialSkillIndex keeps its previous value.
     /// </summary>
-    public void upDateSpecial(int index)
+    public void UpdateSpecial(int index)
 	{
         // スキル使えるか動作させる
         //特技の文字を選択状態に変更
@@ -129,10 +129,10 @@ public class PlayerManager : PlayerManagerBase {
 				};
             }
         }
-        SkillFixingBase skillDate = Players[index].skillFixingStatus;
-        for (int loop = 0; loop < skillDate.getSkillNum(); loop++)
+        SkillFixingBase skillData = Players[index].skillFixingStatus;
+        for (int loop = 0; loop < skillData.getSkillNum(); loop++)
         {
-            if (skillDate.getSpecial(loop))
+            if (skillData.getSpecial(loop))
             {
                 if (SaveLoad.get_skill_Level((int)Players[index].charakind, loop) >= 1)
                 {
@@ -185,7 +185,7 @@ public class PlayerManager : PlayerManagerBase {
             {
                 chara.status.PlaySpecialSkill();
                 // Refreshes the UI so it shows the gauge just emptied.
-                upDateSpecial(index);
+                UpdateSpecial(index);
                 if (SaveLoad.GetTutorialHelp() == 5)
                 {
                     // 赤いトリウィ攻撃
@@ -207,7 +207,7 @@ public class PlayerManager : PlayerManagerBase {
 			{
 				continue;
 			}
-			Players[lpPlayer].getCharaAnime().ChangeAnimeation(anime);
+			Players[lpPlayer].getCharaAnime().ChangeAnimation(anime);
 		}
 	}
 
@@ -362,7 +362,7 @@ public class PlayerManager : PlayerManagerBase {
 	public void playerStatusLoad()
 	{
 		// Three party slots. A slot stored as 100 is empty, and a character left there is removed.
-		for (int lpPlayer = 0; lpPlayer < 3; lpPlayer++)
+		for (int lpPlayer = 0; lpPlayer < SaveLoad.PARTY_CHAR; lpPlayer++)
 		{
 			if (SaveLoad.Get_Party_List(lpPlayer) == 100)
 			{
@@ -518,9 +518,9 @@ public class PlayerManager : PlayerManagerBase {
 	{
 		var resultData = new ExpResultData();
 		// Sized for the three party slots. An empty slot leaves zeros.
-		resultData.addExps = new long[3];
-		resultData.allExps = new long[3];
-        resultData.levels = new int[3];
+		resultData.addExps = new long[SaveLoad.PARTY_CHAR];
+		resultData.allExps = new long[SaveLoad.PARTY_CHAR];
+        resultData.levels = new int[SaveLoad.PARTY_CHAR];
 
         for (int lpPlayCharaIndex = 0; lpPlayCharaIndex < Players.Length; lpPlayCharaIndex++)
 		{

@@ -240,11 +240,10 @@ public class UI_Battle : UIBase {
 	}
 
 	public void updateDataChara() {
-		for (int count = 0; count < 3; count++) {
+		for (int count = 0; count < SaveLoad.PARTY_CHAR; count++) {
 			CharaBase chara = PlayerManager.GetInstance().GetPlayer(count);
 			if (chara == null) continue;
-			string text = chara.skillFixingStatus.player_name;
-			uI_Battle_CharaStatusClass.SetPlayerName(count, chara.skillFixingStatus.charaIcon);
+			uI_Battle_CharaStatusClass.SetPlayerIcon(count, chara.skillFixingStatus.charaIcon);
 		}
 	}
 
@@ -366,9 +365,9 @@ public class UI_Battle : UIBase {
 
 	public void OnOffLifeBar(bool isPlayer, bool on) {
 		if (isPlayer) {
-			_UI_BattleLifeBar.OnOffLifeVar(on);
+			_UI_BattleLifeBar.OnOffLifeBar(on);
 		} else {
-			_UI_BattleLifeBarEnemy.OnOffLifeVar(on);
+			_UI_BattleLifeBarEnemy.OnOffLifeBar(on);
 		}
 	}
 
@@ -391,8 +390,7 @@ public class UI_Battle : UIBase {
 	}
 
 	public Vector3 GetUnderPoint() {
-		Vector3 pos = UnderPointObject.transform.localPosition;
-		return pos;
+		return UnderPointObject.transform.localPosition;
 	}
 
 
@@ -507,19 +505,19 @@ public class UI_BattleLifeBar {
 		if (enemyNum) {
 			val = ((long)life) + "体";
 		} else {
-			string colol = "[ffffff]";
+			string color = "[ffffff]";
 			// At or below a quarter of max the text turns red and the player icon starts flashing.
 			// At or below half it turns yellow. For example, with a max of 200, 50 is red and 100
 			// is yellow.
 			if (life <= maxLife / 4) {
-				colol = "[ff0000]";
+				color = "[ff0000]";
 				if (_isPlayer) {
 					characterIcon_flashIcon.isOffFlash = false;
 				}
 			} else if (life <= maxLife / 2) {
-				colol = "[ffff00]";
+				color = "[ffff00]";
 			}
-			val = "[ffffff]" + colol + "HP" + ((long)life) + "/" + ((long)maxLife);
+			val = "[ffffff]" + color + "HP" + ((long)life) + "/" + ((long)maxLife);
 		}
 		label.text = val;
 	}
@@ -544,7 +542,7 @@ public class UI_BattleLifeBar {
 		return characterIcon.transform.localPosition;
 	}
 
-	public void OnOffLifeVar(bool flag) {
+	public void OnOffLifeBar(bool flag) {
 		_lifeBarObjects.gameObject.SetActive(flag);
 	}
 

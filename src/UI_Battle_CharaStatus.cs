@@ -61,12 +61,12 @@ public class UI_Battle_CharaStatus {
 	/// are fixed at three, indices 0 to 2.
 	/// </summary>
 	public void CreatePlayerData() {
-		playerStatusList = new ViewLabels[3];
-		SkillSpOk = new bool[3];
-		skillSpIndex = new int[3];
-		_special_SkillUseOk = new bool[3];
-		scores = new long[3];
-		for (int i = 0; i < 3; i++) {
+		playerStatusList = new ViewLabels[SaveLoad.PARTY_CHAR];
+		SkillSpOk = new bool[SaveLoad.PARTY_CHAR];
+		skillSpIndex = new int[SaveLoad.PARTY_CHAR];
+		_special_SkillUseOk = new bool[SaveLoad.PARTY_CHAR];
+		scores = new long[SaveLoad.PARTY_CHAR];
+		for (int i = 0; i < SaveLoad.PARTY_CHAR; i++) {
 			playerStatusList[i] = UnityEngine.Object.Instantiate<ViewLabels>(originalPlayerSpecialSkill);
 			playerStatusList[i].transform.parent = playerBase;
 			if (i == 0) {
@@ -78,17 +78,17 @@ public class UI_Battle_CharaStatus {
 			}
 			playerStatusList[i].transform.localScale = new Vector3(1, 1, 1);
 			playerStatusList[i].gameObject.SetActive(false);
-			var keyCodeButton = playerStatusList[i].buttons[SKILL_LABEL];
+			var skillButton = playerStatusList[i].buttons[SKILL_LABEL];
 			// The slot index is stored in the button name and parsed back on click, so renaming
 			// the button elsewhere would break the handler.
-			keyCodeButton.name = i.ToString();
-			keyCodeButton.onClick.Clear();
-			keyCodeButton.onClick.Add(new EventDelegate(() => {
-				var _charaIndex = int.Parse(keyCodeButton.name);
+			skillButton.name = i.ToString();
+			skillButton.onClick.Clear();
+			skillButton.onClick.Add(new EventDelegate(() => {
+				var charaIndex = int.Parse(skillButton.name);
 				// Only a slot whose meter is full and whose skill 5 is selectable may queue a
 				// reservation. Any other press plays the buzzer instead.
-				if (_special_SkillUseOk[_charaIndex]) {
-					if (PlayerManager.GetInstance().StackSkillReservation(_charaIndex, skillSpIndex[_charaIndex])) {
+				if (_special_SkillUseOk[charaIndex]) {
+					if (PlayerManager.GetInstance().StackSkillReservation(charaIndex, skillSpIndex[charaIndex])) {
 						SoundManager.main.Play(SoundManager.SOUND_TYPE.Speed);
 					}
 				} else {
@@ -113,7 +113,7 @@ public class UI_Battle_CharaStatus {
 
 	}
 
-	public void SetPlayerName(int index, string charaIcon) {
+	public void SetPlayerIcon(int index, string charaIcon) {
 		playerStatusList[index].gameObject.SetActive(true);
 		playerStatusList[index].sprites[SPRITE_CHARA_ICON].spriteName = charaIcon;
 		skillViewerList[index].IconInit();

@@ -26,7 +26,7 @@ public class VictoryManager
     bool isRetry;
     int _newRecordVal;
     UI_Auto_Result_Gage autoGageUI;
-    bool _isMoenyEffect;
+    bool _isMoneyEffect;
     long _scoreVal;
     bool isTutorialBattleEnd;
     bool isTutorialBossEnd;
@@ -213,7 +213,7 @@ public class VictoryManager
             SaveLoad.MySaveLoadRecode.AddBossKill(1);
         }
 
-        _isMoenyEffect = false;
+        _isMoneyEffect = false;
 
         /*          チュートリアルチェック            */
         isTutorialBattleEnd = false;
@@ -341,13 +341,13 @@ public class VictoryManager
                 break;
             case VictoryScene.TREASURE_WAIT:
                 victory_timer += Time.deltaTime;
-                // _isMoenyEffect stops the gold effect from spawning on every frame between 1 and
+                // _isMoneyEffect stops the gold effect from spawning on every frame between 1 and
                 // 2 seconds.
-                if (victory_timer >= 1.0f && !_isMoenyEffect)
+                if (victory_timer >= 1.0f && !_isMoneyEffect)
                 {
 
                     ItemManager.getInstance().CreateWaitMaterial(ItemMove.ITEM_TYPE.GOLD);
-                    _isMoenyEffect = true;
+                    _isMoneyEffect = true;
                 }
 
                 if (victory_timer >= 2.0f)
@@ -398,7 +398,7 @@ public class VictoryManager
                     DialogClose();
                     nowDialog = DialogManager.GetInstance().createDialog(null, msgMaster.GetMsgList("Victory4"), msgPlus, DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);
                     nowDialog.SetScreenSize(DialogBase.SCREEN_SIZE.S);
-                    nowDialog.OnClose += closeClearBounus;
+                    nowDialog.OnClose += closeClearBonus;
                     VictoryAutoSetting();
 
                     ItemManager.getInstance().CreateWaitMaterial(ItemMove.ITEM_TYPE.CRISTAL);
@@ -417,15 +417,15 @@ public class VictoryManager
 
                 if (_addStageList.Count >= 1)
                 {
-                    string keyVal = msgMaster.GetMsgList("Victory5");
+                    string stageListMsg = msgMaster.GetMsgList("Victory5");
                     foreach (StageDataBase stage in _addStageList)
                     {
-                        keyVal += "[" + StageDataBase.StageRankText[(int)stage.rank] + "]";
-                        keyVal += stage.GetName() + "\n";
+                        stageListMsg += "[" + StageDataBase.StageRankText[(int)stage.rank] + "]";
+                        stageListMsg += stage.GetName() + "\n";
                     }
 
                     DialogClose();
-                    nowDialog = DialogManager.GetInstance().createDialog(null, msgMaster.GetMsgList("Victory6"), keyVal, DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);
+                    nowDialog = DialogManager.GetInstance().createDialog(null, msgMaster.GetMsgList("Victory6"), stageListMsg, DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);
                     nowDialog.OnClose += CloseAddStage;
                     nowDialog.SetScreenSize(DialogBase.SCREEN_SIZE.S);
                     VictoryAutoSetting();
@@ -630,7 +630,7 @@ public class VictoryManager
         UI_EXP_RESULT.main.OnClose -= closeExpWindow;
     }
 
-    void closeClearBounus()
+    void closeClearBonus()
     {
         ChangeScene(VictoryScene.ADD_STAGE);
     }
@@ -695,7 +695,7 @@ public class VictoryManager
         SoundManager.main.Play(SoundManager.SOUND_TYPE.ori_gameover, false, 1f, 0.8f);
         DialogClose();
         
-        UIBase UI = UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_GAMEOVER);
+        UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_GAMEOVER);
     }
 
     void GotoRaid()
